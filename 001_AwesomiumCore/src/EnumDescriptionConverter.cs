@@ -1,0 +1,57 @@
+using System;
+using System.ComponentModel;
+using System.Linq;
+using System.Runtime.CompilerServices;
+
+namespace Awesomium.Core
+{
+    /// <summary>
+    /// Shows enum members by their Description attribute text and maps that text back to the
+    /// member.
+    /// </summary>
+    class EnumDescriptionConverter : EnumConverter
+    {
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public override bool CanConvertTo(ITypeDescriptorContext context, Type destinationType)
+        {
+            return base.CanConvertTo(context, destinationType);
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public override object ConvertTo(ITypeDescriptorContext context, System.Globalization.CultureInfo culture, object value, Type destinationType)
+        {
+            // The IsDefined check keeps GetName from returning null for values with no single
+            // named member, such as combined flags.
+            if (destinationType == typeof(string) && Enum.IsDefined(EnumType, value))
+            {
+                var resstrs = EnumType.GetField(Enum.GetName(EnumType, value)).GetCustomAttributes(typeof(DescriptionAttribute), false)
+                                                .Cast<DescriptionAttribute>()
+                                                .Select(a => a.Description);
+
+                // Only the first Description is used; a member without one falls through to the
+                // base conversion, which yields its plain name.
+                if (Enumerable.Count(resstrs) > 0)
+                    return resstrs.FirstOrDefault();
+            }
+
+            return base.ConvertTo(context, culture, value, destinationType);
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public override object ConvertFrom(ITypeDescriptorContext context, System.Globalization.CultureInfo culture, object value)
+        {
+            if (value is string && !string.IsNullOrEmpty((string)value))
+            {
+                // The description list holds one entry per Description attribute found on the
+                // enum's fields.
+                var resstrs = EnumType.GetFields().SelectMany(a => a.GetCustomAttributes(typeof(DescriptionAttribute), false)
+                        .Cast<DescriptionAttribute>(), (a, b) => b.Description);
+
+                if (Enumerable.Contains(resstrs, Convert.ToString(value)))
+                    return Enum.Parse(EnumType,
+                        Enum.GetNames(EnumType)[Array.IndexOf(resstrs.ToArray(), Convert.ToString(value))]);
+            }
+            return 0;
+        }
+    }
+}

@@ -1,0 +1,34 @@
+using System;
+using System.Linq;
+using System.Windows.Data;
+using System.Globalization;
+using System.ComponentModel;
+
+namespace Awesomium.Windows.Controls
+{
+    internal class EnumDescriptionConverter : IValueConverter
+    {
+        public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            Type enumType;
+            if (targetType == typeof(string)) {
+                if (value is Enum) {
+                    enumType = value.GetType();
+                    // Only the first DescriptionAttribute on the member is used.
+                    var results = enumType.GetField(Enum.GetName(enumType, value)).GetCustomAttributes(typeof(DescriptionAttribute), false).Cast<DescriptionAttribute>().Select(item => item.Description);
+                    // Members without a description leave the target unchanged rather than showing
+                    // the raw name.
+                    if (results.Count() > 0)
+                        return results.FirstOrDefault();
+                }
+            }
+
+            return Binding.DoNothing;
+        }
+
+        public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            return Binding.DoNothing; // not implemented
+        }
+    }
+}

@@ -1,0 +1,8 @@
+using System.Dynamic;
+
+namespace Awesomium.Core.Dynamic
+{
+    sealed partial class SetBinderAdapter : SetMemberBinder
+    {
+    }
+}

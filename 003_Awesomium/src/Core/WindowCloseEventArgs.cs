@@ -1,0 +1,20 @@
+using System;
+
+namespace Awesomium.Core {
+    /// <summary>
+    /// EventArgs passed to the WindowClose event of a WebView.
+    /// </summary>
+    public class WindowCloseEventArgs : WebViewEventArgs {
+        /// <summary>
+        /// Determines whether the window to be closed is called by frame.
+        /// </summary>
+        private bool _isCalledFromFrame;
+        /// <summary>
+        /// Determines whether the window to be closed is called by frame.
+        /// </summary>
+        public bool IsCalledFromFrame {
+            // Handlers can only read this flag. Its field stays false unless something assigns it.
+            get { return _isCalledFromFrame; }
+        }
+    }
+}
