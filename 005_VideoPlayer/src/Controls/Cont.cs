@@ -1,7 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Threading;
-using Vlc.DotNet.Core;
 using Microsoft.Win32;
 
 namespace Video_Player.Controls
