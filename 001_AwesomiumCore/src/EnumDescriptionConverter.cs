@@ -11,6 +11,11 @@ namespace Awesomium.Core
     /// </summary>
     class EnumDescriptionConverter : EnumConverter
     {
+        public EnumDescriptionConverter(Type type)
+            : base(type)
+        {
+        }
+
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override bool CanConvertTo(ITypeDescriptorContext context, Type destinationType)
         {

@@ -19,22 +19,6 @@ namespace Awesomium.Core {
 
 #pragma warning restore 1591
 
-    #region AffinityEnsuredAttribute
-
-    /// <summary>
-    /// If you need to call any Awesomium.Net method from a non-affine thread
-    /// (a thread that isn't the main GUI thread or the same thread from which
-    /// you'd created and initialized your <see cref="WebCore"/>), decorate your
-    /// main assembly with this attribute. Useful for auto-testing.
-    /// <seealso cref="WebCore.Initialize(WebConfig)"/>
-    /// </summary>
-    [AttributeUsage(AttributeTargets.Assembly,
-                    AllowMultiple = false,
-                    Inherited = false)]
-    public class ThreadAffinityEnsuredAttribute : Attribute {
-    }
-
-    #endregion
 
     #region ThreadSafeMarshaler
 
@@ -55,6 +39,10 @@ namespace Awesomium.Core {
         }
 
         private bool threadSafe;
+
+        private ThreadSafeMarshaler(bool threadSafe) {
+            this.threadSafe = threadSafe;
+        }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)] public void CleanUpManagedData(object ManagedObj) {
         }

@@ -8,6 +8,11 @@ namespace Awesomium.ComponentModel
 {
 	internal class EnumDescriptionConverter : EnumConverter
 	{
+		public EnumDescriptionConverter(Type type)
+			: base(type)
+		{
+		}
+
 		public override bool CanConvertTo(ITypeDescriptorContext context,
 		   Type destinationType)
 		{

@@ -186,6 +186,15 @@ namespace Awesomium.Core
         }
 
         /// <summary>
+        /// Contructs a syhchronization context bound to the given main thread (used for copies).
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private AwesomiumSynchronizationContext(Thread mainThread)
+        {
+            this.MainThread = mainThread;
+        }
+
+        /// <summary>
         /// Get the main thread.
         /// </summary>
         private Thread MainThread

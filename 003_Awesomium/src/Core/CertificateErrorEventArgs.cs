@@ -27,6 +27,16 @@ namespace Awesomium.Core {
         private EventHandling _handled;
 
         /// <summary>
+        /// Internal constructor.
+        /// </summary>
+        internal CertificateErrorEventArgs(bool isOverridable, Uri url, CertError error)
+            : base(WebViewEventType.CertificateError) {
+            this._isOverridable = isOverridable;
+            this._url = url;
+            this._error = error;
+        }
+
+        /// <summary>
         /// Holds the certificate URL.
         /// </summary>
         public Uri Url {
@@ -72,4 +82,9 @@ namespace Awesomium.Core {
             set { _handled = value; }
         }
     }
+
+    /// <summary>
+    /// Represents the method that handles the CertificateError event of a view.
+    /// </summary>
+    public delegate void CertificateErrorEventHandler(object sender, CertificateErrorEventArgs e);
 }

@@ -6,10 +6,17 @@ namespace Awesomium.Core
     /// <summary>
     /// Reports a document readiness change together with the script environment of that page.
     /// </summary>
-    public class DocumentReadyEventArgs : UrlEventArgs, IJavascriptEventArgs
+    public class DocumentReadyEventArgs : UrlEventArgs, IJavascriptEventArgs, IWebViewEventArgs
     {
         private Global environment;
         private DocumentReadyState readyState;
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        internal DocumentReadyEventArgs(Uri url, DocumentReadyState readyState)
+            : base(url)
+        {
+            this.readyState = readyState;
+        }
 
         public Global Environment
         {

@@ -11,6 +11,14 @@ namespace Awesomium.Core
     public class DownloadCollection : ReadOnlyObservableCollection<DownloadItem>
     {
         /// <summary>
+        /// Creates an empty collection; the core adds the downloads.
+        /// </summary>
+        internal DownloadCollection()
+            : base(new ObservableCollection<DownloadItem>())
+        {
+        }
+
+        /// <summary>
         /// Adds the download item.
         /// </summary>
         /// <param name="info">The info.</param>

@@ -17,6 +17,31 @@ namespace Awesomium.Core
         private bool disposed_;
 
         /// <summary>
+        /// Takes the globals of a page from its host object. Each one is held through its own
+        /// wrapper, so disposing this instance leaves the host object's cached globals alone.
+        /// Globals the page does not have are left null.
+        /// </summary>
+        internal Global(JIFDelegate jsDelegate)
+        {
+            if (ReferenceEquals(jsDelegate, null))
+                throw new ArgumentNullException("jsDelegate");
+
+            window_ = Clone(jsDelegate.Window);
+            document_ = Clone(jsDelegate.Document);
+            ObjectFunction_ = Clone(jsDelegate.Object);
+            ArrayPrototype_ = Clone(jsDelegate.ArrayPrototype);
+            FunctionPrototype_ = Clone(jsDelegate.FunctionPrototype);
+            console_ = Clone(jsDelegate.Console);
+            JSON_ = Clone(jsDelegate.JSON);
+        }
+
+        private static JSObject Clone(JSObject value)
+        {
+            // Only usable objects are cloned; null, undefined and disposed ones give null.
+            return value ? value.OnClone() : null;
+        }
+
+        /// <summary>
         /// Implemented explicitly, so callers must cast to IDisposable (or use a using block) to
         /// release the handles.
         /// </summary>

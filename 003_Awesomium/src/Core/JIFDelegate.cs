@@ -27,6 +27,20 @@ namespace Awesomium.Core
 
 		#endregion
 
+		#region Constructors
+
+		/// <summary>
+		/// Wraps the host object a page hands over on load. The new instance holds its own
+		/// reference to the page object.
+		/// </summary>
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		internal JIFDelegate( JSObject obj )
+			: base( obj )
+		{
+		}
+
+		#endregion
+
 		#region Properties
 
 		#region Hidden

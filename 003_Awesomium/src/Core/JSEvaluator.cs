@@ -7,6 +7,30 @@ using System.Reflection;
 namespace Awesomium.Core
 {
     /// <summary>
+    /// The operations of the Javascript evaluator compiled at run time by <see cref="JSEvaluator" />
+    /// (public, so the compiled JScript class can implement it).
+    /// </summary>
+    public interface IEval
+    {
+        object Evaluate(string expression);
+        object Plus(object v1, object v2);
+        object Minus(object v1, object v2);
+        object Produce(object v1, object v2);
+        object Divide(object v1, object v2);
+        object BitOr(object v1, object v2);
+        object BitAnd(object v1, object v2);
+        object BitExclude(object v1, object v2);
+        object Remainder(object v1, object v2);
+        object Greater(object v1, object v2);
+        object GreaterOrEqual(object v1, object v2);
+        object Less(object v1, object v2);
+        object LessOrEqual(object v1, object v2);
+        object GetUndefined();
+        object GetJSObject();
+        object GetJSArray();
+    }
+
+    /// <summary>
     /// Routes JavaScript evaluation and operators through JScript, so results follow JavaScript
     /// rules; for example, Plus("1", 2) gives "12", not 3.
     /// </summary>
@@ -138,15 +162,15 @@ package JScript
     }
 }");
 
+            if (result == null)
+                return;
+
             // Only errors are logged; warnings are skipped.
             foreach (CompilerError e in result.Errors)
             {
                 if (!e.IsWarning)
                     WebCore.Log(e.ErrorNumber + ": " + e.ErrorText, LogSeverity.Error, e.FileName, e.Line);
             }
-
-            if (result == null)
-                return;
 
             var asm = result.CompiledAssembly;
             var evalType = asm.GetType("JScript.Evaluator");
@@ -159,14 +183,8 @@ package JScript
             GenericArray = evaluator.GetJSArray();
         }
 
-        private static void cInvoke_arrowtypes_slots()
-        {
-        }
-
         public static object Evaluate(string expression)
         {
-            cInvoke_arrowtypes_slots();
-
             // The engine is tried first. Any exception from it falls through to the compiled
             // evaluator, so a failing expression is evaluated a second time.
             if (hasEngine)
@@ -188,62 +206,50 @@ package JScript
         /// </summary>
         public static object Plus(object v1, object v2)
         {
-            cInvoke_arrowtypes_slots();
             return evaluator.Plus(v1, v2);
         }
         public static object Minus(object v1, object v2)
         {
-            cInvoke_arrowtypes_slots();
             return evaluator.Minus(v1, v2);
         }
         public static object Produce(object v1, object v2)
         {
-            cInvoke_arrowtypes_slots();
             return evaluator.Produce(v1, v2);
         }
         public static object Divide(object v1, object v2)
         {
-            cInvoke_arrowtypes_slots();
             return evaluator.Divide(v1, v2);
         }
         public static object BitOr(object v1, object v2)
         {
-            cInvoke_arrowtypes_slots();
             return evaluator.BitOr(v1, v2);
         }
         public static object BitAnd(object v1, object v2)
         {
-            cInvoke_arrowtypes_slots();
             return evaluator.BitAnd(v1, v2);
         }
         public static object BitExclude(object v1, object v2)
         {
-            cInvoke_arrowtypes_slots();
             return evaluator.BitExclude(v1, v2);
         }
         public static object Remainder(object v1, object v2)
         {
-            cInvoke_arrowtypes_slots();
             return evaluator.Remainder(v1, v2);
         }
         public static object Greater(object v1, object v2)
         {
-            cInvoke_arrowtypes_slots();
             return evaluator.Greater(v1, v2);
         }
         public static object GreaterOrEqual(object v1, object v2)
         {
-            cInvoke_arrowtypes_slots();
             return evaluator.GreaterOrEqual(v1, v2);
         }
         public static object Less(object v1, object v2)
         {
-            cInvoke_arrowtypes_slots();
             return evaluator.Less(v1, v2);
         }
         public static object LessOrEqual(object v1, object v2)
         {
-            cInvoke_arrowtypes_slots();
             return evaluator.LessOrEqual(v1, v2);
         }
 

@@ -194,7 +194,7 @@ namespace Awesomium.Core
             JSValue[] args = Utilities.ReleaseListAndReturnArray<JSValue>(list, ref JSObject.arrayJSValueList);
 
             // Returns null rather than undefined if the script result is not a function.
-            return Invoke(FUNC_BIND, args) as JSFunction;
+            return ((JSObject)Invoke(FUNC_BIND, args)) as JSFunction;
         }
 
         internal bool IsValid

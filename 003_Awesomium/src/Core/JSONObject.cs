@@ -15,6 +15,35 @@ namespace Awesomium.Core
         /// </summary>
         internal const string OSM_JSON = "osmJSON";
 
+        /// <summary>
+        /// The names of the properties written through this object, in the order they were first
+        /// written.
+        /// </summary>
+        private readonly System.Collections.Generic.List<string> orderedKeys = new System.Collections.Generic.List<string>();
+
+        /// <summary>
+        /// Gets the names of the properties of this object in the order they were first written.
+        /// The array is a copy, so properties may be written while it is enumerated.
+        /// </summary>
+        internal string[] OrderedKeys
+        {
+            get { return orderedKeys.ToArray(); }
+        }
+
+        /// <summary>
+        /// Gets the number of properties of this object.
+        /// </summary>
+        internal int Count
+        {
+            get { return orderedKeys.Count; }
+        }
+
+        private void AddKey(string name)
+        {
+            if (!orderedKeys.Contains(name))
+                orderedKeys.Add(name);
+        }
+
         public override void RemoveProperty(string name)
         {
             // Removal of the reserved property is dropped without an error.
@@ -22,6 +51,7 @@ namespace Awesomium.Core
                 return;
 
             base.RemoveProperty(name);
+            orderedKeys.Remove(name);
         }
 
         internal void Add(string key, object value)
@@ -32,6 +62,7 @@ namespace Awesomium.Core
             // directly, the reserved-name guard is skipped, so a caller can write the reserved key
             // through this method.
             base[key, false, null] = jsValue;
+            AddKey(key);
         }
 
         [System.Runtime.CompilerServices.IndexerName("Property")]
@@ -49,6 +80,7 @@ namespace Awesomium.Core
                     return;
 
                 base[propertyName, setAsynchronously, descriptor] = value;
+                AddKey(propertyName);
             }
         }
 

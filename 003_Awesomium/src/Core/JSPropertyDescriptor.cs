@@ -29,6 +29,16 @@ namespace Awesomium.Core
 			ECMAScriptDefault = new JSPropertyDescriptor(true, true);
 		}
 		
+		/// <summary>
+		/// Creates a local descriptor object with the given attributes.
+		/// </summary>
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public JSPropertyDescriptor(bool configurable, bool enumerable)
+		{
+			Configurable = configurable;
+			Enumerable = enumerable;
+		}
+
 		private bool disposed;
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		protected override void Dispose(bool disposing)

@@ -6,13 +6,24 @@ namespace Awesomium.Core
     /// <summary>
     /// Message sent from page script to the host, with arguments and an optional reply value.
     /// </summary>
-    public class JavascriptMessageEventArgs : UrlEventArgs, IJavascriptEventArgs
+    public class JavascriptMessageEventArgs : UrlEventArgs, IJavascriptEventArgs, IWebViewEventArgs
     {
         private Global environment;
         private string message;
         private bool isSynchronous;
         private JSValue[] arguments;
         private JSValue result;
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        internal JavascriptMessageEventArgs(Uri url, string message, JSValue[] arguments, bool isSynchronous)
+            : base(url)
+        {
+            this.message = message;
+            // A message without data gets an empty list, so handlers can always read Length.
+            this.arguments = arguments ?? JSValue.EmptyArgs;
+            this.isSynchronous = isSynchronous;
+            this.result = JSValue.Undefined;
+        }
 
         public Global Environment
         {

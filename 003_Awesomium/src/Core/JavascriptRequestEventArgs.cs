@@ -5,11 +5,19 @@ namespace Awesomium.Core
     /// <summary>
     /// Request from page script that a handler may take over; the token identifies the request.
     /// </summary>
-    public class JavascriptRequestEventArgs : UrlEventArgs
+    public class JavascriptRequestEventArgs : UrlEventArgs, IWebViewEventArgs
     {
         private JSValue requestToken;
         private JavascriptRequest request;
         private bool handled;
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        internal JavascriptRequestEventArgs(System.Uri url, JavascriptRequest request, JSValue requestToken)
+            : base(url)
+        {
+            this.request = request;
+            this.requestToken = requestToken;
+        }
 
         public JSValue RequestToken
         {

@@ -14,6 +14,51 @@ namespace Awesomium.Core
         internal bool CMemOwn;
 
         bool isDisposed;
+        readonly bool isThreadSafe;
+
+        /// <summary>
+        /// Creates a wrapper that has no native object yet; the subclass sets CPtr once the native
+        /// object exists.
+        /// </summary>
+        protected NativeViewModel()
+        {
+            CPtr = NativeHandle.Empty;
+        }
+
+        /// <summary>
+        /// Wraps an existing native object; cMemoryOwn tells whether Dispose must delete it.
+        /// </summary>
+        internal NativeViewModel(IntPtr cPtr, bool cMemoryOwn)
+            : this(cPtr, cMemoryOwn, false)
+        {
+        }
+
+        /// <summary>
+        /// Wraps an existing native object. A thread-safe wrapper may be used from any thread;
+        /// the others only from the core's thread.
+        /// </summary>
+        internal NativeViewModel(IntPtr cPtr, bool cMemoryOwn, bool isThreadSafe)
+        {
+            CPtr = new NativeHandle(cPtr, this);
+            CMemOwn = cMemoryOwn;
+            this.isThreadSafe = isThreadSafe;
+        }
+
+        /// <summary>
+        /// The finalizer pass frees nothing through the live pointer (see OnDelete overrides).
+        /// </summary>
+        ~NativeViewModel()
+        {
+            Dispose(false);
+        }
+
+        /// <summary>
+        /// Gets if this wrapper may be used from any thread.
+        /// </summary>
+        internal bool IsThreadSafe
+        {
+            get { return isThreadSafe; }
+        }
         EventHandler disposed;
         public event EventHandler Disposed
         {

@@ -28,4 +28,9 @@ namespace Awesomium.Core {
             get { return _url; }
         }
     }
+
+    /// <summary>
+    /// Represents the method that handles the BeginNavigation event of a navigation interceptor.
+    /// </summary>
+    public delegate void BeginNavigationEventHandler(object sender, NavigationEventArgs e);
 }

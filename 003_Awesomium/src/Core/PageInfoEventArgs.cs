@@ -10,6 +10,13 @@ namespace Awesomium.Core
         private WebPageInfo info;
         private bool handled;
 
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        internal PageInfoEventArgs(WebPageInfo info)
+            : base(WebViewEventType.ShowPageInfo)
+        {
+            this.info = info;
+        }
+
         public WebPageInfo Info
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
@@ -36,4 +43,9 @@ namespace Awesomium.Core
             }
         }
     }
+
+    /// <summary>
+    /// Represents the method that handles the ShowPageInfo event of a view.
+    /// </summary>
+    public delegate void PageInfoEventHandler(object sender, PageInfoEventArgs e);
 }

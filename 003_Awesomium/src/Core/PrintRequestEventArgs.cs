@@ -18,4 +18,9 @@ namespace Awesomium.Core {
             }
         }
     }
+
+    /// <summary>
+    /// Represents the method that handles the PrintRequest event of a view.
+    /// </summary>
+    public delegate void PrintRequestEventHandler(object sender, PrintRequestEventArgs e);
 }

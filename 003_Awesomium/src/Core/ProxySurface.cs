@@ -12,6 +12,21 @@ namespace Awesomium.Core
         private ISurface childSurface;
         private BitmapSurface bitmapSurface;
 
+        /// <summary>
+        /// Creates the surface handed to the engine for a view before its real surface is known.
+        /// Until <see cref="AttachSurface"/>, paints go to a bitmap of the view's size.
+        /// </summary>
+        /// <param name="viewInstance">The native view the surface is created for.</param>
+        /// <param name="width">The width of the view, in pixels.</param>
+        /// <param name="height">The height of the view, in pixels.</param>
+        internal ProxySurface(IntPtr viewInstance, int width, int height)
+            : base(width, height)
+        {
+            this.viewInstance = viewInstance;
+            bitmapSurface = new BitmapSurface(width, height);
+            childSurface = bitmapSurface;
+        }
+
         protected override void OnDispose()
         {
             base.OnDispose();

@@ -13,6 +13,15 @@ namespace Awesomium.Core
         private int oldWidth;
         private int oldHeight;
 
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        internal SurfaceResizedEventArgs(int newWidth, int newHeight, int oldWidth, int oldHeight)
+        {
+            this.newWidth = newWidth;
+            this.newHeight = newHeight;
+            this.oldWidth = oldWidth;
+            this.oldHeight = oldHeight;
+        }
+
         /// <summary>
         /// The width delta is NewWidth minus OldWidth, e.g. 800 to 1024 gives 224. No sign or range
         /// is enforced here, so values are taken as given.

@@ -88,6 +88,17 @@ namespace Awesomium.Core
     internal class Wildcard : Regex
     {
         /// <summary>
+        /// Compiles a wildcard pattern ('*' any run of characters, '?' one character) into a
+        /// whole-string matcher.
+        /// </summary>
+        /// <param name="pattern">The wildcard pattern.</param>
+        /// <param name="options">The regular expression options.</param>
+        public Wildcard(string pattern, RegexOptions options)
+            : base(WildcardToRegex(pattern), options)
+        {
+        }
+
+        /// <summary>
         /// 把一个匹配模式转换成为一个合法的正则表达式。
         /// </summary>
         /// <param name="pattern">匹配模式</param>

@@ -7,7 +7,7 @@ using System.Runtime.InteropServices;
 using System.Text;
 using System.Text.RegularExpressions;
 using Awesomium.Core.Data;
-using Awesomium.Web;
+using System.Web;
 namespace Awesomium.Core
 {
     /// <summary>

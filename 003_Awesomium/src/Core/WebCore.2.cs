@@ -218,13 +218,6 @@ namespace Awesomium.Core
             /// </summary>
             public Int32 delaySteps;
 
-            [MethodImpl(MethodImplOptions.NoInlining)]
-            public DelayedWorkState()
-            {
-                global::NlBHJQixS2jJGxhwWs.XhUSpFCroAJEvR2VY3.fqeWNMtzIP0LT();
-                R6eh1CpgYsyuFkO6YFP(this);
-            }
-
             /// <summary>
             /// Run reads both fields when it is called, so assign them before Run executes.
             /// </summary>

@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.IO;
 using System.IO.Pipes;
 using System.Reflection;
@@ -823,6 +824,1755 @@ namespace Awesomium.Core
         }
 
         #endregion Methods
+
+        #region Fields
+
+        private static readonly object syncRoot = new object();
+        private static readonly WebViewCollection views = new WebViewCollection();
+        private static readonly WebSessionCollection sessions = new WebSessionCollection();
+        private static readonly DownloadCollection downloads = new DownloadCollection();
+        private static readonly Queue<WebCoreAsyncResult> workQueue = new Queue<WebCoreAsyncResult>();
+        // Managed view or control per native view handle.
+        private static readonly Dictionary<IntPtr, IWebView> viewsByHandle = new Dictionary<IntPtr, IWebView>();
+        // Views opened by a page (window.open, popups) whose managed wrapper is not registered yet.
+        private static readonly Dictionary<IntPtr, ChildWebView> childViewsByHandle = new Dictionary<IntPtr, ChildWebView>();
+        // Native views the core created for a page that no managed wrapper took over yet.
+        private static readonly List<IntPtr> unwrappedViews = new List<IntPtr>();
+        // Surfaces created before the managed wrapper of their view was registered.
+        private static readonly Dictionary<IntPtr, ProxySurface> pendingSurfaces = new Dictionary<IntPtr, ProxySurface>();
+        // Global JavaScript event listeners: native view of the page -> event name -> callbacks.
+        private static readonly Dictionary<IntPtr, Dictionary<string, List<JSObject>>> globalEventListeners = new Dictionary<IntPtr, Dictionary<string, List<JSObject>>>();
+        private static readonly Dictionary<int, UploadElement[]> pendingNewViewPostRequests = new Dictionary<int, UploadElement[]>();
+
+        private static WebConfig configuration;
+        private static WebConfigImpl configurationImpl;
+        private static IntPtr instance;
+        private static bool isInitialized;
+        private static bool isRunning;
+        private static bool isShuttingDown;
+        private static bool isShutdownPending;
+        private static bool isTechnologyUpdateEnabled;
+        private static int coreThreadId;
+        private static DateTime startTime;
+        private static Uri homeURL;
+        private static WebCoreUpdateState updateState;
+        private static SynchronizationContext synchronizationContext;
+        private static CoreStartEventHandler runHandler;
+        private static SurfaceFactory surfaceFactory;
+        private static Awesomium.Core.ResourceInterceptor resourceInterceptor;
+        private static WebSession defaultSession;
+        private static DebugLogListener debugLogListener;
+
+        #endregion
+
+        #region Events
+
+        /// <summary>
+        /// Occurs before the core starts. Setting Cancel keeps it from starting.
+        /// </summary>
+        public static event EventHandler<CoreStartingEventArgs> Starting;
+
+        /// <summary>
+        /// Occurs when the core has started, on the core's thread.
+        /// </summary>
+        public static event CoreStartEventHandler Started;
+
+        /// <summary>
+        /// Occurs when the core is about to shut down. Setting Cancel keeps it running.
+        /// </summary>
+        public static event EventHandler<CoreShutdownEventArgs> ShuttingDown;
+
+        /// <summary>
+        /// Occurs when the core crashed; it shuts down afterwards.
+        /// </summary>
+        public static event EventHandler<CoreShutdownEventArgs> Crashed;
+
+        /// <summary>
+        /// Occurs when a handler of a core or view event threw an exception. Without a handler the
+        /// exception is logged.
+        /// </summary>
+        public static event ThreadExceptionEventHandler Error;
+
+        /// <summary>
+        /// Occurs when a view has been created and registered with the core.
+        /// </summary>
+        public static event EventHandler<CreatedViewEventArgs> ViewCreated;
+
+        /// <summary>
+        /// Occurs when the core needs a surface for a view. A handler may assign
+        /// <see cref="CreateSurfaceEventArgs.Surface"/>.
+        /// </summary>
+        public static event EventHandler<CreateSurfaceEventArgs> CreatingSurface;
+
+        /// <summary>
+        /// Occurs when a view requests a download. A handler may cancel it or choose the file.
+        /// </summary>
+        public static event EventHandler<DownloadEventArgs> Download;
+
+        /// <summary>
+        /// Occurs when a download was added to <see cref="Downloads"/>.
+        /// </summary>
+        public static event EventHandler<DownloadBeginEventArgs> DownloadBegin;
+
+        /// <summary>
+        /// Raised when the core shuts down, so that the update timer of a UI technology stops.
+        /// </summary>
+        internal static event CancelEventHandler StopTimer;
+
+        #endregion
+
+        #region Properties
+
+        /// <summary>
+        /// Gets if <see cref="Initialize(WebConfig)"/> was called and the core has not shut down.
+        /// </summary>
+        public static bool IsInitialized
+        {
+            get { return isInitialized; }
+        }
+
+        /// <summary>
+        /// Gets if the native core runs and is not shutting down.
+        /// </summary>
+        public static bool IsLive
+        {
+            get { return isRunning && !isShuttingDown && !Utilities.IsZero(instance); }
+        }
+
+        /// <summary>
+        /// Gets if the core is shutting down.
+        /// </summary>
+        public static bool IsShuttingDown
+        {
+            get { return isShuttingDown; }
+        }
+
+        /// <summary>
+        /// Gets the configuration the core was initialized with.
+        /// </summary>
+        public static WebConfig Configuration
+        {
+            get { return configuration ?? WebConfig.Default; }
+        }
+
+        /// <summary>
+        /// Gets the object that serializes the calls into the native core.
+        /// </summary>
+        public static object SyncRoot
+        {
+            get { return syncRoot; }
+        }
+
+        /// <summary>
+        /// Gets the native core.
+        /// </summary>
+        internal static IntPtr Instance
+        {
+            get { return instance; }
+        }
+
+        /// <summary>
+        /// Gets the live views.
+        /// </summary>
+        public static WebViewCollection Views
+        {
+            get { return views; }
+        }
+
+        /// <summary>
+        /// Gets the sessions created by the core.
+        /// </summary>
+        public static WebSessionCollection Sessions
+        {
+            get { return sessions; }
+        }
+
+        /// <summary>
+        /// Gets the downloads of all views.
+        /// </summary>
+        public static DownloadCollection Downloads
+        {
+            get { return downloads; }
+        }
+
+        /// <summary>
+        /// Gets where the core stands in its update cycle.
+        /// </summary>
+        public static WebCoreUpdateState UpdateState
+        {
+            get { return updateState; }
+        }
+
+        /// <summary>
+        /// Gets the time the core started.
+        /// </summary>
+        public static DateTime StartTime
+        {
+            get { return startTime; }
+        }
+
+        /// <summary>
+        /// Gets the synchronization context of the core's thread, or null before the core started.
+        /// </summary>
+        public static SynchronizationContext SynchronizationContext
+        {
+            get { return synchronizationContext; }
+        }
+
+        /// <summary>
+        /// Gets or sets the address views go to when asked to go home.
+        /// </summary>
+        public static Uri HomeURL
+        {
+            get { return homeURL ?? Utilities.BlankUri; }
+            set { homeURL = (value == null) ? null : (Uri)ToWebUrl(value); }
+        }
+
+        /// <summary>
+        /// Gets or sets the object that sees every resource request and navigation of the views.
+        /// </summary>
+        public static IResourceInterceptor ResourceInterceptor
+        {
+            get
+            {
+                VerifyLive();
+                return (IResourceInterceptor)GetInterceptorClient(resourceInterceptor);
+            }
+            set
+            {
+                VerifyLive();
+                SetInterceptorClient(resourceInterceptor, value);
+            }
+        }
+
+        /// <summary>
+        /// Gets or sets if the update timer of a UI technology drives the core's updates.
+        /// </summary>
+        internal static bool IsTechnologyUpdateEnabled
+        {
+            get { return isTechnologyUpdateEnabled; }
+            set { isTechnologyUpdateEnabled = value; }
+        }
+
+        /// <summary>
+        /// Gets the upload data of POST navigations that open a new view, by the id of that view.
+        /// Lock <see cref="WebViewCollection.SyncRoot"/> of <see cref="Views"/> around its use.
+        /// </summary>
+        internal static Dictionary<int, UploadElement[]> PendingNewViewPostRequests
+        {
+            get { return pendingNewViewPostRequests; }
+        }
+
+        #endregion
+
+        #region Initialization
+
+        /// <summary>
+        /// Initializes the core with the specified configuration and starts it.
+        /// </summary>
+        /// <param name="config">The configuration; null for the defaults.</param>
+        public static void Initialize(WebConfig config)
+        {
+            Initialize(config, true);
+        }
+
+        /// <summary>
+        /// Initializes the core with the specified configuration.
+        /// </summary>
+        /// <param name="config">The configuration; null for the defaults.</param>
+        /// <param name="start">True to start the native core now; otherwise it starts with the
+        /// first session or view that is created.</param>
+        /// <exception cref="InvalidOperationException">The core is already initialized.</exception>
+        public static void Initialize(WebConfig config, bool start)
+        {
+            lock (syncRoot)
+            {
+                InvokeCoreRoutine1();
+                configuration = (config ?? WebConfig.Default).Clone();
+                isInitialized = true;
+            }
+
+            if (!start)
+                return;
+
+            try
+            {
+                Start();
+            }
+            catch
+            {
+                // A core that failed to start may be initialized again.
+                isInitialized = false;
+                configuration = null;
+                throw;
+            }
+        }
+
+        /// <summary>
+        /// Initializes the core if needed, starts it on the calling thread, runs
+        /// <paramref name="onStart"/> there, and then keeps updating the core on that thread until
+        /// it shuts down.
+        /// </summary>
+        /// <param name="onStart">Called once the core runs; may be null.</param>
+        public static void Run(CoreStartEventHandler onStart)
+        {
+            if (!isInitialized)
+                Initialize(null, false);
+
+            runHandler = onStart;
+
+            try
+            {
+                Start();
+
+                if (!isRunning)
+                    return;
+
+                CallStartHandler(new CoreStartEventArgs(Configuration));
+
+                while (IsLive)
+                {
+                    Update();
+                    Sleep(Math.Max(1, Configuration.AutoUpdatePeriod));
+                }
+            }
+            finally
+            {
+                runHandler = null;
+                UninstallSynchronizationContext();
+            }
+        }
+
+        /// <summary>
+        /// Starts the native core on the calling thread, which becomes the core's thread.
+        /// </summary>
+        private static void Start()
+        {
+            lock (syncRoot)
+            {
+                if (isRunning)
+                    return;
+
+                CoreStartingEventArgs starting = new CoreStartingEventArgs(Configuration);
+                CallStartingHandler(starting);
+
+                if (starting.Cancel)
+                    return;
+
+                CorePool.Reset();
+
+                using (configurationImpl = new WebConfigImpl(Configuration))
+                {
+                    InvokeCoreRoutine2();
+                    instance = NativeMethods.WebCore_Initialize(ToHandleRef(GetViewModelHandle(configurationImpl)));
+                }
+                configurationImpl = null;
+
+                if (IsExceptionPending())
+                    throw (Exception)RetrievePendingException();
+
+                if (IsZeroPointer(instance))
+                    instance = NativeMethods.WebCore_instance();
+
+                coreThreadId = GetManagedThreadId(GetCurrentThread());
+                startTime = GetNow();
+                isShuttingDown = false;
+                isRunning = true;
+
+                try
+                {
+                    InvokeCoreRoutine3();
+                    InvokeCoreRoutine4();
+                }
+                catch
+                {
+                    // A core that cannot be set up completely is stopped again.
+                    ShutdownCore();
+                    throw;
+                }
+            }
+
+            CallStartedHandler(new CoreStartEventArgs(Configuration));
+        }
+
+        /// <summary>
+        /// Makes sure the core runs, initializing it with the defaults and starting it when needed.
+        /// </summary>
+        internal static void VerifyStart()
+        {
+            if (isShuttingDown)
+                throw new InvalidOperationException((string)GetCoreNotInitializedMessage());
+
+            if (!isInitialized)
+                Initialize(null, true);
+            else if (!isRunning)
+                Start();
+
+            if (!isRunning)
+                throw new InvalidOperationException((string)GetCoreNotInitializedMessage());
+        }
+
+        /// <summary>
+        /// Throws when the core is initialized already.
+        /// </summary>
+        private static void nR0QZuATmr()
+        {
+            if (isInitialized)
+                throw new InvalidOperationException((string)GetCoreReInitializeMessage());
+        }
+
+        /// <summary>
+        /// Raises <see cref="Starting"/>.
+        /// </summary>
+        private static void j5yRhVstYS(CoreStartingEventArgs e)
+        {
+            EventHandler<CoreStartingEventArgs> handler = Starting;
+            if (handler != null)
+                handler(null, e);
+        }
+
+        /// <summary>
+        /// Completes the native configuration before the core starts: resolves the package path
+        /// and puts the window handler script ahead of the user script, so that every page gets
+        /// it.
+        /// </summary>
+        /// <exception cref="DirectoryNotFoundException">The configured package path does not exist.</exception>
+        private static void KG6RW1txO5()
+        {
+            string assemblyDirectory = (string)GetDirectoryName(GetAssemblyLocation(GetExecutingAssembly()));
+            string packagePath = Configuration.PackagePath;
+
+            if (IsNullOrEmpty(packagePath))
+            {
+                packagePath = FindNativeModuleDirectory() ?? assemblyDirectory;
+            }
+            else
+            {
+                if (!IsPathRooted(packagePath) && !IsNullOrEmpty(assemblyDirectory))
+                    packagePath = (string)CombinePath(assemblyDirectory, packagePath);
+
+                if (!Directory.Exists(packagePath))
+                    throw new DirectoryNotFoundException((string)FormatString("{0} {1}", new object[] { GetPackagePathNotFoundMessage(), packagePath }));
+            }
+
+            if (!IsNullOrEmpty(packagePath))
+                SetConfigPackagePath(configurationImpl, TrimEnd(packagePath, new char[] { Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar }));
+
+            string userScript = (string)GetConfigUserScript(configurationImpl);
+            string handlers = (string)GetJSWindowHandlers();
+
+            if (!IsNullOrEmpty(handlers))
+                SetConfigUserScript(configurationImpl, IsNullOrEmpty(userScript) ? handlers : Concat(handlers, "\n", userScript));
+        }
+
+        /// <summary>
+        /// Gets the folder of the loaded native library of the core, or null.
+        /// </summary>
+        private static string FindNativeModuleDirectory()
+        {
+            try
+            {
+                using (System.Diagnostics.Process process = System.Diagnostics.Process.GetCurrentProcess())
+                {
+                    object modules = GetProcessModules(process);
+                    object enumerator = GetCollectionEnumerator(modules);
+
+                    while (MoveNext(enumerator))
+                    {
+                        string fileName = (string)GetModuleFileName(((IEnumerator)enumerator).Current);
+                        string name = (string)ToLower(GetFileName(fileName) ?? String.Empty);
+
+                        // The Windows library, or a shared library of the core on other systems.
+                        if (StringEquals(name, "awesomium.dll") || (StringContains(name, "awesomium") && (StringContains(name, ".so") || StringContains(name, ".dylib"))))
+                            return (string)GetDirectoryName(fileName);
+                    }
+                }
+            }
+            catch (Exception)
+            {
+                // The module list cannot always be read (for example under a restricted host);
+                // the assembly's folder is used then.
+            }
+
+            return null;
+        }
+
+        /// <summary>
+        /// Installs the managed surface factory and resource interceptor in the native core,
+        /// converts the home address, and routes debug output to the core's log when logging is on.
+        /// </summary>
+        private static void nWxQcXCmSy()
+        {
+            surfaceFactory = new SurfaceFactory();
+            NativeMethods.WebCore_set_surface_factory(Utilities.ToHandleRef(instance), surfaceFactory.Handle);
+
+            resourceInterceptor = new Awesomium.Core.ResourceInterceptor();
+            NativeMethods.WebCore_set_resource_interceptor(Utilities.ToHandleRef(instance), HandleToPointer(GetViewModelHandle(resourceInterceptor)));
+            KeepAlive(resourceInterceptor);
+
+            if (homeURL != null)
+                homeURL = (Uri)ToWebUrl(homeURL);
+
+            if (debugLogListener == null && Configuration.LogLevel != LogLevel.None)
+            {
+                debugLogListener = new DebugLogListener();
+                ((System.Diagnostics.TraceListenerCollection)GetDebugListeners()).Add(debugLogListener);
+            }
+        }
+
+        /// <summary>
+        /// Installs the core's synchronization context on the core's thread (unless a UI
+        /// framework installed its own) and keeps the context of that thread.
+        /// </summary>
+        private static void hDpQXqs8AE()
+        {
+            CallVerifyThread();
+            AwesomiumSynchronizationContext.Install();
+
+            synchronizationContext = (SynchronizationContext)GetCurrentSynchronizationContext();
+
+            if (synchronizationContext == null)
+                throw new InvalidOperationException((string)GetSyncCtxInstallFailedMessage());
+        }
+
+        /// <summary>
+        /// Runs the handler given to <see cref="Run"/>.
+        /// </summary>
+        private static void v1uR0yTHpM(CoreStartEventArgs e)
+        {
+            CoreStartEventHandler handler = runHandler;
+            if (handler != null)
+                handler(null, e);
+        }
+
+        /// <summary>
+        /// Raises <see cref="Started"/>.
+        /// </summary>
+        private static void Ap0RKQvpux(CoreStartEventArgs e)
+        {
+            CoreStartEventHandler handler = Started;
+            if (handler != null)
+                handler(null, e);
+        }
+
+        #endregion
+
+        #region Update
+
+        /// <summary>
+        /// Updates the core: the native core delivers its pending events, then the queued work
+        /// runs. Call it from the core's thread, regularly.
+        /// </summary>
+        /// <exception cref="InvalidOperationException">The core does not run, or the caller is not
+        /// on the core's thread.</exception>
+        public static void Update()
+        {
+            VerifyLive();
+            VerifyThread();
+
+            // An update requested from inside an update (a handler calling Update) would re-enter
+            // the native core; it is dropped.
+            if (updateState != WebCoreUpdateState.NotUpdating)
+            {
+                updateState = WebCoreUpdateState.WaitingForUpdate;
+                return;
+            }
+
+            updateState = WebCoreUpdateState.Updating;
+
+            try
+            {
+                InvokeCoreRoutine6();
+                InvokeCoreRoutine5();
+                DestroyUnwrappedViewsDirect();
+            }
+            finally
+            {
+                updateState = WebCoreUpdateState.NotUpdating;
+            }
+
+            if (isShutdownPending && isInitialized && !isShuttingDown)
+                ShutdownCore();
+        }
+
+        /// <summary>
+        /// Runs one update on behalf of a view or control; exceptions go to <see cref="Error"/>
+        /// instead of the caller.
+        /// </summary>
+        internal static void UpdateThunk()
+        {
+            if (!IsLive || !CheckAccess())
+                return;
+
+            try
+            {
+                Update();
+            }
+            catch (Exception ex)
+            {
+                InvokeError(ex);
+            }
+        }
+
+        /// <summary>
+        /// Called on every tick of a UI technology's update timer.
+        /// </summary>
+        internal static void UpdateTimer()
+        {
+            if (!isTechnologyUpdateEnabled)
+                return;
+
+            if (isInitialized && !isRunning && !isShuttingDown)
+                Start();
+
+            CallUpdateThunk();
+        }
+
+        /// <summary>
+        /// Lets the native core deliver its pending events.
+        /// </summary>
+        private static void evyQ7GCnoe()
+        {
+            try
+            {
+                lock (syncRoot)
+                {
+                    NativeMethods.WebCore_Update(Utilities.ToHandleRef(instance));
+                }
+            }
+            catch (Exception ex)
+            {
+                // The callbacks keep their exceptions to themselves, so an exception out of the
+                // native update is a failure of the native core itself.
+                InvokeCrashed(ex);
+                return;
+            }
+
+            // An exception parked by a callback that could not report it at once.
+            if (IsExceptionPending() && !CorePool.IsCrashed)
+                InvokeError(RetrievePendingException());
+        }
+
+        /// <summary>
+        /// Runs the queued work. An item with delay steps left waits for the next update.
+        /// </summary>
+        private static void eFwQHro2YI()
+        {
+            WebCoreAsyncResult[] items;
+
+            lock (workQueue)
+            {
+                if (GetQueueCount(workQueue) == 0)
+                    return;
+
+                items = workQueue.ToArray();
+                ClearWorkQueue(workQueue);
+            }
+
+            foreach (WebCoreAsyncResult item in items)
+            {
+                int delay = GetDelaySteps(item);
+
+                if (delay > 0)
+                {
+                    SetDelaySteps(item, delay - 1);
+                    QueueWorkDirect(item);
+                    continue;
+                }
+
+                item.Invoke();
+
+                // Nobody waits on an item without a wait handle, so its exception would be lost.
+                if (IsResultDisposable(item))
+                {
+                    if (item.Exception != null)
+                        InvokeError(item.Exception);
+
+                    DisposeResult(item);
+                }
+            }
+        }
+
+        #endregion
+
+        #region Shutdown
+
+        /// <summary>
+        /// Shuts the core down: destroys the views, releases the sessions and stops the native
+        /// core. Handlers of <see cref="ShuttingDown"/> can cancel it.
+        /// </summary>
+        public static void Shutdown()
+        {
+            if (!isInitialized || isShuttingDown || isShutdownPending)
+                return;
+
+            CoreShutdownEventArgs e = new CoreShutdownEventArgs();
+            InvokeShutdown(e);
+
+            if (e.Cancel)
+                return;
+
+            // Called from a handler during an update: the native core must not be stopped from
+            // inside its own update, so the update shuts it down when it ends.
+            if (updateState != WebCoreUpdateState.NotUpdating)
+            {
+                isShutdownPending = true;
+                return;
+            }
+
+            ShutdownCore();
+        }
+
+        /// <summary>
+        /// Releases everything the core holds and stops the native core.
+        /// </summary>
+        private static void ShutdownCore()
+        {
+            // Nothing may write to the core's log from here on.
+            if (debugLogListener != null)
+            {
+                ((System.Diagnostics.TraceListenerCollection)GetDebugListeners()).Remove(debugLogListener);
+                debugLogListener = null;
+            }
+
+            isShuttingDown = true;
+
+            try
+            {
+                CancelEventHandler stopTimer = StopTimer;
+                if (stopTimer != null)
+                    stopTimer(null, new CancelEventArgs());
+
+                isTechnologyUpdateEnabled = false;
+
+                if (isRunning)
+                {
+                    foreach (IWebView view in views.ToArray())
+                    {
+                        if (view is IWebViewInternal)
+                            SetDestructionRequested(view, true);
+                        CallDestroyView(GetViewInstance(view));
+                    }
+
+                    DestroyUnwrappedViewsDirect();
+
+                    foreach (DownloadItem item in new List<DownloadItem>(downloads))
+                        ReleaseDownload(item);
+
+                    foreach (WebSession session in new List<WebSession>(sessions))
+                        ReleaseSession(session);
+                }
+
+                InvokeInternal();
+
+                if (isRunning)
+                {
+                    lock (syncRoot)
+                        NativeMethods.WebCore_Shutdown();
+                }
+            }
+            finally
+            {
+                if (surfaceFactory != null)
+                {
+                    surfaceFactory.Dispose();
+                    surfaceFactory = null;
+                }
+
+                if (resourceInterceptor != null)
+                {
+                    resourceInterceptor.Dispose();
+                    resourceInterceptor = null;
+                }
+
+                instance = IntPtr.Zero;
+                defaultSession = null;
+                synchronizationContext = null;
+                isRunning = false;
+                isInitialized = false;
+                isShuttingDown = false;
+                isShutdownPending = false;
+                updateState = WebCoreUpdateState.NotUpdating;
+            }
+        }
+
+        /// <summary>
+        /// Drops the managed state of the core: registrations, pending work (closed with an error
+        /// so that waiters wake up), listeners.
+        /// </summary>
+        private static void qvtQ4mA2u6()
+        {
+            WebCoreAsyncResult[] items;
+
+            lock (workQueue)
+            {
+                items = workQueue.ToArray();
+                ClearWorkQueue(workQueue);
+            }
+
+            foreach (WebCoreAsyncResult item in items)
+            {
+                CloseResult(item, new InvalidOperationException((string)GetCoreNotInitializedMessage()));
+
+                if (IsResultDisposable(item))
+                    DisposeResult(item);
+            }
+
+            lock (views.SyncRoot)
+            {
+                foreach (IntPtr handle in new List<IntPtr>(globalEventListeners.Keys))
+                    ClearGlobalEventListeners(handle);
+
+                ClearViewCollection(views);
+                ClearViewsByHandle(viewsByHandle);
+                ClearChildViewsByHandle(childViewsByHandle);
+                ClearPointerList(unwrappedViews);
+                ClearUploadElements(pendingNewViewPostRequests);
+                pendingSurfaces.Clear();
+            }
+
+            sessions.Clear();
+            downloads.Clear();
+            WebViewListener.Clear();
+        }
+
+        /// <summary>
+        /// Raises <see cref="ShuttingDown"/>.
+        /// </summary>
+        private static void NU1Rwsn79N(CoreShutdownEventArgs e)
+        {
+            EventHandler<CoreShutdownEventArgs> handler = ShuttingDown;
+            if (handler != null)
+                handler(null, e);
+        }
+
+        /// <summary>
+        /// Raises <see cref="Crashed"/> for a crash of the native core, then shuts the core down.
+        /// </summary>
+        private static void QnZQu1M0OD(Exception exception)
+        {
+            CoreShutdownEventArgs e = new CoreShutdownEventArgs(exception);
+
+            // Native calls of the views rethrow the crash from now on.
+            if (exception != null)
+                CorePool.SetCrashed(exception);
+
+            try
+            {
+                EventHandler<CoreShutdownEventArgs> handler = Crashed;
+                if (handler != null)
+                    handler(null, e);
+            }
+            finally
+            {
+                if (isInitialized && !isShuttingDown)
+                    ShutdownCore();
+            }
+        }
+
+        /// <summary>
+        /// Raises <see cref="Error"/>; without a handler the exception is logged.
+        /// </summary>
+        private static void ri6QB9qsii(Exception exception)
+        {
+            if (exception == null)
+                return;
+
+            ThreadExceptionEventHandler handler = Error;
+
+            if (handler != null)
+                handler(null, new ThreadExceptionEventArgs(exception));
+            else
+                AweDebug.LogException(exception);
+        }
+
+        #endregion
+
+        #region Verification
+
+        /// <summary>
+        /// Gets if the calling thread is the core's thread (always true before the core starts).
+        /// </summary>
+        public static bool CheckAccess()
+        {
+            return !isRunning || GetManagedThreadId(GetCurrentThread()) == coreThreadId;
+        }
+
+        /// <summary>
+        /// Throws when the core does not run.
+        /// </summary>
+        internal static void VerifyRunning()
+        {
+            if (!isRunning || isShuttingDown)
+                throw new InvalidOperationException((string)GetCoreNotInitializedMessage());
+        }
+
+        /// <summary>
+        /// Throws when the native core is not live.
+        /// </summary>
+        internal static void VerifyLive()
+        {
+            if (!IsLive)
+                throw new InvalidOperationException((string)GetCoreNotInitializedMessage());
+        }
+
+        /// <summary>
+        /// Throws when the core was not initialized (or shuts down), before a view uses it.
+        /// </summary>
+        internal static void VerifyValidInitialization()
+        {
+            if (!isInitialized || isShuttingDown)
+                throw new InvalidOperationException((string)GetCoreNotInitializedMessage());
+        }
+
+        /// <summary>
+        /// Throws when the caller is not on the core's thread.
+        /// </summary>
+        internal static void VerifyThread()
+        {
+            if (!CallCheckAccess())
+                throw new AweInvalidOperationException();
+        }
+
+        #endregion
+
+        #region Work Queue
+
+        /// <summary>
+        /// Queues work to run on the core's thread during the next update.
+        /// </summary>
+        public static void QueueWork(Action work)
+        {
+            QueueWork(work, 0);
+        }
+
+        /// <summary>
+        /// Queues work to run on the core's thread after the given number of updates.
+        /// </summary>
+        /// <param name="work">The work.</param>
+        /// <param name="delaySteps">The number of updates to let pass first.</param>
+        public static void QueueWork(Action work, int delaySteps)
+        {
+            if (work == null)
+                throw new ArgumentNullException("work");
+
+            QueueWork(new WebCoreAsyncResult(null, work), delaySteps);
+        }
+
+        /// <summary>
+        /// Queues work for a view; it is skipped when the view is no longer live by then.
+        /// </summary>
+        public static void QueueWork(IWebView view, Action work)
+        {
+            if (work == null)
+                throw new ArgumentNullException("work");
+
+            QueueWork(new WebCoreAsyncResult(view, work));
+        }
+
+        /// <summary>
+        /// Queues work taking an argument.
+        /// </summary>
+        public static void QueueWork<T>(Action<T> work, T argument)
+        {
+            QueueWork<T>(null, work, argument);
+        }
+
+        /// <summary>
+        /// Queues work taking an argument for a view; it is skipped when the view is no longer
+        /// live by then.
+        /// </summary>
+        public static void QueueWork<T>(IWebView view, Action<T> work, T argument)
+        {
+            if (work == null)
+                throw new ArgumentNullException("work");
+
+            QueueWork(new WebCoreAsyncResult<T>(view, work, argument));
+        }
+
+        /// <summary>
+        /// Queues a work item for the next update.
+        /// </summary>
+        internal static void QueueWork(WebCoreAsyncResult work)
+        {
+            QueueWork(work, 0);
+        }
+
+        /// <summary>
+        /// Queues a work item after the given number of updates.
+        /// </summary>
+        internal static void QueueWork(WebCoreAsyncResult work, int delaySteps)
+        {
+            CpdQxbWFKY(work, delaySteps);
+        }
+
+        /// <summary>
+        /// Sets the delay of a work item and queues it.
+        /// </summary>
+        private static void CpdQxbWFKY(WebCoreAsyncResult work, int delaySteps)
+        {
+            if (work == null)
+                throw new ArgumentNullException("work");
+
+            SetDelaySteps(work, Math.Max(0, delaySteps));
+            QueueWorkDirect(work);
+        }
+
+        /// <summary>
+        /// Queues a work item as it is.
+        /// </summary>
+        internal static void QueueWorkDirect(WebCoreAsyncResult work)
+        {
+            if (work == null)
+                throw new ArgumentNullException("work");
+
+            lock (workQueue)
+                workQueue.Enqueue(work);
+        }
+
+        #endregion
+
+        #region Logging
+
+        /// <summary>
+        /// Writes a message to the core's log, naming the calling method's source file and line.
+        /// </summary>
+        public static void Log(string message, LogSeverity severity)
+        {
+            string file = String.Empty;
+            int line = 0;
+            System.Diagnostics.StackTrace trace = new System.Diagnostics.StackTrace(1, true);
+
+            for (int i = 0; i < GetFrameCount(trace); i++)
+            {
+                object frame = GetStackFrame(trace, i);
+
+                if (frame == null)
+                    continue;
+
+                string frameFile = (string)GetFrameFileName(frame);
+
+                if (IsNullOrEmpty(frameFile))
+                    continue;
+
+                file = frameFile;
+                line = GetFrameLineNumber(frame);
+                break;
+            }
+
+            Log(message, severity, file, line);
+        }
+
+        /// <summary>
+        /// Writes a message to the core's log.
+        /// </summary>
+        /// <exception cref="InvalidOperationException">The core does not run, or its log is off
+        /// (<see cref="LogLevel.None"/>).</exception>
+        public static void Log(string message, LogSeverity severity, string file, int line)
+        {
+            VerifyLive();
+
+            if (Configuration.LogLevel == LogLevel.None)
+                throw new InvalidOperationException((string)GetNoLogMessage());
+
+            lock (syncRoot)
+                NativeMethods.WebCore_Log(Utilities.ToHandleRef(instance), message ?? String.Empty, (int)severity, file ?? String.Empty, line);
+        }
+
+        #endregion
+
+        #region Sessions
+
+        /// <summary>
+        /// Creates an in-memory session.
+        /// </summary>
+        public static WebSession CreateWebSession(WebPreferences prefs)
+        {
+            return CreateWebSession(String.Empty, prefs);
+        }
+
+        /// <summary>
+        /// Creates a session keeping its data in <paramref name="dataPath"/> (relative paths are
+        /// taken from the application's folder); null or empty for an in-memory session.
+        /// </summary>
+        /// <exception cref="ArgumentException">Another session uses the folder.</exception>
+        public static WebSession CreateWebSession(string dataPath, WebPreferences prefs)
+        {
+            VerifyStart();
+            VerifyThread();
+
+            if (!IsNullOrEmpty(dataPath))
+            {
+                if (!IsPathRooted(dataPath))
+                    dataPath = (string)CombinePath(AppDomain.CurrentDomain.BaseDirectory, dataPath);
+
+                if (sessions[dataPath] != null)
+                    throw new ArgumentException((string)GetDataPathUsedMessage(), "dataPath");
+            }
+
+            WebSession session;
+
+            lock (syncRoot)
+                session = WebSession.Create(Utilities.ToHandleRef(instance), dataPath, prefs);
+
+            if (session == null)
+                throw new InvalidOperationException((string)GetCoreNotInitializedMessage());
+
+            AddSession(GetSessions(), session);
+            return session;
+        }
+
+        /// <summary>
+        /// Gets the session of a view; the native session is wrapped on first use.
+        /// </summary>
+        internal static WebSession CoerceWebSession(IWebViewInternal view)
+        {
+            if (view == null || view.Instance.IsEmpty)
+                return null;
+
+            return (WebSession)CallCoerceWebSession(ToHandleRef(GetViewInstance(view)));
+        }
+
+        /// <summary>
+        /// Gets the session of a native view; the native session is wrapped on first use.
+        /// </summary>
+        internal static WebSession CoerceWebSession(HandleRef view)
+        {
+            if (!IsLive || IsZeroPointer(view.Handle))
+                return null;
+
+            IntPtr handle = NativeMethods.WebView_session(view);
+
+            if (IsZeroPointer(handle))
+                return null;
+
+            object collection = GetSessions();
+            WebSession session = (WebSession)GetSessionByHandle(collection, handle);
+
+            if (session == null)
+            {
+                // A session the core made for a view created without one.
+                session = new WebSession(handle, WebPreferences.Default);
+                AddSession(collection, session);
+            }
+
+            return session;
+        }
+
+        /// <summary>
+        /// Applies preferences to a session.
+        /// </summary>
+        private static void KYhQPon56b(WebSession session, WebPreferences preferences)
+        {
+            if (session == null)
+                throw new ArgumentNullException("session");
+
+            session.ApplyPreferences(preferences);
+        }
+
+        /// <summary>
+        /// Releases a session, whether or not views use it, and forgets it.
+        /// </summary>
+        private static void NKGQv4QUKt(object session)
+        {
+            WebSession webSession = (WebSession)session;
+
+            if (webSession == null)
+                return;
+
+            if (ReferenceEquals(webSession, defaultSession))
+                defaultSession = null;
+
+            sessions.Remove(webSession);
+            webSession.Release();
+        }
+
+        #endregion
+
+        #region Views
+
+        /// <summary>
+        /// Creates an offscreen view of the given size in a session of its own.
+        /// </summary>
+        public static WebView CreateWebView(int width, int height)
+        {
+            return CreateWebView(width, height, null, WebViewType.Offscreen);
+        }
+
+        /// <summary>
+        /// Creates an offscreen view of the given size in <paramref name="session"/> (null for the
+        /// default session).
+        /// </summary>
+        public static WebView CreateWebView(int width, int height, WebSession session)
+        {
+            return CreateWebView(width, height, session, WebViewType.Offscreen);
+        }
+
+        /// <summary>
+        /// Creates a view of the given size and type in <paramref name="session"/> (null for the
+        /// default session).
+        /// </summary>
+        public static WebView CreateWebView(int width, int height, WebSession session, WebViewType type)
+        {
+            VerifyStart();
+            VerifyThread();
+
+            if (width <= 0)
+                throw new ArgumentOutOfRangeException("width");
+            if (height <= 0)
+                throw new ArgumentOutOfRangeException("height");
+
+            if (session == null)
+            {
+                if (defaultSession == null || defaultSession.IsDisposed)
+                    defaultSession = CreateWebSession(WebPreferences.Default);
+
+                session = defaultSession;
+            }
+            else if (session.IsDisposed)
+            {
+                throw new ObjectDisposedException("session");
+            }
+
+            IntPtr view;
+
+            lock (syncRoot)
+                view = NativeMethods.WebCore_CreateWebView_0(Utilities.ToHandleRef(instance), width, height, HandleToPointer(GetViewModelHandle(session)), (int)type);
+
+            if (IsExceptionPending())
+                throw (Exception)RetrievePendingException();
+
+            if (IsZeroPointer(view))
+                throw new InvalidOperationException((string)GetCoreNotInitializedMessage());
+
+            return new WebView(view, session, type, width, height);
+        }
+
+        /// <summary>
+        /// Registers a web view with the core (called once its native part exists).
+        /// </summary>
+        internal static void AddView(WebView view)
+        {
+            RegisterView(view);
+        }
+
+        /// <summary>
+        /// Registers a control that wraps a native view, and routes the view's events to it.
+        /// </summary>
+        internal static void RegisterParentControl(IWebView control)
+        {
+            if (control == null || control.Instance.IsEmpty)
+                return;
+
+            WebViewListener.AddListener(control as IWebViewListener);
+            RegisterView(control);
+        }
+
+        /// <summary>
+        /// Adds a view or control to the registry, takes over a pending child view of the same
+        /// native view (parent, surface, a document that became ready before) and raises
+        /// <see cref="ViewCreated"/>.
+        /// </summary>
+        private static void RegisterView(IWebView view)
+        {
+            NativeHandle handle = GetViewInstance(view);
+
+            if (handle.IsEmpty)
+                return;
+
+            ChildWebView child = null;
+            ProxySurface proxy = null;
+
+            lock (GetViewCollectionSyncRoot(views))
+            {
+                AddToViewCollection(views, view);
+                viewsByHandle[handle.Handle] = view;
+                unwrappedViews.Remove(handle.Handle);
+
+                if (childViewsByHandle.TryGetValue(handle.Handle, out child))
+                    childViewsByHandle.Remove(handle.Handle);
+
+                if (pendingSurfaces.TryGetValue(handle.Handle, out proxy))
+                    pendingSurfaces.Remove(handle.Handle);
+            }
+
+            IWebView parent = (child != null) ? child.Parent : null;
+
+            if (parent != null && view is IWebViewInternal)
+                SetViewParent(view, parent);
+
+            if (proxy != null)
+            {
+                ISurface surface = RequestSurface(view, proxy.Width, proxy.Height);
+
+                if (surface != null)
+                    AttachProxySurface(proxy, view, surface);
+            }
+
+            // A child view may have loaded before its wrapper existed; the wrapper still hears
+            // that its document is ready.
+            if (child != null && IsLive && !IsViewDocumentReady(view) && !NativeMethods.WebView_IsLoading(ToHandleRef(handle)))
+            {
+                Uri url = NativeMethods.WebView_url(ToHandleRef(handle));
+
+                if (url != null && view is IWebViewListener)
+                    NotifyDocumentReady(view, new DocumentReadyEventArgs(url, DocumentReadyState.Loaded));
+            }
+
+            CallOnCreateView(new CreatedViewEventArgs(view, parent));
+        }
+
+        /// <summary>
+        /// Removes a web view from the core (called when it is destroyed).
+        /// </summary>
+        internal static void RemoveView(WebView view)
+        {
+            if (view == null)
+                return;
+
+            NativeHandle handle = GetViewInstance(view);
+
+            lock (GetViewCollectionSyncRoot(views))
+            {
+                views.Remove(view);
+
+                if (!handle.IsEmpty)
+                {
+                    IWebView registered;
+
+                    if (viewsByHandle.TryGetValue(handle.Handle, out registered) && ReferenceEquals(registered, view))
+                        viewsByHandle.Remove(handle.Handle);
+
+                    pendingSurfaces.Remove(handle.Handle);
+                }
+
+                pendingNewViewPostRequests.Remove(view.Identifier);
+            }
+
+            if (!handle.IsEmpty)
+                ClearGlobalEventListeners(handle.Handle);
+        }
+
+        /// <summary>
+        /// Records a native view the core created for a page (window.open, a popup), until its
+        /// managed wrapper registers.
+        /// </summary>
+        /// <param name="newViewInstance">The native view.</param>
+        /// <param name="parent">The view that opened it, or null.</param>
+        /// <param name="childView">The temporary wrapper of the native view.</param>
+        internal static void AddNewView(IntPtr newViewInstance, IWebView parent, ChildWebView childView)
+        {
+            if (IsZeroPointer(newViewInstance))
+                return;
+
+            lock (GetViewCollectionSyncRoot(views))
+            {
+                // Already taken over by a wrapper.
+                if (viewsByHandle.ContainsKey(newViewInstance))
+                    return;
+
+                if (childView != null)
+                    childViewsByHandle[newViewInstance] = childView;
+
+                if (!unwrappedViews.Contains(newViewInstance))
+                    unwrappedViews.Add(newViewInstance);
+            }
+        }
+
+        /// <summary>
+        /// Gets the view or control registered for a native view, or null.
+        /// </summary>
+        internal static IWebView GetView(IntPtr nativeView)
+        {
+            IWebView view;
+
+            lock (GetViewCollectionSyncRoot(views))
+                return viewsByHandle.TryGetValue(nativeView, out view) ? view : null;
+        }
+
+        /// <summary>
+        /// Destroys a native view and forgets everything the core keeps for it.
+        /// </summary>
+        internal static void DestroyView(NativeHandle view)
+        {
+            if (view.IsEmpty)
+                return;
+
+            IWebView managed;
+            ChildWebView child;
+
+            lock (GetViewCollectionSyncRoot(views))
+            {
+                if (viewsByHandle.TryGetValue(view.Handle, out managed))
+                {
+                    viewsByHandle.Remove(view.Handle);
+                    views.Remove(managed);
+                    pendingNewViewPostRequests.Remove(managed.Identifier);
+                }
+
+                if (childViewsByHandle.TryGetValue(view.Handle, out child))
+                    childViewsByHandle.Remove(view.Handle);
+
+                unwrappedViews.Remove(view.Handle);
+                pendingSurfaces.Remove(view.Handle);
+            }
+
+            if (managed != null && managed is IWebViewInternal)
+                SetDestructionRequested(managed, true);
+
+            if (child != null)
+                child.DestroyTemporaryWindow();
+
+            ClearGlobalEventListeners(view.Handle);
+
+            if (!IsLive && !isShuttingDown)
+                return;
+
+            lock (syncRoot)
+                NativeMethods.WebView_Destroy(ToHandleRef(view));
+        }
+
+        /// <summary>
+        /// Destroys the native views that pages opened and no wrapper took over: all of them when
+        /// the core shuts down, otherwise those whose temporary wrapper was disposed (the opener
+        /// declined the view).
+        /// </summary>
+        internal static void DestroyUnwrappedViews()
+        {
+            List<IntPtr> toDestroy = new List<IntPtr>();
+
+            lock (GetViewCollectionSyncRoot(views))
+            {
+                foreach (IntPtr handle in unwrappedViews)
+                {
+                    ChildWebView child;
+
+                    // A view recorded without a temporary wrapper waits for its wrapper until the
+                    // core shuts down.
+                    if (isShuttingDown || (childViewsByHandle.TryGetValue(handle, out child) && child.IsDisposed))
+                        toDestroy.Add(handle);
+                }
+            }
+
+            foreach (IntPtr handle in toDestroy)
+                CallDestroyView(Utilities.ToHandle(handle, null));
+        }
+
+        /// <summary>
+        /// Sends a view an event of the given <see cref="WebViewEventType"/>.
+        /// </summary>
+        private static void cfOQbWpRZe(IWebView view, int eventType)
+        {
+            IWebViewListener listener = view as IWebViewListener;
+
+            if (listener == null)
+                return;
+
+            WebViewListener.FireEvent(listener, new WebViewEventArgs((WebViewEventType)eventType));
+        }
+
+        /// <summary>
+        /// Raises <see cref="ViewCreated"/>.
+        /// </summary>
+        internal static void OnCreateView(CreatedViewEventArgs e)
+        {
+            EventHandler<CreatedViewEventArgs> handler = ViewCreated;
+            if (handler != null)
+                handler(null, e);
+        }
+
+        #endregion
+
+        #region Surfaces
+
+        /// <summary>
+        /// Gives the surface factory the surface of a native view: the surface a handler of
+        /// <see cref="CreatingSurface"/> or the view itself provides. A view whose wrapper is not
+        /// registered yet gets a buffering proxy that takes its surface when the wrapper registers.
+        /// </summary>
+        /// <returns>The surface, or null for a bitmap surface of the core.</returns>
+        internal static Surface CreateSurface(IntPtr nativeView, int width, int height)
+        {
+            IWebView view = GetView(nativeView);
+
+            if (view == null)
+            {
+                ProxySurface pending = new ProxySurface(nativeView, width, height);
+
+                lock (GetViewCollectionSyncRoot(views))
+                    pendingSurfaces[nativeView] = pending;
+
+                return pending;
+            }
+
+            ISurface surface = RequestSurface(view, width, height);
+
+            if (surface == null)
+                return null;
+
+            // A surface of the core's own kind goes to the engine as it is; it learns its view and
+            // size here, as a proxied surface does in AttachSurface.
+            if (surface is Surface)
+            {
+                surface.Initialize(view, width, height);
+                return (Surface)surface;
+            }
+
+            ProxySurface proxy = new ProxySurface(nativeView, width, height);
+            AttachProxySurface(proxy, view, surface);
+            return proxy;
+        }
+
+        /// <summary>
+        /// Asks the handlers of <see cref="CreatingSurface"/>, then the view, for a surface.
+        /// </summary>
+        private static ISurface RequestSurface(IWebView view, int width, int height)
+        {
+            CreateSurfaceEventArgs e = new CreateSurfaceEventArgs(view, width, height);
+
+            EventHandler<CreateSurfaceEventArgs> handler = CreatingSurface;
+            if (handler != null)
+                handler(null, e);
+
+            ISurface surface = (ISurface)GetSurface(e);
+
+            if (surface == null && view is IWebViewInternal)
+                surface = ((IWebViewInternal)view).CreateDefaultSurface(e);
+
+            // A surface given by a handler is the view's surface as well.
+            WebView webView = view as WebView;
+            if (webView != null && surface != null)
+                webView.Surface = surface;
+
+            return surface;
+        }
+
+        #endregion
+
+        #region Downloads
+
+        /// <summary>
+        /// Called by a view when it requests a download: raises <see cref="Download"/> and adds
+        /// the download to <see cref="Downloads"/>, restarting an earlier item of the same
+        /// download instead of adding a second one.
+        /// </summary>
+        internal static void OnDownload(DownloadEventArgs e)
+        {
+            if (e == null)
+                return;
+
+            EventHandler<DownloadEventArgs> handler = Download;
+            if (handler != null)
+                handler(null, e);
+
+            if (e.Cancel)
+                return;
+
+            DownloadItem item = (DownloadItem)GetDownloadItem(e);
+
+            if (item == null)
+                return;
+
+            DownloadCollection collection = (DownloadCollection)GetDownloads();
+
+            foreach (DownloadItem existing in collection)
+            {
+                if (ReferenceEquals(existing, item))
+                    return;
+
+                if (DownloadItemsEqual(existing, item) && !IsDownloadActive(existing))
+                {
+                    RestartDownload(existing, e, item.WebSession);
+                    ReleaseDownload(item);
+                    CallOnDownloadBegin(new DownloadBeginEventArgs(existing));
+                    return;
+                }
+            }
+
+            AddDownload(collection, item);
+            CallOnDownloadBegin(new DownloadBeginEventArgs(item));
+        }
+
+        /// <summary>
+        /// Raises <see cref="DownloadBegin"/>.
+        /// </summary>
+        internal static void OnDownloadBegin(DownloadBeginEventArgs e)
+        {
+            EventHandler<DownloadBeginEventArgs> handler = DownloadBegin;
+            if (handler != null)
+                handler(null, e);
+        }
+
+        #endregion
+
+        #region Global Event Listeners
+
+        /// <summary>
+        /// Registers a callback of the page of <paramref name="view"/> for a global event.
+        /// </summary>
+        internal static void AddGlobalEventListener(IntPtr view, string eventName, JSObject callback)
+        {
+            if (IsZeroPointer(view) || IsNullOrEmpty(eventName) || callback == null)
+                return;
+
+            lock (GetViewCollectionSyncRoot(views))
+            {
+                Dictionary<string, List<JSObject>> map;
+
+                if (!globalEventListeners.TryGetValue(view, out map))
+                {
+                    map = new Dictionary<string, List<JSObject>>();
+                    globalEventListeners[view] = map;
+                }
+
+                List<JSObject> list;
+
+                if (!map.TryGetValue(eventName, out list))
+                {
+                    list = new List<JSObject>();
+                    map[eventName] = list;
+                }
+
+                foreach (JSObject registered in list)
+                {
+                    // Already registered: the collection owns one reference only.
+                    if (registered == callback)
+                    {
+                        DisposeJSObject(callback);
+                        return;
+                    }
+                }
+
+                list.Add(callback);
+            }
+        }
+
+        /// <summary>
+        /// Removes a callback of the page of <paramref name="view"/> from a global event. The
+        /// callback passed in and the registered one are both released.
+        /// </summary>
+        internal static void RemoveGlobalEventListener(IntPtr view, string eventName, JSObject callback)
+        {
+            if (callback == null)
+                return;
+
+            lock (GetViewCollectionSyncRoot(views))
+            {
+                Dictionary<string, List<JSObject>> map;
+                List<JSObject> list;
+
+                if (!IsNullOrEmpty(eventName) && globalEventListeners.TryGetValue(view, out map) && map.TryGetValue(eventName, out list))
+                {
+                    for (int i = list.Count - 1; i >= 0; i--)
+                    {
+                        JSObject registered = list[i];
+
+                        if (registered != callback)
+                            continue;
+
+                        RemoveObjectAt(list, i);
+
+                        if (!ReferenceEquals(registered, callback))
+                            DisposeJSObject(registered);
+                    }
+
+                    if (list.Count == 0)
+                        map.Remove(eventName);
+
+                    if (GetObjectMapCount(map) == 0)
+                        globalEventListeners.Remove(view);
+                }
+            }
+
+            DisposeJSObject(callback);
+        }
+
+        /// <summary>
+        /// Removes and releases every global event callback of the page of a view.
+        /// </summary>
+        internal static void ClearGlobalEventListeners(IntPtr view)
+        {
+            Dictionary<string, List<JSObject>> map;
+
+            lock (GetViewCollectionSyncRoot(views))
+            {
+                if (!globalEventListeners.TryGetValue(view, out map))
+                    return;
+
+                globalEventListeners.Remove(view);
+            }
+
+            foreach (List<JSObject> list in map.Values)
+            {
+                foreach (JSObject callback in list)
+                    DisposeJSObject(callback);
+            }
+        }
+
+        /// <summary>
+        /// Calls, asynchronously, the global callbacks of every page registered for an event with
+        /// the event name and the identifier of the view it came from.
+        /// </summary>
+        internal static void FireGlobalEvent(string eventName, int sourceViewId)
+        {
+            if (IsNullOrEmpty(eventName) || !IsLive)
+                return;
+
+            List<JSObject> callbacks = new List<JSObject>();
+
+            lock (GetViewCollectionSyncRoot(views))
+            {
+                foreach (KeyValuePair<IntPtr, Dictionary<string, List<JSObject>>> pair in globalEventListeners)
+                {
+                    // Only pages whose view is still registered can run a callback.
+                    if (!viewsByHandle.ContainsKey(pair.Key))
+                        continue;
+
+                    foreach (KeyValuePair<string, List<JSObject>> entry in pair.Value)
+                    {
+                        if (StringsEqual(entry.Key, eventName))
+                            callbacks.AddRange(entry.Value);
+                    }
+                }
+            }
+
+            foreach (JSObject callback in callbacks)
+            {
+                if (callback.IsDisposed || GetObjectType(callback) == JSObjectType.Local)
+                    continue;
+
+                callback.InvokeAsync("call", new JSValue[] { (JSValue)ObjectToValue(callback), (JSValue)eventName, (JSValue)sourceViewId });
+            }
+        }
+
+        #endregion
+
+        #region Resources
+
+        /// <summary>
+        /// Resolves the name of a resource of <see cref="CoreResources"/> to its value; any other
+        /// string resolves to itself.
+        /// </summary>
+        private static object ySiRzXDjQL(string value)
+        {
+            if (IsNullOrEmpty(value))
+                return value;
+
+            const BindingFlags flags = BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic;
+            PropertyInfo property = typeof(CoreResources).GetProperty(value, flags);
+
+            if (property != null)
+                return property.GetValue(null, null);
+
+            FieldInfo field = typeof(CoreResources).GetField(value, flags);
+
+            if (field != null)
+                return field.GetValue(null);
+
+            return value;
+        }
+
+        #endregion
     }
 
     #endregion WebCore

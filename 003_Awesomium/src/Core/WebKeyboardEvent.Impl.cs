@@ -1,6 +1,6 @@
 using System;
+using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
-using Awesomium.Core.Helpers;
 
 namespace Awesomium.Core
 {
@@ -16,6 +16,55 @@ namespace Awesomium.Core
         {
             // Triggers the static constructor before any property reaches the native event.
             WebKeyboardEventImpl.ForceStaticCtor();
+        }
+
+        /// <summary>
+        /// Set by the static constructor once the native bindings are ready.
+        /// </summary>
+        private static readonly bool nativeReady;
+
+        static WebKeyboardEventImpl()
+        {
+            // Runs NativeMethods' static constructor, so its helpers exist before the first
+            // native keyboard event is created.
+            RuntimeHelpers.RunClassConstructor(typeof(NativeMethods).TypeHandle);
+            nativeReady = true;
+        }
+
+        /// <summary>
+        /// Calling any static member runs the static constructor first; this one also reports a
+        /// failed initialization instead of letting a native call fail later.
+        /// </summary>
+        internal static void ForceStaticCtor()
+        {
+            if (!nativeReady)
+                throw new InvalidOperationException("The native keyboard event bindings are not initialized.");
+        }
+
+        /// <summary>
+        /// Creates a native keyboard event, owned by the returned wrapper, carrying the fields of
+        /// <paramref name="keyboardEvent"/>.
+        /// </summary>
+        internal static WebKeyboardEventImpl Create(WebKeyboardEvent keyboardEvent)
+        {
+            WebKeyboardEventImpl impl = new WebKeyboardEventImpl(NativeMethods.new_WebKeyboardEvent_0(), true);
+            impl.Type = keyboardEvent.Type;
+            impl.Modifiers = keyboardEvent.Modifiers;
+            impl.VirtualKeyCode = keyboardEvent.VirtualKeyCode;
+            impl.NativeKeyCode = keyboardEvent.NativeKeyCode;
+            impl.KeyIdentifier = keyboardEvent.KeyIdentifier ?? string.Empty;
+            impl.Text = keyboardEvent.Text ?? string.Empty;
+            impl.UnmodifiedText = keyboardEvent.UnmodifiedText ?? keyboardEvent.Text ?? string.Empty;
+            impl.IsSystemKey = keyboardEvent.IsSystemKey;
+            return impl;
+        }
+
+        /// <summary>
+        /// Creates a native keyboard event from a Windows message (WM_KEYDOWN, WM_CHAR, ...).
+        /// </summary>
+        internal static WebKeyboardEventImpl Create(uint msg, IntPtr wParam, IntPtr lParam)
+        {
+            return new WebKeyboardEventImpl(NativeMethods.new_WebKeyboardEvent_1(msg, wParam, lParam), true);
         }
 
         internal override void OnDelete(Boolean isDisposing)

@@ -18,6 +18,25 @@ namespace Awesomium.Core
         }
 
         /// <summary>
+        /// Text flagged with errors that Uri cannot hold is kept only in OriginalString; the base
+        /// then holds an empty relative address.
+        /// </summary>
+        internal WebURL(string url, bool hasErrors)
+          : base (GetParsableString (url, hasErrors), UriKind.RelativeOrAbsolute) {
+          originalString = url ?? string.Empty;
+          this.hasErrors = hasErrors;
+        }
+
+        private static string GetParsableString(string url, bool hasErrors) {
+          Uri dummy;
+          if (string.IsNullOrEmpty (url))
+            return string.Empty;
+          if (!hasErrors)
+            return url;
+          return Uri.TryCreate (url, UriKind.RelativeOrAbsolute, out dummy) ? url : string.Empty;
+        }
+
+        /// <summary>
         /// Absolute text, or a missing base, goes through the single-argument overload; only
         /// relative text is resolved against the base, and unresolvable text is kept and flagged as
         /// an error.
@@ -103,7 +122,7 @@ namespace Awesomium.Core
         /// </summary>
         public override int GetHashCode() { return !hasErrors ? base.GetHashCode() : originalString.GetHashCode(); }
 
-        public string OriginalString { get { return originalString; } }
+        public new string OriginalString { get { return originalString; } }
 
         public bool HasErrors { get { return hasErrors; } }
 

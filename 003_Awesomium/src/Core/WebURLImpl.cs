@@ -1,9 +1,19 @@
+using System;
 using Awesomium.Core;
 
 namespace Awesomium.Core
 {
     [ThreadSafe]
     class WebURLImpl : NativeViewModel {
+        /// <summary>
+        /// Wraps a native URL; validity and emptiness are read once, the parts on first use.
+        /// </summary>
+        internal WebURLImpl(IntPtr cPtr, bool cMemoryOwn)
+            : base(cPtr, cMemoryOwn, true) {
+            isValid = cPtr != IntPtr.Zero && NativeMethods.WebURL_IsValid(CPtr);
+            isEmpty = cPtr == IntPtr.Zero || NativeMethods.WebURL_IsEmpty(CPtr);
+        }
+
         internal override void OnDelete(bool isDisposing) {
             // On finalization an empty pointer is passed instead of the live one.
             NativeMethods.delete_WebURL(isDisposing ? CPtr : CPtr.GetEmpty());

@@ -12,7 +12,7 @@ namespace Awesomium.Core
         /// Shared instance with type None for events that carry no data. The field is public and
         /// not readonly, so any code can replace it.
         /// </summary>
-        public static WebViewEventArgs Empty;
+        public static new WebViewEventArgs Empty;
         private WebViewEventType eventType;
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -47,4 +47,14 @@ namespace Awesomium.Core
             }
         }
     }
+
+    /// <summary>
+    /// Represents the method that handles view events that carry a <see cref="WebViewEventArgs"/>.
+    /// </summary>
+    public delegate void WebViewEventHandler(object sender, WebViewEventArgs e);
+
+    /// <summary>
+    /// Represents the method that receives any view event, with the view that raised it.
+    /// </summary>
+    public delegate void IWebViewEventHandler(IWebView sender, IWebViewEventArgs e);
 }

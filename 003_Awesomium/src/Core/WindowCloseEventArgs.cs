@@ -9,6 +9,14 @@ namespace Awesomium.Core {
         /// Determines whether the window to be closed is called by frame.
         /// </summary>
         private bool _isCalledFromFrame;
+
+        /// <summary>
+        /// Internal constructor.
+        /// </summary>
+        /// <param name="isCalledFromFrame">Whether a child frame asked to close the window.</param>
+        internal WindowCloseEventArgs(bool isCalledFromFrame) : base(WebViewEventType.WindowClose) {
+            this._isCalledFromFrame = isCalledFromFrame;
+        }
         /// <summary>
         /// Determines whether the window to be closed is called by frame.
         /// </summary>
@@ -17,4 +25,9 @@ namespace Awesomium.Core {
             get { return _isCalledFromFrame; }
         }
     }
+
+    /// <summary>
+    /// Represents the method that handles the WindowClose event of a view.
+    /// </summary>
+    public delegate void WindowCloseEventHandler(object sender, WindowCloseEventArgs e);
 }

@@ -45,7 +45,7 @@ namespace Awesomium.Core.Data {
             [MethodImplAttribute(MethodImplOptions.NoInlining)]
             get {
                 if (_initializeRequest == null)
-                    _initializeRequest = String.Format("{0}://{1}/initialize.html",
+                    _initializeRequest = (WebURL)String.Format("{0}://{1}/initialize.html",
                         WebCore.Configuration.AssetProtocol, "devtools").ToUri();
                 return _initializeRequest;
             }
@@ -59,7 +59,7 @@ namespace Awesomium.Core.Data {
             [MethodImplAttribute(MethodImplOptions.NoInlining)]
             get {
                 if (_updateRequest == null)
-                    _updateRequest = (String.Format("{0}://{1}/update.html",
+                    _updateRequest = (WebURL)(String.Format("{0}://{1}/update.html",
                         WebCore.Configuration.AssetProtocol, "devtools")).ToUri();
                 return _updateRequest;
             }
@@ -73,7 +73,7 @@ namespace Awesomium.Core.Data {
             [MethodImplAttribute(MethodImplOptions.NoInlining)]
             get {
                 if (_closeRequest == null)
-                    _closeRequest = String.Format("{0}://{1}/close.html",
+                    _closeRequest = (WebURL)String.Format("{0}://{1}/close.html",
                         WebCore.Configuration.AssetProtocol, 
                         "devtools").ToUri();
                 return _closeRequest;

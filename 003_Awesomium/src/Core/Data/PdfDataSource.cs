@@ -23,7 +23,24 @@ namespace Awesomium.Core.Data
 
         internal const String PDF_JS_MAC = @"../Resources/" + PDF_JS; // used in Utilities.cs
 
-        private const String PDF_VIEWER_ROOT = "osm-pdf";
+        internal const String PDF_VIEWER_ROOT = "osm-pdf";
+        #endregion
+
+        #region Constructors
+
+        /// <summary>
+        /// Creates the source that serves the PDF.js viewer from its .pak archive.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public PdfDataSource(String pdfPakPath)
+            : base(pdfPakPath)
+        {
+            fRequests = new FileRequestCollection();
+            ReqStates = new RequestStateCollection();
+            // While this source lives, viewer addresses are turned into pre-load requests;
+            // OnDispose unhooks the filter again.
+            WebURLMarshaler.FilterUri += FilterUri;
+        }
         #endregion
 
         #region Variables

@@ -20,6 +20,9 @@ namespace Awesomium.Core.Dynamic
 
         #region Public Methods and Operators
 
+        /// <summary>
+        /// Any member lookup that the target cannot bind throws.
+        /// </summary>
         public override DynamicMetaObject FallbackGetMember(DynamicMetaObject target, DynamicMetaObject errorSuggestion)
         {
             // Any missing member fails here rather than returning an error suggestion.

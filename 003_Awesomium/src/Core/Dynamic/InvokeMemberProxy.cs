@@ -5,10 +5,31 @@ using System.Reflection;
 
 namespace Awesomium.Core.Dynamic {
     sealed partial class InvokeMemberProxy : InvokeMemberBinder {
+        private readonly InvokeMemberBinder fallbackBinder;
+        private readonly bool isAsynchronous;
+        private readonly bool isVisualBasic;
+
+        /// <summary>
+        /// Wraps <paramref name="binder" />, taking its name, case rule and call shape, and records
+        /// whether the call is to be made asynchronously and whether it comes from Visual Basic.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        internal InvokeMemberProxy(InvokeMemberBinder binder, bool isAsynchronous, bool isVisualBasic)
+            : base(binder.Name, binder.IgnoreCase, binder.CallInfo) {
+            this.fallbackBinder = binder;
+            this.isAsynchronous = isAsynchronous;
+            this.isVisualBasic = isVisualBasic;
+        }
+
+        /// <summary>
+        /// Each override forwards unchanged to the wrapped binder, so binding results match what
+        /// that binder alone would produce.
+        /// </summary>
         /// <summary>
         /// Both fallback overrides hand the call to fallbackBinder unchanged, so binding failures
         /// and error suggestions follow that binder's rules rather than anything defined in this
         /// class.
+        /// Delegate caching for the call site is left to the wrapped binder as well.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override DynamicMetaObject FallbackInvoke(DynamicMetaObject target, DynamicMetaObject[] args, DynamicMetaObject errorSuggestion) {
@@ -37,11 +58,6 @@ namespace Awesomium.Core.Dynamic {
         public bool IsVisualBasic {
             [MethodImpl(MethodImplOptions.NoInlining)]
             get { return isVisualBasic; }
-        }
-        
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static void InitializeRuntime() {
-            RuntimeProtection.Initializer.Initialize(); 
         }
         
         /// <summary>

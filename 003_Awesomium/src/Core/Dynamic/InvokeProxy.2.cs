@@ -12,6 +12,17 @@ namespace Awesomium.Core.Dynamic {
         private bool isAsynchronous;
         private InvokeBinder realBinder;
 
+        /// <summary>
+        /// Wraps <paramref name="binder" />, taking its call shape, and records whether the call is
+        /// to be made asynchronously.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        internal InvokeProxy(InvokeBinder binder, bool isAsynchronous)
+            : base(binder.CallInfo) {
+            this.realBinder = binder;
+            this.isAsynchronous = isAsynchronous;
+        }
+
         public bool IsAsynchronous {
             [MethodImpl(MethodImplOptions.NoInlining)]
             get {
@@ -22,13 +33,15 @@ namespace Awesomium.Core.Dynamic {
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override DynamicMetaObject FallbackInvoke(DynamicMetaObject target, DynamicMetaObject[] args, DynamicMetaObject errorSuggestion) {
             // Passes all arguments through unchanged, so failed bindings report what the wrapped
-            // binder reports.
+            // binder reports. Both paths hand the call to the wrapped binder, so this proxy
+            // changes no binding result itself.
             return realBinder.FallbackInvoke(target, args, errorSuggestion);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override T BindDelegate<T>(CallSite<T> site, object[] args) {
-            // Delegating here too keeps call-site caching with the wrapped binder.
+            // Delegating here too keeps call-site caching with the wrapped binder: delegate
+            // caching for the call site is left to the inner binder as well.
             return realBinder.BindDelegate<T>(site, args);
         }
     }

@@ -1,8 +1,0 @@
-using System.Dynamic;
-
-namespace Awesomium.Core.Dynamic
-{
-    sealed partial class SetBinderAdapter : SetMemberBinder
-    {
-    }
-}
