@@ -1551,7 +1551,13 @@ namespace Awesomium.Core
                     {
                         if (view is IWebViewInternal)
                             SetDestructionRequested(view, true);
-                        CallDestroyView(GetViewInstance(view));
+
+                        // A view of the core's own ends with the core; a control only loses its
+                        // native view.
+                        if (view is WebView)
+                            ((WebView)view).Dispose();
+                        else
+                            CallDestroyView(GetViewInstance(view));
                     }
 
                     DestroyUnwrappedViewsDirect();
