@@ -10,6 +10,16 @@ namespace Awesomium.Windows {
 
         private readonly IWebViewEventHandler handler;
 
+        /// <summary>
+        /// The source is kept only by its process id, the value WebViewEventManager matches
+        /// listeners by, so the listener holds no reference to the view.
+        /// </summary>
+        public WebViewWeakEventListener(IWebView source, WebViewEventType eventType, IWebViewEventHandler handler) {
+            this.sourceId = source.ProcessId;
+            this.eventType = eventType;
+            this.handler = handler;
+        }
+
         public override int GetHashCode() {
             return base.GetHashCode();
         }

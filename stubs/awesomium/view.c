@@ -5,7 +5,7 @@
  * data source for the host), takes the title from <title>, paints a white BGRA buffer of its
  * size into its surface, and calls its listeners only from WebCore_Update, in the order:
  * begin loading frame, address, title, document ready, paint, finish (or fail) loading frame.
- * It is not the real engine: it runs no script and renders nothing.
+ * It is not the real engine: it runs no script and renders nothing (a print to file fails).
  */
 #define _DEFAULT_SOURCE                 /* strncasecmp, dirent, stat */
 #include "engine.h"
@@ -49,7 +49,8 @@ struct View {
 	int32_t error;
 	const char *error_text;
 	int loading, crashed, transparent, paused, focused, focus_changed, dead, launched, need_surface, need_paint;
-	int32_t mouse_x, mouse_y, mouse_buttons, wheel_x, wheel_y;
+	int32_t mouse_x, mouse_y, mouse_buttons, wheel_x, wheel_y, key_events;
+	int32_t print_request;               /* a print to file under way (its id), 0 = none */
 	uint8_t *pixels;                     /* BGRA, width * 4 bytes per row */
 	Surface *surface;
 	int surface_from_factory;
@@ -63,6 +64,7 @@ typedef void (*FinishSlot)(void *view, int64_t frame, awbool main, void *url);
 typedef void (*UrlSlot)(void *view, void *url);
 typedef void (*TextSlot)(void *view, const awchar *text);
 typedef void (*IntSlot)(void *view, int32_t value);
+typedef struct PrintConfig { AweRect page_size, margins; int32_t dpi; awbool split_pages, selection_only; } PrintConfig;
 typedef void *(*CreateSurfaceSlot)(void *view, int32_t w, int32_t h);
 typedef void (*DestroySurfaceSlot)(void *surface);
 typedef void (*PaintSlot)(const uint8_t *src, int32_t row_span, AweRect src_rect, AweRect dest_rect);
@@ -71,6 +73,7 @@ typedef awbool (*FilterSlot)(int32_t proc, int32_t route, const awchar *method, 
 typedef void (*DataRequestSlot)(int32_t id, void *request, const awchar *path);
 
 int32_t Awe_WebView_focused_element_type(void *self);
+void *Awe_new_JSValue_0(void);
 
 #define SLOT(d, i) ((d) ? (d)->slot[i] : NULL)
 
@@ -533,6 +536,13 @@ void awe_view_step(View *v)
 	}
 	if (!v->dead && v->need_paint)
 		paint(v);
+	/* nothing is rendered, so there is nothing to print: a print to file fails (print slot 1) */
+	if (!v->dead && v->print_request) {
+		int32_t id = v->print_request;
+		v->print_request = 0;
+		if (SLOT(v->print_l, 1))
+			((IntSlot)v->print_l->slot[1])(v, id);
+	}
 }
 
 static void navigate(View *v, const awchar *spec, int index)
@@ -604,6 +614,8 @@ AWE_EXPORT void Awe_WebView_GoBack(void *self) { if (LIVE) go_to(V, V->current -
 AWE_EXPORT void Awe_WebView_GoForward(void *self) { if (LIVE) go_to(V, V->current + 1); }
 AWE_EXPORT awbool Awe_WebView_CanGoBack(void *self) { return LIVE && V->current > 0; }
 AWE_EXPORT awbool Awe_WebView_CanGoForward(void *self) { return LIVE && V->current + 1 < V->nhistory; }
+/* an offset that leaves the history does nothing */
+AWE_EXPORT void Awe_WebView_GoToHistoryOffset(void *self, int32_t offset) { if (LIVE) go_to(V, V->current + offset); }
 
 AWE_EXPORT void Awe_WebView_Reload(void *self, awbool ignore_cache)
 {
@@ -676,10 +688,19 @@ AWE_EXPORT void Awe_WebView_Unfocus(void *self) { if (LIVE) set_focus(V, 0); }
 AWE_EXPORT int32_t Awe_WebView_focused_element_type(void *self) { (void)self; return 0; }
 AWE_EXPORT void Awe_WebView_SetZoom(void *self, int32_t percent) { if (LIVE && percent > 0) V->zoom = percent; }
 AWE_EXPORT int32_t Awe_WebView_GetZoom(void *self) { return LIVE ? V->zoom : 100; }
+/* zoom steps of ten percent, up to the 500 percent the managed side allows */
+AWE_EXPORT void Awe_WebView_ZoomIn(void *self) { if (LIVE) V->zoom = V->zoom + 10 > 500 ? 500 : V->zoom + 10; }
+AWE_EXPORT void Awe_WebView_ResetZoom(void *self) { if (LIVE) V->zoom = 100; }
 AWE_EXPORT void Awe_WebView_InjectMouseMove(void *self, int32_t x, int32_t y) { if (LIVE) V->mouse_x = x, V->mouse_y = y; }
 AWE_EXPORT void Awe_WebView_InjectMouseDown(void *self, int32_t b) { if (LIVE && b >= 0 && b < 31) V->mouse_buttons |= 1 << b; }
 AWE_EXPORT void Awe_WebView_InjectMouseUp(void *self, int32_t b) { if (LIVE && b >= 0 && b < 31) V->mouse_buttons &= ~(1 << b); }
 AWE_EXPORT void Awe_WebView_InjectMouseWheel(void *self, int32_t v, int32_t h) { if (LIVE) V->wheel_y += v, V->wheel_x += h; }
+/* keyboard events are counted; a page without script and forms has nothing to type into */
+AWE_EXPORT void Awe_WebView_InjectKeyboardEvent(void *self, void *event) { if (LIVE && event) V->key_events++; }
+/* a touch by value, field for field as WebTouchEventImpl: it moves the input point like the mouse */
+typedef struct { int32_t type, modifiers, pointer_id, x, y; } TouchEvent;
+AWE_EXPORT void Awe_WebView_InjectTouchEvent(void *self, TouchEvent e) { if (LIVE) V->mouse_x = e.x, V->mouse_y = e.y; }
+AWE_EXPORT int32_t Awe_WebView_last_error(void *self) { return LIVE ? V->error : 0; }
 
 /* editing: the stand-in's pages have no selection and no editable text */
 AWE_EXPORT void Awe_WebView_Cut(void *self) { (void)self; }
@@ -687,6 +708,7 @@ AWE_EXPORT void Awe_WebView_Copy(void *self) { (void)self; }
 AWE_EXPORT void Awe_WebView_CopyImageAt(void *self, int32_t x, int32_t y) { (void)self; (void)x; (void)y; }
 AWE_EXPORT void Awe_WebView_Paste(void *self) { (void)self; }
 AWE_EXPORT void Awe_WebView_SelectAll(void *self) { (void)self; }
+AWE_EXPORT void Awe_WebView_Redo(void *self) { (void)self; }
 
 /* ---------------------------------------------------------------- exports: JavaScript */
 
@@ -699,6 +721,22 @@ AWE_EXPORT void *Awe_WebView_CreateGlobalJavascriptObject(void *self, const awch
 AWE_EXPORT void Awe_WebView_ExecuteJavascript(void *self, const awchar *script, const awchar *frame)
 {
 	(void)self; (void)script; (void)frame;
+}
+
+/* a print to file gets a request id; the next update reports it failed */
+AWE_EXPORT int32_t Awe_WebView_PrintToFile(void *self, const awchar *dir, PrintConfig config)
+{
+	(void)config;
+	if (!LIVE || V->dead || aw_len(dir) == 0)
+		return 0;
+	return V->print_request = awe_next_id();
+}
+
+/* no script runs: the result is always undefined */
+AWE_EXPORT void *Awe_WebView_ExecuteJavascriptWithResult(void *self, const awchar *script, const awchar *frame)
+{
+	(void)script; (void)frame;
+	return LIVE ? Awe_new_JSValue_0() : NULL;
 }
 
 AWE_EXPORT void Awe_WebView_set_sync_message_timeout(void *self, int32_t ms) { if (LIVE) V->sync_timeout = ms; }
@@ -746,3 +784,8 @@ AWE_EXPORT void Awe_WebView_DidChooseDownloadPath(void *self, int32_t id, const 
 AWE_EXPORT void Awe_WebView_DidCancelDownload(void *self, int32_t id) { (void)self; (void)id; }
 AWE_EXPORT void Awe_WebView_DidOverrideCertificateError(void *self) { (void)self; }
 AWE_EXPORT void Awe_WebView_RequestPageInfo(void *self) { (void)self; }
+AWE_EXPORT void Awe_WebView_Stop_Frame(void *self, int32_t frame) { (void)frame; Awe_WebView_Stop(self); }
+AWE_EXPORT void Awe_WebView_Touch_Cancel_Event(void *self, int32_t pointer) { (void)self; (void)pointer; }
+AWE_EXPORT void Awe_WebView_ExpandToken(void *self, void *matches, awbool strip) { (void)self; (void)matches; (void)strip; }
+AWE_EXPORT void Awe_WebView_ShowContextMenu(void *self, int32_t request) { (void)self; (void)request; }
+AWE_EXPORT void Awe_WebView_LoadPageFinished(void *self, int32_t result, const awchar *url) { (void)self; (void)result; (void)url; }

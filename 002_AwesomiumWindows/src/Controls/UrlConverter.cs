@@ -27,7 +27,7 @@ namespace Awesomium.Windows.Controls
                 Uri uri = value as Uri;
                 if (uri == null) return string.Empty;
                 // Null and blank addresses both show as empty text.
-                if (Utilities.IsBlank(uri)) return string.Empty;
+                if (Awesomium.Core.Utilities.IsBlank(uri)) return string.Empty;
                 else return uri.ToString();
             } else {
                 string spec = value as string;
@@ -35,7 +35,7 @@ namespace Awesomium.Windows.Controls
                 // empty box.
                 if (string.IsNullOrEmpty(spec))
                     return WebURL.Blank;
-                return Utilities.ToUri(spec);
+                return Awesomium.Core.Utilities.ToUri(spec);
             }
         }
     }

@@ -11,6 +11,7 @@ namespace Awesomium.Windows.Controls
     using System.Windows.Markup;
     using System.Windows.Media;
     using System.Windows.Threading;
+    using CursorType = Awesomium.Core.CursorType;
 
     /// <summary>
     /// A collection of static utilities that provide conversions between Awesomium.Core types and WPF types.

@@ -60,6 +60,15 @@ namespace Awesomium.Windows.Controls
                 new FrameworkPropertyMetadata(typeof(WebControlDialogLayer)));
         }
 
+        /// <summary>
+        /// Binds the shared <see cref="Respond"/> command to this dialog's response handlers.
+        /// </summary>
+        internal WebControlDialogLayer(UIElementCollection parent)
+            : base(parent)
+        {
+            CommandBindings.Add(new CommandBinding(Respond, OnResponse, OnCanRespond));
+        }
+
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override void OnApplyTemplate()
         {

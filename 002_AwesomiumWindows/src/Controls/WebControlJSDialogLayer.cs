@@ -47,6 +47,14 @@ namespace Awesomium.Windows.Controls
                 new FrameworkPropertyMetadata(typeof(WebControlJSDialogLayer)));
         }
 
+        internal WebControlJSDialogLayer(UIElementCollection parent)
+            : base(parent)
+        {
+            // Focus given to the layer itself (by Open) moves on to the prompt box when the dialog
+            // asks for one; focus reaching its buttons or the box is left where it lands.
+            GotFocus += (s, e) => { if (e.OriginalSource == this) OnGotFocus(s, e); };
+        }
+
         /// <summary>
         /// Opens this layer (makes it visible) with the specified event arguments.
         /// </summary>
@@ -61,17 +69,17 @@ namespace Awesomium.Windows.Controls
 
             // Set up the appropriate dialog layer flags for our request, indicating what elements will be present
             // when this layer is shown.
-            HasOKButton = Utilities.FlagDefined(_eventData.DialogFlags, JSDialogFlags.HasOKButton);
-            HasCancelButton = Utilities.FlagDefined(_eventData.DialogFlags, JSDialogFlags.HasCancelButton);
+            HasOKButton = Awesomium.Core.Utilities.FlagDefined(_eventData.DialogFlags, JSDialogFlags.HasOKButton);
+            HasCancelButton = Awesomium.Core.Utilities.FlagDefined(_eventData.DialogFlags, JSDialogFlags.HasCancelButton);
 
             // If we should have a message, set the description to the requested message.
-            if (Utilities.FlagDefined(_eventData.DialogFlags, JSDialogFlags.HasMessage))
+            if (Awesomium.Core.Utilities.FlagDefined(_eventData.DialogFlags, JSDialogFlags.HasMessage))
             {
                 SetValue(MessageProperty, _eventData.Message);
             }
 
-            SetValue(HasPromptFieldPropertyKey, Utilities.FlagDefined(_eventData.DialogFlags, JSDialogFlags.HasPromptField));
-            SetValue(HasMessagePropertyKey, Utilities.FlagDefined(_eventData.DialogFlags, JSDialogFlags.HasMessage));
+            SetValue(HasPromptFieldPropertyKey, Awesomium.Core.Utilities.FlagDefined(_eventData.DialogFlags, JSDialogFlags.HasPromptField));
+            SetValue(HasMessagePropertyKey, Awesomium.Core.Utilities.FlagDefined(_eventData.DialogFlags, JSDialogFlags.HasMessage));
             // FrameURL is stored as a string so the template can bind to it directly.
             SetValue(FrameURLPropertyKey, _eventData.FrameURL.ToString());
 
@@ -131,7 +139,7 @@ namespace Awesomium.Windows.Controls
 
             // The prompt text box is looked up only when the dialog asks for a prompt field.
             // Otherwise focus stays where it landed.
-            if (Utilities.FlagDefined(_eventData.DialogFlags, JSDialogFlags.HasPromptField))
+            if (Awesomium.Core.Utilities.FlagDefined(_eventData.DialogFlags, JSDialogFlags.HasPromptField))
             {
                 presenter = this.GetTemplateChild(ContentPresenter) as ContentPresenter;
 

@@ -40,6 +40,12 @@ namespace Awesomium.Windows.Controls
                 new FrameworkPropertyMetadata(typeof(WebControlLoginLayer)));
         }
 
+        internal WebControlLoginLayer(UIElementCollection parent)
+            : base(parent)
+        {
+            Loaded += OnLayerLoad;
+        }
+
         public override void Open<T>(T data)
         {
             // Any payload that is not a LoginRequestEventArgs leaves the layer closed and keeps

@@ -660,6 +660,9 @@ namespace Awesomium.Windows.Controls {
             // direction.
             this.HorizontalOffset = -35;
             this.VerticalOffset = -35;
+            // Placement defaults to Custom; the popup created by CreateRootPopup takes its
+            // placements from here.
+            this.CustomPopupPlacementCallback = GetCallbackResult;
 
             #endregion
         }

@@ -415,7 +415,7 @@ namespace Awesomium.Windows.Controls {
                 WebControlCommands.InitializeCommandBindings(c, view);
             }
 
-            if (view.ViewType == WebViewType.View) {
+            if (view.ViewType == WebViewType.Window) {
                 c.RestoreClass(false);
                 c.Visibility = Visibility.Visible;
             }
@@ -426,7 +426,7 @@ namespace Awesomium.Windows.Controls {
         /// </summary>
         private static bool ValidateView(object value) {
             var control = (IWebView)value;
-            return control == null || control.ViewType == WebViewType.View;
+            return control == null || control.ViewType == WebViewType.Window;
         }
 
         [Browsable(false)]

@@ -13,7 +13,7 @@ namespace Awesomium.Core
     /// <see cref="CancelEventArgs.Cancel" /> starts true, so a dialog nobody answers is
     /// cancelled: confirm gives false and prompt gives null.
     /// </remarks>
-    public class JavascriptDialogEventArgs : CancelEventArgs, IWebViewEventArgs
+    public class JavascriptDialogEventArgs : DialogEventArgs, IWebViewEventArgs
     {
         private JSDialogFlags dialogFlags;
         private string message;

@@ -9,7 +9,7 @@ namespace Awesomium.Core
     /// <see cref="Handled"/> to <see cref="EventHandling.Modal"/> answers with
     /// <see cref="Username"/> and <see cref="Password"/>.
     /// </summary>
-    public class LoginRequestEventArgs : CancelEventArgs
+    public class LoginRequestEventArgs : DialogEventArgs
     {
         private IWebView view;
         private WebLoginDialogInfo info;

@@ -48,6 +48,25 @@ namespace Awesomium.Core
                 return e ?? CorePool.CrashException;
             }
         }
+
+        // Entry points that the Windows Forms WebControl names (its frame stop, touch cancel,
+        // token expansion, context menu and page-finished answers) and the generated list above
+        // lacks.
+
+        [DllImport("awesomium.dll, Awesomium.Core, Version=1.7.5.1, Culture=neutral, PublicKeyToken=e1a0d7c8071a5214", EntryPoint="Awe_WebView_Stop_Frame")]
+        public static extern void WebView_Stop_Frame(HandleRef jarg1, int jarg2);
+
+        [DllImport("awesomium.dll, Awesomium.Core, Version=1.7.5.1, Culture=neutral, PublicKeyToken=e1a0d7c8071a5214", EntryPoint="Awe_WebView_Touch_Cancel_Event")]
+        public static extern void WebView_Touch_Cancel_Event(HandleRef jarg1, int jarg2);
+
+        [DllImport("awesomium.dll, Awesomium.Core, Version=1.7.5.1, Culture=neutral, PublicKeyToken=e1a0d7c8071a5214", EntryPoint="Awe_WebView_ExpandToken")]
+        public static extern void WebView_ExpandToken(HandleRef jarg1, IntPtr jarg2, bool jarg3);
+
+        [DllImport("awesomium.dll, Awesomium.Core, Version=1.7.5.1, Culture=neutral, PublicKeyToken=e1a0d7c8071a5214", EntryPoint="Awe_WebView_ShowContextMenu")]
+        public static extern void WebView_ShowContextMenu(HandleRef jarg1, int jarg2);
+
+        [DllImport("awesomium.dll, Awesomium.Core, Version=1.7.5.1, Culture=neutral, PublicKeyToken=e1a0d7c8071a5214", EntryPoint="Awe_WebView_LoadPageFinished")]
+        public static extern void WebView_LoadPageFinished(HandleRef jarg1, int jarg2, [MarshalAs(UnmanagedType.LPWStr)]string jarg3);
     }
 
     /// <summary>

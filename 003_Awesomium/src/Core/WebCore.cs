@@ -2055,6 +2055,42 @@ namespace Awesomium.Core
         }
 
         /// <summary>
+        /// Creates the native part of a view of the given size and type in <paramref name="session"/>
+        /// (null for the default session) for a control that wraps it itself (the Windows Forms
+        /// WebControl registers through <see cref="RegisterParentControl"/>).
+        /// </summary>
+        internal static IntPtr CreateViewInstance(int width, int height, WebSession session, WebViewType type)
+        {
+            VerifyStart();
+            VerifyThread();
+
+            if (session == null)
+            {
+                if (defaultSession == null || defaultSession.IsDisposed)
+                    defaultSession = CreateWebSession(WebPreferences.Default);
+
+                session = defaultSession;
+            }
+            else if (session.IsDisposed)
+            {
+                throw new ObjectDisposedException("session");
+            }
+
+            IntPtr view;
+
+            lock (syncRoot)
+                view = NativeMethods.WebCore_CreateWebView_0(Utilities.ToHandleRef(instance), Math.Max(width, 1), Math.Max(height, 1), HandleToPointer(GetViewModelHandle(session)), (int)type);
+
+            if (IsExceptionPending())
+                throw (Exception)RetrievePendingException();
+
+            if (IsZeroPointer(view))
+                throw new InvalidOperationException((string)GetCoreNotInitializedMessage());
+
+            return view;
+        }
+
+        /// <summary>
         /// Registers a web view with the core (called once its native part exists).
         /// </summary>
         internal static void AddView(WebView view)

@@ -60,6 +60,24 @@ namespace Awesomium.Core
         }
 
         /// <summary>
+        /// Gets if the view of the specified native view is in the collection.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        internal bool Contains(IntPtr handle)
+        {
+            lock (syncRoot)
+            {
+                foreach (IWebView view in views)
+                {
+                    if (view.Instance.Handle == handle)
+                        return true;
+                }
+            }
+
+            return false;
+        }
+
+        /// <summary>
         /// Adds a view; a view already present is not added twice.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]

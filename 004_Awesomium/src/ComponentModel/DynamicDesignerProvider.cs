@@ -37,6 +37,15 @@ namespace Awesomium.ComponentModel
     {
         private IServiceProvider serviceProvider;
 
+        /// <summary>
+        /// Wraps the descriptor of a sited component; its site resolves the designer types.
+        /// </summary>
+        internal DesignerAttributeTypeDescriptor(ICustomTypeDescriptor parent, IComponent component)
+            : base(parent)
+        {
+            serviceProvider = component.Site;
+        }
+
         public override AttributeCollection GetAttributes()
         {
             var attrs = base.GetAttributes();

@@ -1,3 +1,4 @@
+using System.Collections.ObjectModel;
 using System.Collections.Specialized;
 using Awesomium.Core;
 using Awesomium.Windows.Forms;
@@ -8,9 +9,17 @@ namespace Awesomium.ComponentModel
     /// Subscribes each added view's InitializeView so session settings can be applied when the view
     /// starts up.
     /// </summary>
-    internal class ServicedWebViewCollection : WebViewCollection
+    internal class ServicedWebViewCollection : ObservableCollection<IWebView>
     {
         WebSessionProvider handler = null;
+
+        /// <summary>
+        /// Creates the collection of the views that <paramref name="handler"/> provides a session to.
+        /// </summary>
+        internal ServicedWebViewCollection(WebSessionProvider handler)
+        {
+            this.handler = handler;
+        }
 
         protected override void OnCollectionChanged(NotifyCollectionChangedEventArgs args)
         {
@@ -30,6 +39,15 @@ namespace Awesomium.ComponentModel
             }
         }
 
+        protected override void ClearItems()
+        {
+            // Clearing reports no old items, so the views are unhooked here before they go.
+            foreach (IWebView webView in this)
+                webView.InitializeView -= OnInitialize;
+
+            base.ClearItems();
+        }
+
         private void OnInitialize(object sender, System.EventArgs e)
         {
             // Only WebControl senders are provisioned; other IWebView implementations are ignored.
@@ -38,6 +56,6 @@ namespace Awesomium.ComponentModel
                 this.handler.ProvideValue(control);
         }
 
-        public System.Collections.Generic.ICollection<IWebView> Views { get { return this.Items; } }
+        public System.Collections.Generic.ICollection<IWebView> Views { get { return this; } }
     }
 }

@@ -112,6 +112,15 @@ namespace Awesomium.Windows.Forms
 
         #region Toolstrip Setup
 
+        /// <summary>
+        /// Initializes a new instance of the <see cref="WebControlContextMenu"/> class.
+        /// </summary>
+        public WebControlContextMenu()
+            : base()
+        {
+            InitializeComponent();
+        }
+
         public WebControlContextMenu(IContainer container)
             : base(container)
         {

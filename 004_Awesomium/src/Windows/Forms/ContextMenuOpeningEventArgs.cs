@@ -20,4 +20,9 @@ namespace Awesomium.Windows.Forms
 
         private WebContextMenuInfo menuInfo;
     }
+
+    /// <summary>
+    /// Represents the method that handles the <see cref="WebControlContextMenu.Opening"/> event.
+    /// </summary>
+    public delegate void ContextMenuOpeningEventHandler(object sender, ContextMenuOpeningEventArgs e);
 }

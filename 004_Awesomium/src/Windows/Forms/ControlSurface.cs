@@ -8,6 +8,19 @@ namespace Awesomium.Windows.Forms
     {
         private Control control;
 
+        /// <summary>
+        /// Initializes a new instance of this class that paints the view on the given control.
+        /// </summary>
+        /// <param name="control">The control that shows the surface.</param>
+        public ControlSurface(Control control)
+        {
+            if (control == null)
+                throw new System.ArgumentNullException("control");
+
+            this.control = control;
+            this.control.Paint += RenderSurface;
+        }
+
         protected override void OnDispose()
         {
             base.OnDispose();

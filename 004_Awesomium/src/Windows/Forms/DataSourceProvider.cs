@@ -11,6 +11,7 @@ namespace Awesomium.Windows.Forms {
     /// Base for a source attached to a web view; AssetHost is the host name it is keyed by in
     /// DataSourceProviderCollection.
     /// </summary>
+    [TypeConverter(typeof(Awesomium.ComponentModel.DataSourceProviderConverter))]
     public abstract class DataSourceProvider : INotifyPropertyChanged {
         string assetHost = "local";
 

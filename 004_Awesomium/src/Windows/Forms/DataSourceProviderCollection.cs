@@ -94,7 +94,12 @@ namespace Awesomium.Windows.Forms {
             // Items already removed are ignored; otherwise the dictionary key follows the new
             // AssetHost.
             if (!this.Contains(item)) return;
-            this.ChangeItemKey(item, item.AssetHost);
+            // AssetHost has already changed when this runs, and ChangeItemKey looks the item up by
+            // its current key, so it would not find it; the old key is found by the item instead.
+            // Adding first leaves the old key in place when the new one is taken.
+            var oldKey = this.Dictionary.First(pair => pair.Value == item).Key;
+            this.Dictionary.Add(item.AssetHost, item);
+            this.Dictionary.Remove(oldKey);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

@@ -21,7 +21,7 @@ namespace Awesomium.Windows.Forms
 		{		
 			// An empty or whitespace-only Directory falls back to the process's current working
 			// directory, resolved to an absolute path at the moment the data source is built.
-			string directory = String.IsNullOrWhiteSpace(Directory) ? System.IO.Path.GetFullPath(".\\") : Directory;
+			string directory = String.IsNullOrWhiteSpace(Directory) ? System.IO.Path.GetFullPath(".") : Directory;
 			// A MaximumSize of 0 selects the constructor without a size, which is the only case
 			// where IsInMemory on this provider is false.
 			DirectoryDataSource dataSource = (MaximumSize == 0) ?

@@ -1,7 +1,7 @@
 using System;
 namespace Awesomium.Windows.Forms
 {
-    internal class PromptForm : global::System.Windows.Forms.Form
+    internal partial class PromptForm : global::System.Windows.Forms.Form
     {
         private global::Awesomium.Core.JavascriptDialogEventArgs dialogArgs;
         private global::System.ComponentModel.IContainer components;

@@ -20,6 +20,15 @@ namespace Awesomium.Windows.Forms
         {
             private IWebViewInternal View;
 
+            /// <summary>
+            /// Hooks the render child of <paramref name="view"/>'s parent window, if it exists yet.
+            /// </summary>
+            public WindowProcHelper(IWebViewInternal view)
+            {
+                this.View = view;
+                WinAPI.EnumChildWindows(view.ParentWindow, ChildEnumerator, IntPtr.Zero);
+            }
+
             public new void Dispose()
             {
                 GC.SuppressFinalize(this);

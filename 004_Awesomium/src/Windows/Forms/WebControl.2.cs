@@ -21,7 +21,7 @@ namespace Awesomium.Windows.Forms
             IWebViewInternal viewInternal = ViewInternal;
             if (e.IsWindowOpen || e.IsPopup)
             {
-                Debug2.WriteLine("ShowCreatedWebView for 'window.open'.");
+                System.Diagnostics.Debug.WriteLine("ShowCreatedWebView for 'window.open'.");
                 int identifier =
                     ((ChildWebView) e.ImplObject).Identifier;
                 JSWindowOpenSpecs specs = JSWindowOpenSpecs.Empty;
@@ -57,22 +57,22 @@ namespace Awesomium.Windows.Forms
             // The process must exist before the JavaScript helper is registered and interop is set
             // up.
             viewInternal.EnsureProcessCreated();
-            ((JavascriptHelper) viewInternal.JavascriptHelper).Register();
+            ((JavascriptHelper) viewInternal.JavascriptFramework).Register();
             // Interop is set up only once the document is fully Ready and JavaScript is enabled.
             // Earlier ready states just register the helper.
             if (IsJavascriptEnabled && e.ReadyState == DocumentReadyState.Ready)
             {
-                viewInternal.InitJSInterop(((JavascriptHelper) viewInternal.JavascriptHelper).Delegate);
+                e.Environment = InitJSInterop(((JavascriptHelper) viewInternal.JavascriptFramework).Delegate);
             }
             IsDocumentReady = true;
             // Without a global JavaScript object the handler runs directly. Otherwise it runs
             // inside the JavaScript execution context of this view.
-            if (Global == null)
+            if (e.Environment == null)
             {
                 OnDocumentReady(e);
                 return;
             }
-            JavascriptExecutionContext.Execute<DocumentReadyEventArgs>(OnDocumentReady, e, viewInternal.JavascriptFramework);
+            JavascriptExecutionContext.Execute<DocumentReadyEventArgs>(OnDocumentReady, e, viewInternal.JavascriptFramework.Delegate);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -107,12 +107,12 @@ namespace Awesomium.Windows.Forms
                     Selection = Awesomium.Core.Selection.Empty;
                 }
             }
-            ((JavascriptHelper) viewInternal.JavascriptHelper).ClearHandlers();
+            viewInternal.ClearRemoteObjectDelegates();
             if (NavigationInfo == NavigationInfo.Verbose)
             {
                 Title = e.IsMainFrame ? CoreResources.TITLE_Loading : CoreResources.TITLE_Navigating;
             }
-            viewInternal.UsesCachedCertificateForDnsName = false;
+            UsesCachedCertificateForDnsName = false;
             RaisePropertyChanged("IsLoading");
             RaisePropertyChanged("Source");
             OnLoadingFrame(e);
@@ -142,7 +142,7 @@ namespace Awesomium.Windows.Forms
             if (e.Url == XA50fbOe2Z)
             {
                 CurrentCertificateError = CertError.None;
-                viewInternal.UsesCachedCertificateForDnsName = false;
+                UsesCachedCertificateForDnsName = false;
             }
             RaisePropertyChanged("IsLoading");
             RaisePropertyChanged("Source");
@@ -153,7 +153,7 @@ namespace Awesomium.Windows.Forms
         void IWebViewListener.OnLoadingFrameComplete(FrameEventArgs e)
         {
             IWebViewInternal viewInternal = ViewInternal;
-            viewInternal.JavascriptFramework.ClearHandlers();
+            viewInternal.ClearRemoteObjectDelegates();
             if (e.IsMainFrame)
             {
                 IsNavigating = false;
@@ -214,7 +214,7 @@ namespace Awesomium.Windows.Forms
             }
             else if (e.Handled == EventHandling.Modal)
             {
-                viewInternal.ProvideAuthentication(e.Info.RequestId, e.Username, e.Password);
+                ((IWebView) viewInternal).Login(e.Info.RequestId, e.Username, e.Password);
             }
             viewInternal.IsModalContext = false;
         }
@@ -235,13 +235,13 @@ namespace Awesomium.Windows.Forms
                 // not interrupted here.
                 if (e.Handled != EventHandling.Nonmodal)
                 {
-                    viewInternal.InterruptLoading(e);
+                    viewInternal.CertificateErrorRespond(e);
                 }
                 return;
             }
             if (e.Handled == EventHandling.Modal)
             {
-                viewInternal.InterruptLoading(e);
+                viewInternal.CertificateErrorRespond(e);
             }
         }
 
@@ -254,7 +254,7 @@ namespace Awesomium.Windows.Forms
             {
                 return;
             }
-            viewInternal.PrintWebPage();
+            viewInternal.Print();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -296,11 +296,11 @@ namespace Awesomium.Windows.Forms
             }
             // A PDF download with a pending cancel, and not a PDF download action, skips the
             // handlers. It is cancelled and restarted through OnSaveFile instead.
-            if (Utilities.IsPdfFileName(e.SuggestedFileName) && viewInternal.PendingDownloadCancel &&
+            if (Utilities.IsPdfFileName(e.SuggestedFileName) && viewInternal.IsPdfJSEnabled &&
                 !Utilities.IsPdfDownloadAction(e.Url))
             {
                 e.Cancel = true;
-                viewInternal.StartDownload(OnSaveFile(e.SuggestedFileName, e.Url));
+                OnLoad(OnSaveFile(e.SuggestedFileName, e.Url));
                 return;
             }
             OnRequestDownload(e);

@@ -65,7 +65,7 @@ namespace Awesomium.Windows.Forms
             if (delegated.UserClosedPopup)
             {
                 Trace.WriteLine("Cancel from Listener");
-                delegated.SendCancelPopupMenu();
+                delegated.CancelPopupMenu();
                 return;
             }
 
@@ -84,7 +84,7 @@ namespace Awesomium.Windows.Forms
                 return;
             }
 
-            delegated.ShowPopupMenu(e);
+            delegated.ShowPopup(e);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -120,7 +120,7 @@ namespace Awesomium.Windows.Forms
                 return;
             }
 
-            delegated.ShowContextMenu(e.Info);
+            delegated.ShowWebContextMenu(e.Info);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -135,7 +135,7 @@ namespace Awesomium.Windows.Forms
                 return;
             }
             delegated = ViewInternal;
-            delegated.ShowPageInfo(e.PageInfo);
+            delegated.ShowWebPageInfo(e.Info);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -148,7 +148,7 @@ namespace Awesomium.Windows.Forms
         void IWebViewListener.OnResponsiveChanged(ResponsiveChangedEventArgs e)
         {
             IsResponsive = e.IsResponsive;
-            OnResponsiveStateChanged(e);
+            OnResponsiveChanged(e);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -162,7 +162,7 @@ namespace Awesomium.Windows.Forms
             // handler still sees the crashed view.
             OnCrashed(e);
             RebuildView();
-            ViewInternal.ResetState();
+            ResetViewState();
         }
 
         /// <summary>
@@ -346,7 +346,7 @@ namespace Awesomium.Windows.Forms
             {
                 // On the core's own thread the managed Identifier is used; from other threads the
                 // value is read from the native view by its handle.
-                return WebCore.CheckAccess() ? Identifier : NativeApi.WebViewGetIdentifier(VHN0QnPApr.Handle);
+                return WebCore.CheckAccess() ? Identifier : Utilities.GetViewId(VHN0QnPApr.Handle);
             }
         }
 
@@ -608,7 +608,7 @@ namespace Awesomium.Windows.Forms
 
                 // A timeout of -1 is passed for the native view handle, and the reset is recorded
                 // so other code can tell the timeout was changed.
-                NativeApi.WebViewSetSyncMessageTimeout(VHN0QnPApr.Handle, -1);
+                SetSyncMessageTimeout(ToHandleRef(VHN0QnPApr), -1);
                 ViewInternal.IsSyncMessageTimeoutReset = true;
             }
         }

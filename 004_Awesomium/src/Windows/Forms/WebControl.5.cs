@@ -259,7 +259,7 @@ namespace Awesomium.Windows.Forms
                 Stop();
                 return;
             }
-            IgnoreCertificateError();
+            OnDidOverrideCertificateError();
         }
 
         /// <summary>
@@ -267,7 +267,7 @@ namespace Awesomium.Windows.Forms
         /// </summary>
         /// <param name="e">The login request data.</param>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void OnLoginRequest(LoginRequestEventArgs e)
+        private void LoginRespond(LoginRequestEventArgs e)
         {
             if (!IsLive)
                 return;
@@ -278,7 +278,7 @@ namespace Awesomium.Windows.Forms
             if (((CancelEventArgs)e).Cancel)
                 CancelLogin(e.Info.RequestId);
             else
-                OnLoginRequestImpl(e.Info.RequestId, e.Username
+                OnDidLogin(e.Info.RequestId, e.Username
                     ?? string.Empty, e.Password ?? string.Empty);
         }
 
@@ -296,9 +296,9 @@ namespace Awesomium.Windows.Forms
             // A cancelled dialog reports a null file list; the save flag is passed either way so
             // the reply matches the dialog mode.
             if (e.Cancel)
-                FilesSelected(null, save);
+                DidChooseFiles(null, save);
             else
-                FilesSelected(e.SelectedFiles, save);
+                DidChooseFiles(e.SelectedFiles, save);
         }
 
         /// <summary>
@@ -328,7 +328,7 @@ namespace Awesomium.Windows.Forms
             // An exception raised during the native call is stored rather than thrown, so it is
             // checked and rethrown here on the calling thread.
             if (NativeMethods.PendingException.Pending)
-                throw RetrievePendingException();
+                throw (Exception)RetrievePendingException();
         }
 
         /// <summary>

@@ -35,7 +35,7 @@ namespace Awesomium.Windows.Forms {
         [MethodImpl (MethodImplOptions.NoInlining)]
         void IWebView.CancelPopupMenu ()
         {
-            CancelPopupMenu ();
+            OnDidCancelPopupMenu ();
         }
 
         [MethodImpl (MethodImplOptions.NoInlining)]
@@ -47,7 +47,7 @@ namespace Awesomium.Windows.Forms {
         [MethodImpl (MethodImplOptions.NoInlining)]
         void IWebView.Login (int requestId, string username, string password)
         {
-            Login (requestId, username, password);
+            OnDidLogin (requestId, username, password);
         }
 
         [MethodImpl (MethodImplOptions.NoInlining)]
@@ -59,7 +59,7 @@ namespace Awesomium.Windows.Forms {
         [MethodImpl (MethodImplOptions.NoInlining)]
         void IWebView.DidOverrideCertificateError ()
         {
-            DidOverrideCertificateError ();
+            OnDidOverrideCertificateError ();
         }
 
         [MethodImpl (MethodImplOptions.NoInlining)]
@@ -167,7 +167,7 @@ namespace Awesomium.Windows.Forms {
         [MethodImpl (MethodImplOptions.NoInlining)]
         void IWebViewInternal.VerifyValid ()
         {
-            VerifyValid ();
+            VerifyLiveView ();
         }
 
         [MethodImpl (MethodImplOptions.NoInlining)]
@@ -187,7 +187,7 @@ namespace Awesomium.Windows.Forms {
         [MethodImpl (MethodImplOptions.NoInlining)]
         void IWebViewInternal.InitializeJSMethodLists ()
         {
-            InitializeJSMethodLists ();
+            EnsureCollections ();
         }
 
         [MethodImpl (MethodImplOptions.NoInlining)]
@@ -205,13 +205,13 @@ namespace Awesomium.Windows.Forms {
         [MethodImpl (MethodImplOptions.NoInlining)]
         void IWebViewInternal.CertificateErrorRespond (CertificateErrorEventArgs e)
         {
-            CertificateErrorRespond (e);
+            OnCertificateErrorStateChanged (e);
         }
 
         [MethodImpl (MethodImplOptions.NoInlining)]
         void IWebViewInternal.ChooseFilesRespond (FileDialogEventArgs e)
         {
-            ChooseFilesRespond (e);
+            OnDialogRequest (e);
         }
 
         [MethodImpl (MethodImplOptions.NoInlining)]
@@ -229,13 +229,13 @@ namespace Awesomium.Windows.Forms {
         [MethodImpl (MethodImplOptions.NoInlining)]
         void IWebViewInternal.SetJavascriptMethodHandler (JSObject obj, string methodName, JSFunctionDelegate handler)
         {
-            SetJavascriptMethodHandler (obj, methodName, handler);
+            OnSetJSMethod (obj, methodName, handler);
         }
 
         [MethodImpl (MethodImplOptions.NoInlining)]
         void IWebViewInternal.SetPdfJSObject (string path, string frameId, JSObject pdfView)
         {
-            SetPdfJSObject (path, frameId, pdfView);
+            OnAddFileJSObject (path, frameId, pdfView);
         }
 
         [MethodImpl (MethodImplOptions.NoInlining)]
@@ -328,7 +328,7 @@ namespace Awesomium.Windows.Forms {
                             // The replacement carries the type name from
                             // DynamicDesignerAttribute.DesignerName, and the unresolvable
                             // attribute is dropped by the continue below.
-                            var designer = new DesignerAttribute(address.DesignerName);
+                            var designer = new DesignerAttribute(address.DesignerType);
                             list.Add(designer);
                             continue;
                         }
@@ -492,7 +492,7 @@ namespace Awesomium.Windows.Forms {
             if (NavigationInfo != NavigationInfo.None && !String.IsNullOrEmpty (uSDOAX8dcW)) return;
             // The cast assumes SurfaceHelper.GetURL returns a string or null; any other type
             // throws InvalidCastException.
-            uSDOAX8dcW = (string)SurfaceHelper.GetURL (VHN0QnPApr);
+            uSDOAX8dcW = (string)GetAbsoluteUri (NativeGetUrl (ToHandleRef (VHN0QnPApr)));
         }
     }
 }

@@ -112,7 +112,7 @@ namespace Awesomium.Windows.Forms
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static void RaiseSelectLocalFiles(object control, object args)
         {
-            ((WebControl)control).OnSelectLocalFiles((FileDialogEventArgs)args);
+            ((WebControl)control).OnShowFileChooser((FileDialogEventArgs)args);
         }
 
         /// <summary>
@@ -314,7 +314,7 @@ namespace Awesomium.Windows.Forms
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static void RaiseImeRangeChanged(object composition, object args)
         {
-            ((WebViewIMEComposition)composition).OnRangeChanged((IMERangeChangedEventArgs)args);
+            ((WebViewIMEComposition)composition).OnChangeRange((IMERangeChangedEventArgs)args);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

@@ -48,6 +48,17 @@ namespace Awesomium.Windows.Forms
                 TypeDescriptor.GetProvider(typeof(WebSessionProvider))), typeof(WebSessionProvider));
         }
 
+        /// <summary>
+        /// Initializes a new instance of the <see cref="WebSessionProvider"/> class.
+        /// </summary>
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public WebSessionProvider()
+        {
+            InitializeComponent();
+            views = new ServicedWebViewCollection(this);
+            dataSources = new DataSourceProviderCollection();
+        }
+
         #endregion
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
