@@ -1383,6 +1383,25 @@ namespace Awesomium.Windows.Forms
         }
 
         /// <summary>
+        /// Runs <paramref name="javascript"/> in the page and returns its result.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public JSValue ExecuteJavascriptWithResult(string javascript)
+        {
+            VerifyLiveView();
+
+            if (!isJSEnabled)
+                throw new InvalidOperationException((string)GetJSDisabledMessage());
+
+            JSValue value = new JSValue(NativeExecuteJavascriptWithResult((HandleRef)VHN0QnPApr, javascript ?? string.Empty, string.Empty), true);
+
+            if (NativeMethods.PendingException.Pending)
+                throw NativeMethods.PendingException.Retrieve();
+
+            return value;
+        }
+
+        /// <summary>
         /// Creates a global Javascript object of the page.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
