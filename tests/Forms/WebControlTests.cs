@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.Drawing;
+using System.IO;
 using System.Threading;
 using System.Windows.Forms;
 using Awesomium.Core;
@@ -31,7 +33,24 @@ namespace Tests.Forms
             }
         }
 
-        private static void Show(Action<Form, TypedWebControl, Button> body, Uri source = null)
+        /// <summary>
+        /// Takes a click on one of its items as the message loop hands the mouse messages over.
+        /// </summary>
+        private class ClickedContextMenu : WebControlContextMenu
+        {
+            public void Click(string item)
+            {
+                Rectangle bounds = Items[item].Bounds;
+                var at = (IntPtr)((bounds.Y + bounds.Height / 2) << 16 | (bounds.X + bounds.Width / 2));
+                foreach (int message in new[] { 0x200, 0x201, 0x202 })
+                {
+                    Message m = Message.Create(Handle, message, (IntPtr)(message == 0x201 ? 1 : 0), at);
+                    WndProc(ref m);
+                }
+            }
+        }
+
+        private static void Show(Action<Form, TypedWebControl, Button> body, Uri source = null, Action<WebControl> prepare = null)
         {
             CoreHost.Run(() =>
             {
@@ -44,6 +63,8 @@ namespace Tests.Forms
                     form.Controls.Add(button);
                     if (source != null)
                         web.Source = source;
+                    if (prepare != null)
+                        prepare(web);
                     form.Show();
                     body(form, web, button);
                 }
@@ -117,6 +138,119 @@ namespace Tests.Forms
                 PumpUntil(() => web.IsLive);
                 Assert.True(web.ExecuteJavascriptWithResult("1 + 1").IsUndefined);
             });
+        }
+
+        /// <summary>
+        /// Shows <paramref name="first"/>, then goes to a second page, and hands the body the
+        /// count of finished loads (two so far).
+        /// </summary>
+        private static void ShowTwoPages(Action<Form, TypedWebControl, Func<int>> body)
+        {
+            Uri first = CoreHost.TempPage("First"), second = CoreHost.TempPage("Second");
+            Show((form, web, button) =>
+            {
+                int loads = 0;
+                web.LoadingFrameComplete += (s, e) => loads++;
+                PumpUntil(() => loads == 1);
+                web.Source = second;
+                PumpUntil(() => loads == 2);
+                body(form, web, () => loads);
+            }, first);
+        }
+
+        [Fact]
+        public void GoBackGoForwardAndReloadWalkTheControlsHistory()
+        {
+            ShowTwoPages((form, web, loads) =>
+            {
+                Assert.True(web.CanGoBack());
+                Assert.False(web.CanGoForward());
+                web.GoBack();
+                PumpUntil(() => loads() == 3);
+                Assert.Equal("First", form.Text);
+                Assert.True(web.CanGoForward());
+                web.GoForward();
+                PumpUntil(() => loads() == 4);
+                Assert.Equal("Second", form.Text);
+                web.Reload(false);
+                PumpUntil(() => loads() == 5);
+                Assert.Equal("Second", web.Title);
+                Assert.True(web.CanGoBack());
+                Assert.False(web.CanGoForward());
+            });
+        }
+
+        [Fact]
+        public void TheContextMenuOpensForTheControlAndItsBackItemGoesBack()
+        {
+            ShowTwoPages((form, web, loads) =>
+            {
+                using (var menu = new ClickedContextMenu { View = web })
+                {
+                    bool opened = false;
+                    menu.Opening += (s, e) => opened = true;
+                    ((IWebView)web).ShowContextMenu += (s, e) => { e.Handled = true; menu.Show(web); };
+
+                    // The page asks for a menu, as the core tells the control's listener.
+                    ((IWebViewListener)web).OnShowContextMenu(new ContextMenuEventArgs(WebContextMenuInfo.Empty));
+                    Assert.True(opened && menu.Visible, "The menu did not open.");
+                    Assert.True(menu.Items["backItem"].Enabled);
+                    Assert.False(menu.Items["forwardItem"].Enabled);
+
+                    menu.Click("backItem");
+                    PumpUntil(() => loads() == 3);
+                    Assert.Equal("First", web.Title);
+                }
+            });
+        }
+
+        [Fact]
+        public void ASessionProvidersDirectorySourceAnswersTheControlsAssetPage()
+        {
+            string folder = CoreHost.TempPath("");
+            Directory.CreateDirectory(folder);
+            try
+            {
+                File.WriteAllText(Path.Combine(folder, "page.html"), "<html><head><title>Asset page</title></head></html>");
+                using (var provider = new WebSessionProvider())
+                {
+                    provider.DataSources.Add(new DirectoryDataSourceProvider { AssetHost = "pages", Directory = folder });
+                    bool complete = false;
+
+                    Show((form, web, button) =>
+                    {
+                        web.LoadingFrameComplete += (s, e) => complete = true;
+                        PumpUntil(() => complete);
+                        Assert.Equal("Asset page", web.Title);
+                    }, new Uri("asset://pages/page.html"), web => provider.Views.Add(web));
+                }
+            }
+            finally
+            {
+                Directory.Delete(folder, true);
+            }
+        }
+
+        [Fact]
+        public void TheControlsSurfaceTakesThePagesPixelsAtTheControlsSize()
+        {
+            Show((form, web, button) =>
+            {
+                // The stand-in paints its pages white; a fresh bitmap is black, the control grey.
+                int white = Color.White.ToArgb();
+                Func<Bitmap> image = () => (Bitmap)((ImageSurface)web.Surface)?.Image;
+                PumpUntil(() => image() != null && image().GetPixel(0, 0).ToArgb() == white);
+                Assert.Equal(web.ClientSize, image().Size);
+                using (var shot = new Bitmap(web.Width, web.Height))
+                {
+                    web.DrawToBitmap(shot, new Rectangle(Point.Empty, web.Size));
+                    Assert.Equal(white, shot.GetPixel(web.Width / 2, web.Height / 2).ToArgb());
+                }
+
+                form.Width += 100;
+                PumpUntil(() => image() != null && image().Size == web.ClientSize &&
+                    image().GetPixel(web.ClientSize.Width - 1, 0).ToArgb() == white);
+            }, CoreHost.TempPage("Pixels"));
         }
     }
 }
