@@ -2112,14 +2112,8 @@ namespace Awesomium.Core
         [MethodImpl(MethodImplOptions.NoInlining)]
         void IWebViewListener.InvokeWebViewEvent(WebViewEventArgs e)
         {
-            IWebViewListener listener = this;
-
             switch (e.EventType)
             {
-                case WebViewEventType.InitializeView:
-                    listener.OnInitializeView(e);
-                    break;
-
                 case WebViewEventType.NativeViewInitialized:
                     IsViewInitialized = true;
                     OnNativeViewInitialized(e);
@@ -2129,28 +2123,8 @@ namespace Awesomium.Core
                     ClearRemoteObjectDelegates();
                     break;
 
-                case WebViewEventType.WindowUnload:
-                    listener.OnWindowUnload(e);
-                    break;
-
-                case WebViewEventType.WindowClose:
-                    if (e is WindowCloseEventArgs)
-                        listener.OnWindowClose((WindowCloseEventArgs)e);
-                    break;
-
-                case WebViewEventType.CertificateError:
-                    if (e is CertificateErrorEventArgs)
-                        listener.OnShowCertificateErrorDialog((CertificateErrorEventArgs)e);
-                    break;
-
-                case WebViewEventType.ShowPageInfo:
-                    if (e is PageInfoEventArgs)
-                        listener.OnShowPageInfo((PageInfoEventArgs)e);
-                    break;
-
-                case WebViewEventType.ConsoleMessage:
-                    if (e is ConsoleMessageEventArgs)
-                        listener.OnConsoleMessage((ConsoleMessageEventArgs)e);
+                default:
+                    WebViewListener.InvokeWebViewEvent(this, e);
                     break;
             }
         }

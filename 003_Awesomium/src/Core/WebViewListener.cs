@@ -308,6 +308,46 @@ namespace Awesomium.Core
         }
 
         /// <summary>
+        /// Hands an argument that carries only its kind to the listener member of that kind. The
+        /// kinds that change the state of the view itself (NativeViewInitialized, ResetDelegates)
+        /// are left to the view.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        internal static void InvokeWebViewEvent(IWebViewListener listener, WebViewEventArgs e)
+        {
+            switch (e.EventType)
+            {
+                case WebViewEventType.InitializeView:
+                    listener.OnInitializeView(e);
+                    break;
+
+                case WebViewEventType.WindowUnload:
+                    listener.OnWindowUnload(e);
+                    break;
+
+                case WebViewEventType.WindowClose:
+                    if (e is WindowCloseEventArgs)
+                        listener.OnWindowClose((WindowCloseEventArgs)e);
+                    break;
+
+                case WebViewEventType.CertificateError:
+                    if (e is CertificateErrorEventArgs)
+                        listener.OnShowCertificateErrorDialog((CertificateErrorEventArgs)e);
+                    break;
+
+                case WebViewEventType.ShowPageInfo:
+                    if (e is PageInfoEventArgs)
+                        listener.OnShowPageInfo((PageInfoEventArgs)e);
+                    break;
+
+                case WebViewEventType.ConsoleMessage:
+                    if (e is ConsoleMessageEventArgs)
+                        listener.OnConsoleMessage((ConsoleMessageEventArgs)e);
+                    break;
+            }
+        }
+
+        /// <summary>
         /// Calls the JavaScript callbacks listening to an event of a view. Each callback is called
         /// asynchronously with the event name and the identifier of the source view.
         /// </summary>
