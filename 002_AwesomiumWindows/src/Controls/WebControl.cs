@@ -72,12 +72,10 @@ namespace Awesomium.Windows.Controls
         public static readonly DependencyProperty IsLiveProperty = IsLivePropertyKey.DependencyProperty;
 
         /// <summary>
-        /// Identifies the <see cref="Source"/> dependency property. Its type is
-        /// <see cref="WebURL"/>, so text bound to it (<see cref="Awesomium.Windows.Data.SourceBinding"/>)
-        /// is converted back to an address.
+        /// Identifies the <see cref="Source"/> dependency property.
         /// </summary>
         public static readonly DependencyProperty SourceProperty =
-            DependencyProperty.Register("Source", typeof(WebURL), typeof(WebControl),
+            DependencyProperty.Register("Source", typeof(Uri), typeof(WebControl),
                 new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault,
                     new PropertyChangedCallback(OnSourceChanged)));
 

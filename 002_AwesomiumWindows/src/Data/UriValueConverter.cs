@@ -49,9 +49,9 @@ namespace Awesomium.Windows.Data
 
         public virtual object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
         {
-            // Only strings bound to a WebURL target are converted back; anything else leaves the
-            // source untouched.
-            if (value is String && targetType == typeof(WebURL))
+            // Only strings bound to a target that holds a WebURL are converted back; anything else
+            // leaves the source untouched.
+            if (value is String && targetType.IsAssignableFrom(typeof(WebURL)))
                 return WebURL.Create((String)value);
             else
                 return Binding.DoNothing;
