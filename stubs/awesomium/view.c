@@ -5,7 +5,8 @@
  * data source for the host), takes the title from <title>, paints a white BGRA buffer of its
  * size into its surface, and calls its listeners only from WebCore_Update, in the order:
  * begin loading frame, address, title, document ready, paint, finish (or fail) loading frame.
- * It is not the real engine: it runs no script and renders nothing (a print to file fails).
+ * It is not the real engine: it runs no script and renders nothing, so a print to file writes one
+ * blank page and the page info of every page is that of a page without TLS.
  */
 #define _DEFAULT_SOURCE                 /* strncasecmp, dirent, stat */
 #include "engine.h"
@@ -51,6 +52,9 @@ struct View {
 	int loading, crashed, transparent, paused, focused, focus_changed, dead, launched, need_surface, need_paint;
 	int32_t mouse_x, mouse_y, mouse_buttons, wheel_x, wheel_y, key_events;
 	int32_t print_request;               /* a print to file under way (its id), 0 = none */
+	awchar *print_dir;                   /* the folder it writes to */
+	int32_t print_width, print_height;   /* its page size in points */
+	int page_info_requested;
 	uint8_t *pixels;                     /* BGRA, width * 4 bytes per row */
 	Surface *surface;
 	int surface_from_factory;
@@ -64,6 +68,8 @@ typedef void (*FinishSlot)(void *view, int64_t frame, awbool main, void *url);
 typedef void (*UrlSlot)(void *view, void *url);
 typedef void (*TextSlot)(void *view, const awchar *text);
 typedef void (*IntSlot)(void *view, int32_t value);
+typedef void (*PrintFinishSlot)(void *view, int32_t request, void *files);
+typedef void (*PageInfoSlot)(void *view, void *info);
 typedef struct PrintConfig { AweRect page_size, margins; int32_t dpi; awbool split_pages, selection_only; } PrintConfig;
 typedef void *(*CreateSurfaceSlot)(void *view, int32_t w, int32_t h);
 typedef void (*DestroySurfaceSlot)(void *surface);
@@ -200,6 +206,7 @@ void awe_view_free(View *v, int with_callbacks)
 	free(v->history);
 	free(v->url);
 	free(v->title);
+	free(v->print_dir);
 	free(v->pixels);
 	free(v);
 }
@@ -493,6 +500,57 @@ static void deliver(View *v)
 	Awe_delete_WebURL(url);
 }
 
+/* Writes the print of request id into its folder: one blank page of the asked size, as the
+ * plainest valid PDF. Returns the list of the files written, or NULL when the folder cannot be
+ * written. */
+static void *print_pdf(View *v, int32_t id)
+{
+	char *dir = aw_to_utf8(v->print_dir), *path = malloc(strlen(dir) + 32);
+	long offsets[3], xref;
+	awchar *name;
+	void *files = NULL;
+	FILE *f;
+	int i;
+	sprintf(path, "%s/print-%d.pdf", dir, (int)id);
+	f = fopen(path, "wb");
+	if (f) {
+		fputs("%PDF-1.4\n", f);
+		offsets[0] = ftell(f);
+		fputs("1 0 obj\n<< /Type /Catalog /Pages 2 0 R >>\nendobj\n", f);
+		offsets[1] = ftell(f);
+		fputs("2 0 obj\n<< /Type /Pages /Kids [3 0 R] /Count 1 >>\nendobj\n", f);
+		offsets[2] = ftell(f);
+		fprintf(f, "3 0 obj\n<< /Type /Page /Parent 2 0 R /Resources << >> /MediaBox [0 0 %d %d] >>\nendobj\n",
+			(int)v->print_width, (int)v->print_height);
+		xref = ftell(f);
+		fputs("xref\n0 4\n0000000000 65535 f \n", f);
+		for (i = 0; i < 3; i++)
+			fprintf(f, "%010ld 00000 n \n", offsets[i]);
+		fprintf(f, "trailer\n<< /Size 4 /Root 1 0 R >>\nstartxref\n%ld\n%%%%EOF\n", xref);
+		if (fclose(f) == 0) {
+			files = Awe_new_WebStringArray_0();
+			name = aw_from_utf8(path, (size_t)-1);
+			Awe_WebStringArray_Push(files, name);
+			free(name);
+		}
+	}
+	free(dir);
+	free(path);
+	return files;
+}
+
+/* The page info of the current page: its address; no TLS, so not secure (status 1) with no
+ * certificate. */
+static void show_page_info(View *v)
+{
+	static const awchar none[] = { 0 };
+	AwePageInfo info = { Awe_new_WebURL_1(v->url ? v->url : none), 1, 0, 0, (awchar *)none, (awchar *)none };
+	v->page_info_requested = 0;
+	if (SLOT(v->dialog_l, 3))
+		((PageInfoSlot)v->dialog_l->slot[3])(v, &info);
+	Awe_delete_WebURL(info.page_url);
+}
+
 void awe_view_step(View *v)
 {
 	int rounds;
@@ -536,13 +594,19 @@ void awe_view_step(View *v)
 	}
 	if (!v->dead && v->need_paint)
 		paint(v);
-	/* nothing is rendered, so there is nothing to print: a print to file fails (print slot 1) */
+	/* a print to file finishes (print slot 2) with the list of its files, or fails (slot 1) */
 	if (!v->dead && v->print_request) {
 		int32_t id = v->print_request;
+		void *files = print_pdf(v, id);
 		v->print_request = 0;
-		if (SLOT(v->print_l, 1))
+		if (files && SLOT(v->print_l, 2))
+			((PrintFinishSlot)v->print_l->slot[2])(v, id, files);
+		else if (!files && SLOT(v->print_l, 1))
 			((IntSlot)v->print_l->slot[1])(v, id);
+		Awe_delete_WebStringArray(files);
 	}
+	if (!v->dead && v->page_info_requested)
+		show_page_info(v);
 }
 
 static void navigate(View *v, const awchar *spec, int index)
@@ -723,12 +787,14 @@ AWE_EXPORT void Awe_WebView_ExecuteJavascript(void *self, const awchar *script, 
 	(void)self; (void)script; (void)frame;
 }
 
-/* a print to file gets a request id; the next update reports it failed */
+/* a print to file gets a request id; the next update writes it */
 AWE_EXPORT int32_t Awe_WebView_PrintToFile(void *self, const awchar *dir, PrintConfig config)
 {
-	(void)config;
 	if (!LIVE || V->dead || aw_len(dir) == 0)
 		return 0;
+	aw_set(&V->print_dir, dir);
+	V->print_width = config.page_size.width;
+	V->print_height = config.page_size.height;
 	return V->print_request = awe_next_id();
 }
 
@@ -771,6 +837,9 @@ void awe_view_queue_js_method(void *view, uint32_t remote_id, const awchar *meth
 	*end = c;
 }
 
+/* the next update answers with the page info */
+AWE_EXPORT void Awe_WebView_RequestPageInfo(void *self) { if (LIVE) V->page_info_requested = 1; }
+
 /* ---------------------------------------------------------------- exports: answers to dialogs
  * The stand-in shows no popup menus, file choosers, logins, downloads or certificate errors,
  * so there is never a question these could answer. */
@@ -783,7 +852,6 @@ AWE_EXPORT void Awe_WebView_DidCancelLogin(void *self, int32_t id) { (void)self;
 AWE_EXPORT void Awe_WebView_DidChooseDownloadPath(void *self, int32_t id, const awchar *path) { (void)self; (void)id; (void)path; }
 AWE_EXPORT void Awe_WebView_DidCancelDownload(void *self, int32_t id) { (void)self; (void)id; }
 AWE_EXPORT void Awe_WebView_DidOverrideCertificateError(void *self) { (void)self; }
-AWE_EXPORT void Awe_WebView_RequestPageInfo(void *self) { (void)self; }
 AWE_EXPORT void Awe_WebView_Stop_Frame(void *self, int32_t frame) { (void)frame; Awe_WebView_Stop(self); }
 AWE_EXPORT void Awe_WebView_Touch_Cancel_Event(void *self, int32_t pointer) { (void)self; (void)pointer; }
 AWE_EXPORT void Awe_WebView_ExpandToken(void *self, void *matches, awbool strip) { (void)self; (void)matches; (void)strip; }

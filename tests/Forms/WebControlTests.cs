@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.Drawing;
 using System.IO;
+using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
 using Awesomium.Core;
@@ -202,6 +203,81 @@ namespace Tests.Forms
                     Assert.Equal("First", web.Title);
                 }
             });
+        }
+
+        /// <summary>
+        /// Once the folder dialog is open, picks <paramref name="folder"/> in its tree as a user
+        /// would (each node's Tag is its path) and presses OK.
+        /// </summary>
+        private static void ChooseFolderWhenAsked(string folder)
+        {
+            var timer = new System.Windows.Forms.Timer { Interval = 50 };
+            timer.Tick += (s, e) =>
+            {
+                Form dialog = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Controls.OfType<TreeView>().Any());
+                if (dialog == null)
+                    return;
+                timer.Dispose();
+                TreeView tree = dialog.Controls.OfType<TreeView>().Single();
+                TreeNode node = tree.Nodes[0].Nodes.Cast<TreeNode>().Single(n => n.Text == "My Computer");
+                var path = new Stack<string>();
+                for (string d = folder; d != null; d = Path.GetDirectoryName(d))
+                    path.Push(d);
+                foreach (string d in path)
+                {
+                    node.Expand();
+                    node = node.Nodes.Cast<TreeNode>().Single(n => (n.Tag as string) == d);
+                }
+                tree.SelectedNode = node;
+                dialog.Controls.OfType<Button>().Single(b => b.Text == "OK").PerformClick();
+            };
+            timer.Start();
+        }
+
+        [Fact]
+        public void APrintRequestWritesThePageIntoTheChosenFolderBetweenPrintingAndPrintComplete()
+        {
+            string folder = CoreHost.TempPath("");
+            Directory.CreateDirectory(folder);
+            try
+            {
+                Show((form, web, button) =>
+                {
+                    var events = new List<string>();
+                    string[] files = null;
+                    web.Printing += (s, e) => events.Add("printing " + web.IsPrinting);
+                    web.PrintComplete += (s, e) => { events.Add("complete " + web.IsPrinting); files = e.Files; };
+                    PumpUntil(() => web.IsLive);
+
+                    // The page asks to print, as the core tells the control's listener.
+                    ChooseFolderWhenAsked(folder);
+                    ((IWebViewListener)web).OnPrintRequest(new PrintRequestEventArgs());
+                    PumpUntil(() => files != null);
+                    Assert.Equal(new[] { "printing True", "complete False" }, events);
+                    Assert.Equal(folder, Path.GetDirectoryName(Assert.Single(files)));
+                    Assert.StartsWith("%PDF-", File.ReadAllText(files[0]));
+                }, CoreHost.TempPage("Printed"));
+            }
+            finally
+            {
+                Directory.Delete(folder, true);
+            }
+        }
+
+        [Fact]
+        public void RequestedPageInfoReachesTheHandlerWithThePagesAddress()
+        {
+            Uri page = CoreHost.TempPage("Info");
+            Show((form, web, button) =>
+            {
+                WebPageInfo? info = null;
+                web.ShowPageInfo += (s, e) => { e.Handled = true; info = e.Info; };
+                PumpUntil(() => !web.IsLoading && web.Title == "Info");
+                web.RequestPageInfo();
+                PumpUntil(() => info != null);
+                Assert.Equal(page, info.Value.PageURL);
+                Assert.Equal(CertError.None, info.Value.CertError);
+            }, page);
         }
 
         [Fact]

@@ -1761,7 +1761,11 @@ namespace Awesomium.Windows.Forms
                 config.PageSize = new AweRect(0, 0, 612, 792);
                 config.Margins = new AweRect(36, 36, 36, 36);
                 config.Dpi = 72;
-                NativeMethods.WebView_PrintToFile((HandleRef)VHN0QnPApr, (string)GetSelectedPath(dialog), config);
+                int requestId = NativeMethods.WebView_PrintToFile((HandleRef)VHN0QnPApr, (string)GetSelectedPath(dialog), config);
+
+                // PrintFailed or PrintComplete ends the request that Printing begins.
+                if (requestId != 0)
+                    ((IWebViewListener)this).OnPrinting(new PrintOperationEventArgs(requestId));
             }
         }
 
