@@ -1547,7 +1547,7 @@ namespace Awesomium.Core
 
                 if (isRunning)
                 {
-                    foreach (IWebView view in views.ToArray())
+                    foreach (IWebView view in new List<IWebView>(views))
                     {
                         if (view is IWebViewInternal)
                             SetDestructionRequested(view, true);
@@ -2592,25 +2592,10 @@ namespace Awesomium.Core
         #region Resources
 
         /// <summary>
-        /// Resolves the name of a resource of <see cref="CoreResources"/> to its value; any other
-        /// string resolves to itself.
+        /// The string hook behind <see cref="ResolveString"/>: the string as it is given.
         /// </summary>
         private static object ySiRzXDjQL(string value)
         {
-            if (IsNullOrEmpty(value))
-                return value;
-
-            const BindingFlags flags = BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic;
-            PropertyInfo property = typeof(CoreResources).GetProperty(value, flags);
-
-            if (property != null)
-                return property.GetValue(null, null);
-
-            FieldInfo field = typeof(CoreResources).GetField(value, flags);
-
-            if (field != null)
-                return field.GetValue(null);
-
             return value;
         }
 

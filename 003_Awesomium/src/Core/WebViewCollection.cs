@@ -1,45 +1,36 @@
 using System;
 using System.Collections;
-using System.Collections.Generic;
+using System.Collections.ObjectModel;
 using System.Runtime.CompilerServices;
 
 namespace Awesomium.Core
 {
     /// <summary>
-    /// Represents the collection of the live views created by the core.
+    /// Represents an observable collection of views: the live views created by the core, and the
+    /// views a session provider serves.
     /// </summary>
     /// <remarks>
-    /// Only the core adds and removes views. Readers on other threads lock <see cref="SyncRoot"/>
-    /// around a lookup, as the core does around every change.
+    /// Readers on other threads lock <see cref="SyncRoot"/> around a lookup, as the core does
+    /// around every change of its collection.
     /// </remarks>
-    public sealed class WebViewCollection : IEnumerable<IWebView>, ICollection
+    public class WebViewCollection : ObservableCollection<IWebView>
     {
-        #region Fields
-        private readonly List<IWebView> views;
-        private readonly object syncRoot;
-        #endregion
-
-        #region Ctor
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal WebViewCollection()
         {
-            views = new List<IWebView>();
-            syncRoot = new object();
         }
-        #endregion
 
-        #region Methods
         /// <summary>
         /// Gets the view with the specified identifier.
         /// </summary>
         /// <param name="id">The <see cref="IWebView.Identifier"/> of the view.</param>
-        /// <returns>The view, or null when no live view has this identifier.</returns>
+        /// <returns>The view, or null when no view has this identifier.</returns>
         [MethodImpl(MethodImplOptions.NoInlining)]
         public IWebView GetById(int id)
         {
-            lock (syncRoot)
+            lock (SyncRoot)
             {
-                foreach (IWebView view in views)
+                foreach (IWebView view in this)
                 {
                     if (view.Identifier == id)
                         return view;
@@ -50,24 +41,14 @@ namespace Awesomium.Core
         }
 
         /// <summary>
-        /// Gets if the specified view is in the collection.
-        /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        internal bool Contains(IWebView view)
-        {
-            lock (syncRoot)
-                return views.Contains(view);
-        }
-
-        /// <summary>
         /// Gets if the view of the specified native view is in the collection.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal bool Contains(IntPtr handle)
         {
-            lock (syncRoot)
+            lock (SyncRoot)
             {
-                foreach (IWebView view in views)
+                foreach (IWebView view in this)
                 {
                     if (view.Instance.Handle == handle)
                         return true;
@@ -81,84 +62,13 @@ namespace Awesomium.Core
         /// Adds a view; a view already present is not added twice.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal void Add(IWebView view)
+        protected override void InsertItem(int index, IWebView item)
         {
-            if (view == null)
-                throw new ArgumentNullException("view");
+            if (item == null)
+                throw new ArgumentNullException("item");
 
-            lock (syncRoot)
-            {
-                if (!views.Contains(view))
-                    views.Add(view);
-            }
-        }
-
-        /// <summary>
-        /// Removes a view.
-        /// </summary>
-        /// <returns>True if the view was in the collection.</returns>
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        internal bool Remove(IWebView view)
-        {
-            lock (syncRoot)
-                return views.Remove(view);
-        }
-
-        /// <summary>
-        /// Removes every view from the collection. The views themselves are not destroyed.
-        /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        internal void Clear()
-        {
-            lock (syncRoot)
-                views.Clear();
-        }
-
-        /// <summary>
-        /// Returns a snapshot of the views, so that the core can destroy views while walking it.
-        /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        internal IWebView[] ToArray()
-        {
-            lock (syncRoot)
-                return views.ToArray();
-        }
-
-        /// <summary>
-        /// Returns an enumerator over a snapshot of the views.
-        /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        public IEnumerator<IWebView> GetEnumerator()
-        {
-            return ((IEnumerable<IWebView>)ToArray()).GetEnumerator();
-        }
-
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        IEnumerator IEnumerable.GetEnumerator()
-        {
-            return GetEnumerator();
-        }
-
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        void ICollection.CopyTo(Array array, int index)
-        {
-            lock (syncRoot)
-                ((ICollection)views).CopyTo(array, index);
-        }
-        #endregion
-
-        #region Properties
-        /// <summary>
-        /// Gets the number of live views.
-        /// </summary>
-        public int Count
-        {
-            [MethodImpl(MethodImplOptions.NoInlining)]
-            get
-            {
-                lock (syncRoot)
-                    return views.Count;
-            }
+            if (!Contains(item))
+                base.InsertItem(index, item);
         }
 
         /// <summary>
@@ -167,14 +77,7 @@ namespace Awesomium.Core
         public object SyncRoot
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get { return syncRoot; }
+            get { return ((ICollection)this).SyncRoot; }
         }
-
-        bool ICollection.IsSynchronized
-        {
-            [MethodImpl(MethodImplOptions.NoInlining)]
-            get { return true; }
-        }
-        #endregion
     }
 }

@@ -1,4 +1,3 @@
-using System.Collections.ObjectModel;
 using System.Collections.Specialized;
 using Awesomium.Core;
 using Awesomium.Windows.Forms;
@@ -9,7 +8,7 @@ namespace Awesomium.ComponentModel
     /// Subscribes each added view's InitializeView so session settings can be applied when the view
     /// starts up.
     /// </summary>
-    internal class ServicedWebViewCollection : ObservableCollection<IWebView>
+    internal class ServicedWebViewCollection : WebViewCollection
     {
         WebSessionProvider handler = null;
 
@@ -56,6 +55,7 @@ namespace Awesomium.ComponentModel
                 this.handler.ProvideValue(control);
         }
 
+        // The collection itself, not its inner Items list, so that views added here are hooked.
         public System.Collections.Generic.ICollection<IWebView> Views { get { return this; } }
     }
 }

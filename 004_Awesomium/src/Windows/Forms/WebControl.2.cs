@@ -294,7 +294,7 @@ namespace Awesomium.Windows.Forms
             {
                 KT90BemxIy = null;
             }
-            // A PDF download with a pending cancel, and not a PDF download action, skips the
+            // A PDF download while PDF.js is enabled, and not a PDF download action, skips the
             // handlers. It is cancelled and restarted through OnSaveFile instead.
             if (Utilities.IsPdfFileName(e.SuggestedFileName) && viewInternal.IsPdfJSEnabled &&
                 !Utilities.IsPdfDownloadAction(e.Url))

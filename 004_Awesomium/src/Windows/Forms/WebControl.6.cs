@@ -326,7 +326,7 @@ namespace Awesomium.Windows.Forms {
                         if (resolution != null && resolution.GetType(designerAttribute.DesignerTypeName) == null && address != null)
                         {
                             // The replacement carries the type name from
-                            // DynamicDesignerAttribute.DesignerName, and the unresolvable
+                            // DynamicDesignerAttribute.DesignerType, and the unresolvable
                             // attribute is dropped by the continue below.
                             var designer = new DesignerAttribute(address.DesignerType);
                             list.Add(designer);
@@ -488,10 +488,8 @@ namespace Awesomium.Windows.Forms {
         private void FinishLoadProcess ()
         {
             // The stored value is kept only while navigation info is set and the string is
-            // non-empty; in every other case it is reloaded from the surface.
+            // non-empty; in every other case it is reloaded from the view.
             if (NavigationInfo != NavigationInfo.None && !String.IsNullOrEmpty (uSDOAX8dcW)) return;
-            // The cast assumes SurfaceHelper.GetURL returns a string or null; any other type
-            // throws InvalidCastException.
             uSDOAX8dcW = (string)GetAbsoluteUri (NativeGetUrl (ToHandleRef (VHN0QnPApr)));
         }
     }

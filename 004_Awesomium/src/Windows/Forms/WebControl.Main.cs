@@ -188,7 +188,7 @@ namespace Awesomium.Windows.Forms
         public int ProcessId
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get { return IsLive ? NativeMethods.WebView_process_id((HandleRef)VHN0QnPApr) : 0; }
+            get { return IsLive ? NativeGetProcessId((HandleRef)VHN0QnPApr) : 0; }
         }
 
         /// <summary>
@@ -546,7 +546,7 @@ namespace Awesomium.Windows.Forms
         public Uri Source
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get { return VHN0QnPApr.IsEmpty ? source : NativeMethods.WebView_url((HandleRef)VHN0QnPApr); }
+            get { return VHN0QnPApr.IsEmpty ? source : (Uri)NativeGetUrl((HandleRef)VHN0QnPApr); }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {

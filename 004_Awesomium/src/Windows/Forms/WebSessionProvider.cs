@@ -121,8 +121,6 @@ namespace Awesomium.Windows.Forms
                 }
             }
 
-            // dataSources is never assigned here, so this loop throws NullReferenceException
-            // unless the collection has been set before ProvideValue runs.
             foreach (var dsp in dataSources)
             {
                 var dataSource = (Awesomium.Core.Data.DataSource)dsp.GetDataSourceInternal();
