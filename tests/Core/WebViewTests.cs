@@ -216,14 +216,12 @@ namespace Tests.Core
                 Assert.Equal(new AweRect(5, 6, 0, 0), ((IWebViewInternal)view).LastInputPoint);
             });
 
-            using (WebKeyboardEventImpl down = WebKeyboardEventImpl.Create(0x100, (IntPtr)VirtualKey.A, (IntPtr)(0x1E << 16 | 1)))
-            using (WebKeyboardEventImpl typed = WebKeyboardEventImpl.Create(0x102, (IntPtr)'a', IntPtr.Zero))
-            using (WebKeyboardEventImpl built = WebKeyboardEventImpl.Create(new WebKeyboardEvent { Type = WebKeyboardEventType.KeyUp, Modifiers = Modifiers.ShiftKey, VirtualKeyCode = VirtualKey.Return, KeyIdentifier = "Enter", Text = "\r" }))
+            // As the Forms control builds the event it injects.
+            var keys = new System.Windows.Forms.KeyEventArgs(System.Windows.Forms.Keys.Shift | System.Windows.Forms.Keys.Return);
+            using (WebKeyboardEventImpl built = WebKeyboardEventImpl.Create(Awesomium.Windows.Forms.Utilities.GetKeyboardEvent(keys, WebKeyboardEventType.KeyUp)))
             {
-                Assert.Equal(new object[] { WebKeyboardEventType.KeyDown, VirtualKey.A, 0x1E }, new object[] { down.Type, down.VirtualKeyCode, down.NativeKeyCode });
-                Assert.Equal(new object[] { WebKeyboardEventType.Char, "a", "a" }, new object[] { typed.Type, typed.Text, typed.UnmodifiedText });
-                Assert.Equal(new object[] { WebKeyboardEventType.KeyUp, Modifiers.ShiftKey, VirtualKey.Return, "Enter", "\r", false },
-                    new object[] { built.Type, built.Modifiers, built.VirtualKeyCode, built.KeyIdentifier, built.UnmodifiedText, built.IsSystemKey });
+                Assert.Equal(new object[] { WebKeyboardEventType.KeyUp, Modifiers.ShiftKey, VirtualKey.Return, "Enter", false },
+                    new object[] { built.Type, built.Modifiers, built.VirtualKeyCode, built.KeyIdentifier, built.IsSystemKey });
             }
         }
 

@@ -5,7 +5,7 @@ using System.Runtime.InteropServices;
 namespace Awesomium.Core
 {
     [Serializable, ComVisible(true)]
-    internal partial class AweObjectDisposedException : ObjectDisposedException
+    partial class AweObjectDisposedException : ObjectDisposedException
     {
         /// <summary>
         /// Names the type of the disposed wrapper (or "null" when there is none).
@@ -19,7 +19,7 @@ namespace Awesomium.Core
         {
             get
             {
-                // Skips the two innermost frames of the trace and omits file information.
+                // Skips the two innermost frames of the trace.
                 return new StackTrace(this, 2).ToString();
             }
         }

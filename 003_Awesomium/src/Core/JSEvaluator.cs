@@ -162,15 +162,15 @@ package JScript
     }
 }");
 
-            if (result == null)
-                return;
-
             // Only errors are logged; warnings are skipped.
             foreach (CompilerError e in result.Errors)
             {
                 if (!e.IsWarning)
                     WebCore.Log(e.ErrorNumber + ": " + e.ErrorText, LogSeverity.Error, e.FileName, e.Line);
             }
+
+            if (result == null)
+                return;
 
             var asm = result.CompiledAssembly;
             var evalType = asm.GetType("JScript.Evaluator");
@@ -183,8 +183,14 @@ package JScript
             GenericArray = evaluator.GetJSArray();
         }
 
+        private static void cInvoke_arrowtypes_slots()
+        {
+        }
+
         public static object Evaluate(string expression)
         {
+            cInvoke_arrowtypes_slots();
+
             // The engine is tried first. Any exception from it falls through to the compiled
             // evaluator, so a failing expression is evaluated a second time.
             if (hasEngine)
@@ -206,50 +212,62 @@ package JScript
         /// </summary>
         public static object Plus(object v1, object v2)
         {
+            cInvoke_arrowtypes_slots();
             return evaluator.Plus(v1, v2);
         }
         public static object Minus(object v1, object v2)
         {
+            cInvoke_arrowtypes_slots();
             return evaluator.Minus(v1, v2);
         }
         public static object Produce(object v1, object v2)
         {
+            cInvoke_arrowtypes_slots();
             return evaluator.Produce(v1, v2);
         }
         public static object Divide(object v1, object v2)
         {
+            cInvoke_arrowtypes_slots();
             return evaluator.Divide(v1, v2);
         }
         public static object BitOr(object v1, object v2)
         {
+            cInvoke_arrowtypes_slots();
             return evaluator.BitOr(v1, v2);
         }
         public static object BitAnd(object v1, object v2)
         {
+            cInvoke_arrowtypes_slots();
             return evaluator.BitAnd(v1, v2);
         }
         public static object BitExclude(object v1, object v2)
         {
+            cInvoke_arrowtypes_slots();
             return evaluator.BitExclude(v1, v2);
         }
         public static object Remainder(object v1, object v2)
         {
+            cInvoke_arrowtypes_slots();
             return evaluator.Remainder(v1, v2);
         }
         public static object Greater(object v1, object v2)
         {
+            cInvoke_arrowtypes_slots();
             return evaluator.Greater(v1, v2);
         }
         public static object GreaterOrEqual(object v1, object v2)
         {
+            cInvoke_arrowtypes_slots();
             return evaluator.GreaterOrEqual(v1, v2);
         }
         public static object Less(object v1, object v2)
         {
+            cInvoke_arrowtypes_slots();
             return evaluator.Less(v1, v2);
         }
         public static object LessOrEqual(object v1, object v2)
         {
+            cInvoke_arrowtypes_slots();
             return evaluator.LessOrEqual(v1, v2);
         }
 

@@ -2020,38 +2020,15 @@ namespace Awesomium.Core
         /// </summary>
         public static WebView CreateWebView(int width, int height, WebSession session, WebViewType type)
         {
-            VerifyStart();
-            VerifyThread();
-
             if (width <= 0)
                 throw new ArgumentOutOfRangeException("width");
             if (height <= 0)
                 throw new ArgumentOutOfRangeException("height");
 
-            if (session == null)
-            {
-                if (defaultSession == null || defaultSession.IsDisposed)
-                    defaultSession = CreateWebSession(WebPreferences.Default);
+            IntPtr view = CreateViewInstance(width, height, session, type);
 
-                session = defaultSession;
-            }
-            else if (session.IsDisposed)
-            {
-                throw new ObjectDisposedException("session");
-            }
-
-            IntPtr view;
-
-            lock (syncRoot)
-                view = NativeMethods.WebCore_CreateWebView_0(Utilities.ToHandleRef(instance), width, height, HandleToPointer(GetViewModelHandle(session)), (int)type);
-
-            if (IsExceptionPending())
-                throw (Exception)RetrievePendingException();
-
-            if (IsZeroPointer(view))
-                throw new InvalidOperationException((string)GetCoreNotInitializedMessage());
-
-            return new WebView(view, session, type, width, height);
+            // A null session was replaced by the default session.
+            return new WebView(view, session ?? defaultSession, type, width, height);
         }
 
         /// <summary>

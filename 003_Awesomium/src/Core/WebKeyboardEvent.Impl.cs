@@ -59,14 +59,6 @@ namespace Awesomium.Core
             return impl;
         }
 
-        /// <summary>
-        /// Creates a native keyboard event from a Windows message (WM_KEYDOWN, WM_CHAR, ...).
-        /// </summary>
-        internal static WebKeyboardEventImpl Create(uint msg, IntPtr wParam, IntPtr lParam)
-        {
-            return new WebKeyboardEventImpl(NativeMethods.new_WebKeyboardEvent_1(msg, wParam, lParam), true);
-        }
-
         internal override void OnDelete(Boolean isDisposing)
         {
             // On a dispose call the real handle is passed so the native event is freed; from a

@@ -122,7 +122,7 @@ namespace Awesomium.Core
         /// </summary>
         public override int GetHashCode() { return !hasErrors ? base.GetHashCode() : originalString.GetHashCode(); }
 
-        public new string OriginalString { get { return originalString; } }
+        public string OriginalString { get { return originalString; } }
 
         public bool HasErrors { get { return hasErrors; } }
 

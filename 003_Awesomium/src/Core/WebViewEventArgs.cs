@@ -12,7 +12,7 @@ namespace Awesomium.Core
         /// Shared instance with type None for events that carry no data. The field is public and
         /// not readonly, so any code can replace it.
         /// </summary>
-        public static new WebViewEventArgs Empty;
+        public static WebViewEventArgs Empty;
         private WebViewEventType eventType;
 
         [MethodImpl(MethodImplOptions.NoInlining)]

@@ -232,8 +232,6 @@ namespace Awesomium.Core.Data
         }
 
         public static bool operator == (FileRequest fr1, FileRequest fr2) {
-            // For a struct these reference checks box both values and never see null, so the
-            // comparison always reaches the Path and ViewId tests.
             if (Object.ReferenceEquals(fr1, null))
                 return Object.ReferenceEquals(fr2, null);
 
@@ -269,7 +267,6 @@ namespace Awesomium.Core.Data
     {      
         protected override String GetKeyForItem(FileRequest item)
         {
-            // Keys take the form "viewId!path", for example view 3 and "a.html" give "3!a.html".
             // The key joins view id and path. It must match the indexer below, so both places must
             // change together.
             return Utilities.JoinWithExclamation(item.ViewId.ToStringFast(), item.Path);

@@ -22,14 +22,9 @@ namespace Awesomium.Core.Dynamic {
         }
 
         /// <summary>
-        /// Each override forwards unchanged to the wrapped binder, so binding results match what
-        /// that binder alone would produce.
-        /// </summary>
-        /// <summary>
         /// Both fallback overrides hand the call to fallbackBinder unchanged, so binding failures
         /// and error suggestions follow that binder's rules rather than anything defined in this
         /// class.
-        /// Delegate caching for the call site is left to the wrapped binder as well.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override DynamicMetaObject FallbackInvoke(DynamicMetaObject target, DynamicMetaObject[] args, DynamicMetaObject errorSuggestion) {

@@ -33,15 +33,13 @@ namespace Awesomium.Core.Dynamic {
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override DynamicMetaObject FallbackInvoke(DynamicMetaObject target, DynamicMetaObject[] args, DynamicMetaObject errorSuggestion) {
             // Passes all arguments through unchanged, so failed bindings report what the wrapped
-            // binder reports. Both paths hand the call to the wrapped binder, so this proxy
-            // changes no binding result itself.
+            // binder reports.
             return realBinder.FallbackInvoke(target, args, errorSuggestion);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override T BindDelegate<T>(CallSite<T> site, object[] args) {
-            // Delegating here too keeps call-site caching with the wrapped binder: delegate
-            // caching for the call site is left to the inner binder as well.
+            // Delegating here too keeps call-site caching with the wrapped binder.
             return realBinder.BindDelegate<T>(site, args);
         }
     }
