@@ -55,6 +55,7 @@ struct View {
 	awchar *print_dir;                   /* the folder it writes to */
 	int32_t print_width, print_height;   /* its page size in points */
 	int page_info_requested;
+	int context_menu_requested;          /* the right button was released */
 	uint8_t *pixels;                     /* BGRA, width * 4 bytes per row */
 	Surface *surface;
 	int surface_from_factory;
@@ -70,6 +71,7 @@ typedef void (*TextSlot)(void *view, const awchar *text);
 typedef void (*IntSlot)(void *view, int32_t value);
 typedef void (*PrintFinishSlot)(void *view, int32_t request, void *files);
 typedef void (*PageInfoSlot)(void *view, void *info);
+typedef void (*ContextMenuSlot)(void *view, void *info);
 typedef struct PrintConfig { AweRect page_size, margins; int32_t dpi; awbool split_pages, selection_only; } PrintConfig;
 typedef void *(*CreateSurfaceSlot)(void *view, int32_t w, int32_t h);
 typedef void (*DestroySurfaceSlot)(void *surface);
@@ -551,6 +553,22 @@ static void show_page_info(View *v)
 	Awe_delete_WebURL(info.page_url);
 }
 
+/* The context menu of a right click: at the last mouse point, for the current page and its
+ * main frame. The stand-in has no page content to hit-test, so no link, media, selection or
+ * editing. */
+static void show_context_menu(View *v)
+{
+	static const awchar none[] = { 0 };
+	const awchar *url = v->url ? v->url : none;
+	AweContextMenuInfo info = { v->mouse_x, v->mouse_y, 0, 0, NULL, NULL,
+		Awe_new_WebURL_1(url), Awe_new_WebURL_1(url), v->frame_id, (awchar *)none, 0 };
+	v->context_menu_requested = 0;
+	if (SLOT(v->menu_l, 1))
+		((ContextMenuSlot)v->menu_l->slot[1])(v, &info);
+	Awe_delete_WebURL(info.page_url);
+	Awe_delete_WebURL(info.frame_url);
+}
+
 void awe_view_step(View *v)
 {
 	int rounds;
@@ -607,6 +625,8 @@ void awe_view_step(View *v)
 	}
 	if (!v->dead && v->page_info_requested)
 		show_page_info(v);
+	if (!v->dead && v->context_menu_requested)
+		show_context_menu(v);
 }
 
 static void navigate(View *v, const awchar *spec, int index)
@@ -757,7 +777,15 @@ AWE_EXPORT void Awe_WebView_ZoomIn(void *self) { if (LIVE) V->zoom = V->zoom + 1
 AWE_EXPORT void Awe_WebView_ResetZoom(void *self) { if (LIVE) V->zoom = 100; }
 AWE_EXPORT void Awe_WebView_InjectMouseMove(void *self, int32_t x, int32_t y) { if (LIVE) V->mouse_x = x, V->mouse_y = y; }
 AWE_EXPORT void Awe_WebView_InjectMouseDown(void *self, int32_t b) { if (LIVE && b >= 0 && b < 31) V->mouse_buttons |= 1 << b; }
-AWE_EXPORT void Awe_WebView_InjectMouseUp(void *self, int32_t b) { if (LIVE && b >= 0 && b < 31) V->mouse_buttons &= ~(1 << b); }
+/* releasing the right button (2) asks for the context menu on the next update */
+AWE_EXPORT void Awe_WebView_InjectMouseUp(void *self, int32_t b)
+{
+	if (!LIVE || b < 0 || b >= 31)
+		return;
+	V->mouse_buttons &= ~(1 << b);
+	if (b == 2)
+		V->context_menu_requested = 1;
+}
 AWE_EXPORT void Awe_WebView_InjectMouseWheel(void *self, int32_t v, int32_t h) { if (LIVE) V->wheel_y += v, V->wheel_x += h; }
 /* keyboard events are counted; a page without script and forms has nothing to type into */
 AWE_EXPORT void Awe_WebView_InjectKeyboardEvent(void *self, void *event) { if (LIVE && event) V->key_events++; }
@@ -841,8 +869,8 @@ void awe_view_queue_js_method(void *view, uint32_t remote_id, const awchar *meth
 AWE_EXPORT void Awe_WebView_RequestPageInfo(void *self) { if (LIVE) V->page_info_requested = 1; }
 
 /* ---------------------------------------------------------------- exports: answers to dialogs
- * The stand-in shows no popup menus, file choosers, logins, downloads or certificate errors,
- * so there is never a question these could answer. */
+ * The stand-in runs no script and has no network: it never asks for a popup menu, file
+ * chooser, login, download or certificate error, so these have no question to answer. */
 
 AWE_EXPORT void Awe_WebView_DidSelectPopupMenuItem(void *self, int32_t i) { (void)self; (void)i; }
 AWE_EXPORT void Awe_WebView_DidCancelPopupMenu(void *self) { (void)self; }

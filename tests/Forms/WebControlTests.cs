@@ -32,6 +32,22 @@ namespace Tests.Forms
                 if (!PreProcessMessage(ref m))
                     WndProc(ref m);
             }
+
+            public void RightClick(Point at)
+            {
+                SendClick(Handle, at, 0x204, 2, m => WndProc(ref m));
+            }
+        }
+
+        /// <summary>
+        /// The mouse messages of a click at <paramref name="at"/> as the message loop hands them
+        /// over: a move, then the button's down message (with its <paramref name="buttonFlag"/>)
+        /// and its up message.
+        /// </summary>
+        private static void SendClick(IntPtr handle, Point at, int down, int buttonFlag, Action<Message> wndProc)
+        {
+            foreach (int message in new[] { 0x200, down, down + 1 })
+                wndProc(Message.Create(handle, message, (IntPtr)(message == down ? buttonFlag : 0), (IntPtr)(at.Y << 16 | at.X)));
         }
 
         /// <summary>
@@ -42,12 +58,7 @@ namespace Tests.Forms
             public void Click(string item)
             {
                 Rectangle bounds = Items[item].Bounds;
-                var at = (IntPtr)((bounds.Y + bounds.Height / 2) << 16 | (bounds.X + bounds.Width / 2));
-                foreach (int message in new[] { 0x200, 0x201, 0x202 })
-                {
-                    Message m = Message.Create(Handle, message, (IntPtr)(message == 0x201 ? 1 : 0), at);
-                    WndProc(ref m);
-                }
+                SendClick(Handle, new Point(bounds.X + bounds.Width / 2, bounds.Y + bounds.Height / 2), 0x201, 1, m => WndProc(ref m));
             }
         }
 
@@ -190,11 +201,14 @@ namespace Tests.Forms
                 {
                     bool opened = false;
                     menu.Opening += (s, e) => opened = true;
-                    ((IWebView)web).ShowContextMenu += (s, e) => { e.Handled = true; menu.Show(web); };
+                    Uri page = null;
+                    ((IWebView)web).ShowContextMenu += (s, e) => { e.Handled = true; page = e.Info.PageURL; menu.Show(web); };
 
-                    // The page asks for a menu, as the core tells the control's listener.
-                    ((IWebViewListener)web).OnShowContextMenu(new ContextMenuEventArgs(WebContextMenuInfo.Empty));
-                    Assert.True(opened && menu.Visible, "The menu did not open.");
+                    web.RightClick(new Point(40, 30));
+                    PumpUntil(() => opened);
+                    Assert.True(menu.Visible, "The menu did not open.");
+                    Assert.Equal(web.Source, page);
+                    Assert.Equal(web.PointToScreen(new Point(40, 30)), menu.Bounds.Location);
                     Assert.True(menu.Items["backItem"].Enabled);
                     Assert.False(menu.Items["forwardItem"].Enabled);
 
