@@ -22,7 +22,8 @@ namespace Tests.Forms
     {
         /// <summary>
         /// Takes a key message as the message loop hands it over (Xvfb has no window manager
-        /// to route typed keys): preprocessing first, then the control's own handling.
+        /// to route typed keys): preprocessing first, then the control's own handling; and a
+        /// right click's mouse messages.
         /// </summary>
         private class TypedWebControl : WebControl
         {
