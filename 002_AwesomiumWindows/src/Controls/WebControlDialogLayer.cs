@@ -305,8 +305,9 @@ namespace Awesomium.Windows.Controls
         [MethodImpl(MethodImplOptions.NoInlining)]
         protected virtual void OnCanRespond(object sender, CanExecuteRoutedEventArgs e)
         {
+            // Both answers can be given: true accepts, false cancels.
             if (e.Parameter is bool)
-                e.CanExecute = !(bool)e.Parameter;
+                e.CanExecute = true;
         }
         #endregion
     }
