@@ -234,8 +234,8 @@ namespace Awesomium.Windows.Controls {
             Type type = typeof(HwndHost);
             FieldInfo fld = type.GetField(WPFResources.HwndHostHWNDField, BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.GetField);
 
-            // With value true, this branch runs even when the field lookup returned null.
-            if (value == true || fld != null) {
+            // Without the field on this framework version, the hosted window is left as it is.
+            if (fld != null) {
                 HandleRef hRef = (HandleRef)fld.GetValue(this);
 
                 if (hRef.Handle != IntPtr.Zero) {
