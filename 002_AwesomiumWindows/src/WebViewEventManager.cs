@@ -24,7 +24,7 @@ namespace Awesomium.Windows
 
         /// <summary>
         /// One proxy delegate per event type, shared by every source view; the dictionary is keyed
-        /// only by event type, not by view.
+        /// only by event type, not by view, and a proxy stays here when one view detaches it.
         /// </summary>
         Dictionary<WebViewEventType,
             Delegate> ProxyHandlers;
@@ -118,14 +118,17 @@ namespace Awesomium.Windows
                         {
                             dict[typedKeys[i]] = listeners;
                         }
-                        // Only the result of the last list purged is kept, since each iteration
-                        // overwrites it.
-                        needsCleanup = listeners.Purge();
+                        // Any list that had dead entries counts, not only the last one purged.
+                        needsCleanup |= listeners.Purge();
                         removeList = listeners.IsEmpty;
                     }
 
                     if (removeList)
                     {
+                        // The wrappers of a dropped list leave the cache with it.
+                        ListenerList dropped = (ListenerList)dict[typedKeys[i]];
+                        for (int j = 0; j < dropped.Count; ++j)
+                            ListenerCache.Remove(dropped[j] as WebViewWeakEventListener);
                         dict.Remove(typedKeys[i]);
                     }
                 }
@@ -334,7 +337,6 @@ namespace Awesomium.Windows
                 {
                     ei.RemoveEventHandler(c,
                         ProxyHandlers[e]);
-                    ProxyHandlers.Remove(e);
                 }
             }
         }
@@ -389,13 +391,11 @@ namespace Awesomium.Windows
 
                 if (ev != null)
                 {
-                    // Every shared proxy is detached from this source only, yet ProxyHandlers is
-                    // then cleared for all event types.
+                    // Every shared proxy is detached from this source only; other views keep
+                    // theirs, so the cache stays.
                     ev.RemoveEventHandler(source, ProxyHandlers[ke]);
                 }
             }
-
-            ProxyHandlers.Clear();
         }
 
         /// <summary>

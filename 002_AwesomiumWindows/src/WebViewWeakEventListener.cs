@@ -21,7 +21,8 @@ namespace Awesomium.Windows {
         }
 
         public override int GetHashCode() {
-            return base.GetHashCode();
+            // Built from the same values that == compares, so equal listeners hash alike.
+            return sourceId ^ (int)eventType ^ handler.GetHashCode();
         }
 
         public override bool Equals(object obj) {
