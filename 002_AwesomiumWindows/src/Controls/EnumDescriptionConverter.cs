@@ -12,7 +12,9 @@ namespace Awesomium.Windows.Controls
         {
             Type enumType;
             if (targetType == typeof(string)) {
-                if (value is Enum) {
+                // A combined flags value or an undefined value has no member of its own, so it
+                // leaves the target unchanged like a member without a description.
+                if (value is Enum && Enum.IsDefined(value.GetType(), value)) {
                     enumType = value.GetType();
                     // Only the first DescriptionAttribute on the member is used.
                     var results = enumType.GetField(Enum.GetName(enumType, value)).GetCustomAttributes(typeof(DescriptionAttribute), false).Cast<DescriptionAttribute>().Select(item => item.Description);
