@@ -114,9 +114,8 @@ namespace Awesomium.Windows
                         // to; the copy must be stored back or the purge would be lost.
                         if (ListenerList.PrepareForWriting(ref list))
                             dictionary[keys[i]] = list;
-                        // Only the result for the last key examined survives here, since each pass
-                        // overwrites foundDirt.
-                        foundDirt = list.Purge();
+                        // Any list that had dead entries counts, not only the last key examined.
+                        foundDirt |= list.Purge();
                         removeList = list.IsEmpty;
                     }
 

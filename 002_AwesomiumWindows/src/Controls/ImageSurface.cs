@@ -75,7 +75,7 @@ namespace Awesomium.Windows.Controls
 
 
             // The image needs to be recreated.
-            if (Bitmap == null || Bitmap.Width != width || Bitmap.Height != height)
+            if (Bitmap == null || Bitmap.PixelWidth != width || Bitmap.PixelHeight != height)
             {
                 const double DEFAULT_DPI = 96.0;
                 // The device transform scales the DPI, e.g. M11 of 1.25 gives 120 DPI

@@ -40,6 +40,8 @@ namespace Awesomium.Windows.Controls {
 
             if (dispatcherTimer.IsEnabled)
                 dispatcherTimer.Stop();
+            // The next Start subscribes again with its new timer.
+            WebCore.StopTimer -= CoreStopTimerCallback;
             // Dropping the timer makes the next Start build a new one with the period and
             // dispatcher current at that time.
             dispatcherTimer = null;

@@ -183,11 +183,10 @@ namespace Awesomium.Windows.Controls
             application.Dispatcher.Thread.CurrentCulture = cultureInfo;
             application.Dispatcher.Thread.CurrentUICulture = cultureInfo;
             // OverrideMetadata throws if metadata for FrameworkElement has already been
-            // overridden, so this can succeed only once per process. The language is read from the
-            // calling thread's culture, which equals cultureInfo when this is called on the
-            // dispatcher thread.
+            // overridden, so this can succeed only once per process. The language is the requested
+            // culture's, whatever thread calls this.
             FrameworkElement.LanguageProperty.OverrideMetadata(typeof(FrameworkElement),
-                new FrameworkPropertyMetadata(XmlLanguage.GetLanguage(CultureInfo.CurrentCulture.IetfLanguageTag)));
+                new FrameworkPropertyMetadata(XmlLanguage.GetLanguage(cultureInfo.IetfLanguageTag)));
             return true;
         }
 

@@ -343,10 +343,9 @@ namespace Awesomium.Windows.Data
         [MethodImpl(MethodImplOptions.NoInlining)]
         bool ICollection<KeyValuePair<string, DataSourceProvider>>.Remove(KeyValuePair<string, DataSourceProvider> item)
         {
-            // Removes the entry by key alone and, unlike the other removal paths, does not detach
-            // the provider or raise "DataSources". The value in the pair is never compared against
-            // the stored one.
-            return innerDictionary.Remove(item.Key);
+            // Only a stored pair with the same value is removed, through Remove(key), which
+            // detaches the provider and raises "DataSources".
+            return ((ICollection<KeyValuePair<string, DataSourceProvider>>)innerDictionary).Contains(item) && Remove(item.Key);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
