@@ -4,6 +4,7 @@ using System.Diagnostics;
 using System.Drawing;
 using System.IO;
 using System.Linq;
+using System.Runtime.InteropServices;
 using System.Threading;
 using System.Windows.Forms;
 using Awesomium.Core;
@@ -216,6 +217,68 @@ namespace Tests.Forms
                     menu.Click("backItem");
                     PumpUntil(() => loads() == 3);
                     Assert.Equal("First", web.Title);
+                }
+            });
+        }
+
+        /// <summary>
+        /// The engine's struct that <paramref name="use"/> reads, laid out in 64-bit words (two
+        /// 32-bit fields share a word, the first in the low half); freed afterwards.
+        /// </summary>
+        private static void WithNative(long[] words, Action<IntPtr> use)
+        {
+            IntPtr native = Marshal.AllocHGlobal(8 * words.Length);
+            try
+            {
+                for (int i = 0; i < words.Length; i++)
+                    Marshal.WriteInt64(native, 8 * i, words[i]);
+                use(native);
+            }
+            finally
+            {
+                Marshal.FreeHGlobal(native);
+            }
+        }
+
+        [Fact]
+        public void AContextMenuRequestKeptForAnImageShowsNoMenu()
+        {
+            Show((form, web, button) =>
+            {
+                bool shown = false;
+                ((IWebView)web).ShowContextMenu += (s, e) => { e.Handled = true; shown = true; };
+                PumpUntil(() => web.IsLive);
+
+                // A request kept to act on an image; the engine answers it with the image's info.
+                ((IWebViewInternal)web).TemporaryContextData = WebContextMenuInfo.Empty;
+                WithNative(new long[] { 0, (long)MediaType.Image, 0, 0, 0, 0, 0, 0, 0 }, info =>
+                    ((IWebViewListener)web).OnShowContextMenu(new ContextMenuEventArgs(new WebContextMenuInfo(info))));
+                Assert.False(shown, "The context menu was shown for the kept image request.");
+            });
+        }
+
+        [Fact]
+        public void ArrowKeysOnAPopupMenuOfHeadingsOnlyLeaveTheHeadingSelected()
+        {
+            Show((form, web, button) =>
+            {
+                using (var menu = new WebPopupMenu())
+                {
+                    ((IWebView)web).ShowPopupMenu += (s, e) => { e.Handled = true; menu.Show(web, web, e.Info); };
+                    PumpUntil(() => web.IsLive);
+
+                    // Three group headings, the first selected, below a select box at (10, 10).
+                    long heading = (long)WebMenuItemType.Group;
+                    WithNative(new[] { heading, 0, 0, 0, 0, 0, heading, 0, 0, 0, 0, 0, heading, 0, 0, 0, 0, 0 }, items =>
+                        WithNative(new[] { 10 | 10L << 32, 100 | 18L << 32, 18, BitConverter.DoubleToInt64Bits(12), 3, (long)items, 0 }, info =>
+                            ((IWebViewListener)web).OnShowPopupMenu(new PopupMenuEventArgs(new WebPopupMenuInfo(web, info)))));
+
+                    var list = (ListBox)((ToolStripControlHost)menu.Items[0]).Control;
+                    Assert.Equal(0, list.SelectedIndex);
+                    Message down = Message.Create(list.Handle, 0x100, (IntPtr)(int)Keys.Down, IntPtr.Zero);
+                    list.WindowTarget.OnMessage(ref down);
+                    Assert.Equal(1, list.SelectedIndex);
+                    Assert.True(menu.Visible, "The popup menu closed.");
                 }
             });
         }

@@ -104,9 +104,9 @@ namespace Awesomium.Windows.Forms
                     return;
                 }
 
-                // After the image download starts, execution falls through and the normal context
-                // menu path still runs.
+                // The image download is all the request asks for, so no menu is shown.
                 delegated.DownloadImage(e.Info.SourceURL);
+                return;
             }
 
             delegated.HideToolTip();

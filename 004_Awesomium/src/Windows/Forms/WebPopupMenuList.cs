@@ -276,9 +276,10 @@ namespace Awesomium.Windows.Forms
 
         /// <summary>
         /// Walks from the current index toward the first option in the given direction. If it
-        /// reaches the end of the list without finding one, it searches the other way instead.
+        /// reaches the end of the list without finding one, it searches the other way instead,
+        /// once (<paramref name="turned"/>); with no option at all the selection stays.
         /// </summary>
-        private void UpdateSelection( System.Windows.Forms.ArrowDirection e )
+        private void UpdateSelection( System.Windows.Forms.ArrowDirection e, bool turned = false )
         {
             WebMenuItem item;
 
@@ -286,9 +287,7 @@ namespace Awesomium.Windows.Forms
             {
                 case System.Windows.Forms.ArrowDirection.Up:
                     int j = this.SelectedIndex;
-                    // The loop stops at index 1, so the item at index 0 is never checked when
-                    // walking up.
-                    while ( j > 0 )
+                    while ( j >= 0 )
                     {
                         item = ( WebMenuItem ) Items[ j ];
                         if ( item.Type != WebMenuItemType.Group )
@@ -298,9 +297,8 @@ namespace Awesomium.Windows.Forms
                         }
                         j--;
                     }
-                    // The Up and Down searches can call each other again, so a list made only of
-                    // group headings would keep recursing.
-                    UpdateSelection( System.Windows.Forms.ArrowDirection.Down );
+                    if ( !turned )
+                        UpdateSelection( System.Windows.Forms.ArrowDirection.Down, true );
                     break;
 
                 case System.Windows.Forms.ArrowDirection.Down:
@@ -316,7 +314,8 @@ namespace Awesomium.Windows.Forms
                         }
                         i++;
                     }
-                    UpdateSelection( System.Windows.Forms.ArrowDirection.Up );
+                    if ( !turned )
+                        UpdateSelection( System.Windows.Forms.ArrowDirection.Up, true );
                     break;
             }
         }
