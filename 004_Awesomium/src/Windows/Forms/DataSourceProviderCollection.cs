@@ -34,12 +34,12 @@ namespace Awesomium.Windows.Forms {
         protected override void SetItem(int index, DataSourceProvider item) {
             if (string.IsNullOrWhiteSpace(item.AssetHost)) throw new System.ArgumentNullException("AssetHost");
             var oldItem = this[index];
-            // The old item is unsubscribed before the duplicate check, so if that check throws,
-            // the old item stays in the list but no longer follows host changes.
-            oldItem.PropertyChanged -= this.OnItemPropertyChanged;
             // Replacing an item with one of the same host is allowed, since that key is about to
             // be freed.
             if (oldItem.AssetHost != item.AssetHost && this.Contains(item.AssetHost)) throw new System.ArgumentException("An element with the same AssetHost already exists in the collection.");
+            // The old item is unsubscribed only once the duplicate check has passed, so a
+            // rejected replacement leaves it following host changes.
+            oldItem.PropertyChanged -= this.OnItemPropertyChanged;
             base.SetItem(index, item);
             item.PropertyChanged += this.OnItemPropertyChanged;
         }

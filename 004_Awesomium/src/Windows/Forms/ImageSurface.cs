@@ -71,11 +71,13 @@ namespace Awesomium.Windows.Forms
                 using (var src = new Bitmap(srcRowSpan / 4, srcRect.Height + srcRect.Y, srcRowSpan, image.PixelFormat, srcBuffer))
                 {
                     var srcrect = src.LockBits(Utilities.ToRectangle(srcRect), ImageLockMode.ReadOnly, src.PixelFormat);
-                    // UserInputBuffer makes this LockBits copy from the locked source data into
-                    // destRect; the following UnlockBits on the source data writes it into the
-                    // image.
-                    image.LockBits(drcr, ImageLockMode.WriteOnly | ImageLockMode.UserInputBuffer, image.PixelFormat, srcrect);
-                    image.UnlockBits(srcrect);
+                    // UserInputBuffer makes the image's lock take the locked source pixels as its
+                    // buffer for destRect; its UnlockBits writes them into the image. The image's
+                    // lock gets its own copy of the lock data, so the source's can be unlocked.
+                    var destdata = CopyLockData(srcrect);
+                    image.LockBits(drcr, ImageLockMode.WriteOnly | ImageLockMode.UserInputBuffer, image.PixelFormat, destdata);
+                    image.UnlockBits(destdata);
+                    src.UnlockBits(srcrect);
                 }
             }
             catch (AccessViolationException)
@@ -107,8 +109,10 @@ namespace Awesomium.Windows.Forms
                 using (var src = image.Clone(sourcerect, image.PixelFormat))
                 {
                     var srcrect = src.LockBits(new Rectangle(0, 0, src.Width, src.Height), ImageLockMode.ReadOnly, src.PixelFormat);
-                    image.LockBits(da, ImageLockMode.WriteOnly | ImageLockMode.UserInputBuffer, image.PixelFormat, srcrect);
-                    image.UnlockBits(srcrect);
+                    var destdata = CopyLockData(srcrect);
+                    image.LockBits(da, ImageLockMode.WriteOnly | ImageLockMode.UserInputBuffer, image.PixelFormat, destdata);
+                    image.UnlockBits(destdata);
+                    src.UnlockBits(srcrect);
                 }
             }
             catch (AccessViolationException)
@@ -116,6 +120,15 @@ namespace Awesomium.Windows.Forms
                 throw;
             }
             catch { }
+        }
+
+        /// <summary>
+        /// The lock data of a locked source, as the user buffer of the image's own lock.
+        /// </summary>
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        private static BitmapData CopyLockData(BitmapData source)
+        {
+            return new BitmapData { Width = source.Width, Height = source.Height, Stride = source.Stride, PixelFormat = source.PixelFormat, Scan0 = source.Scan0 };
         }
 
         /// <summary>

@@ -78,19 +78,19 @@ namespace Awesomium.Windows.Forms
 						throw new ArgumentException(errorMsg);
 				}
 				
-				_assemblyPath = value;
-				
 				// Clearing the path also clears the assembly, so GetDataSource takes the Type-only
 				// branch.
-				if (String.IsNullOrEmpty(_assemblyPath))
+				if (String.IsNullOrEmpty(value))
 				{
+					_assemblyPath = value;
 					_assembly = null;
 					return;
 				}
 				
-				// The load can throw for a missing or unloadable file, after _assemblyPath has
-				// already been updated.
-				_assembly = System.Reflection.Assembly.LoadFrom(_assemblyPath);
+				// The load can throw for a missing or unloadable file; the path is kept only once
+				// its assembly is loaded, so both stay as they were.
+				_assembly = System.Reflection.Assembly.LoadFrom(value);
+				_assemblyPath = value;
 			}
 		}
 	}

@@ -401,20 +401,23 @@ namespace Awesomium.Windows.Forms {
             // and when filtering fails.
             var props = TypeDescriptor.GetProperties (this, attributes, true);
             try {
-            // The filtered collection is built once and cached; later calls reuse it whatever
-            // attributes they pass, so the filter from the first call sticks.
-            if (LQoOOeyuJe == null) {
+            // The collection of the unfiltered call is built once and cached; a call with
+            // attributes builds its own from the set its filter gives.
+            var shown = attributes == null ? LQoOOeyuJe : null;
+            if (shown == null) {
                 // Any property carrying an AweBrowsableAttribute is dropped, whatever its value,
                 // not only those marked false.
-                LQoOOeyuJe = new PropertyDescriptorCollection ((from PropertyDescriptor prop in props
+                shown = new PropertyDescriptorCollection ((from PropertyDescriptor prop in props
                  where (from attr in prop.Attributes.OfType<Attribute>()
                   where attr is AweBrowsableAttribute
                   select attr).FirstOrDefault() == null
                  select prop).ToArray());
+                if (attributes == null)
+                    LQoOOeyuJe = shown;
             }
             // Only the designer sees the filtered list; at run time the full default property set
             // is returned.
-            return InDesigner ? LQoOOeyuJe : props;
+            return InDesigner ? shown : props;
             } catch { return props; }
         }
 

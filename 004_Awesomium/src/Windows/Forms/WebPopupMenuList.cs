@@ -152,14 +152,16 @@ namespace Awesomium.Windows.Forms
             else
             {
                 _textColor = this.ForeColor;
-                e.Graphics.FillRectangle( new SolidBrush( this.BackColor ), e.Bounds );
+                using ( var back = new SolidBrush( this.BackColor ) )
+                    e.Graphics.FillRectangle( back, e.Bounds );
             }
 
             var bounds = e.Bounds;
             bounds.Offset( 2, 2 );
 
             e.Graphics.TextRenderingHint = System.Drawing.Text.TextRenderingHint.ClearTypeGridFit;
-            e.Graphics.DrawString( item.Label, item.Type == WebMenuItemType.Group ? groupFont : itemFont, new SolidBrush( _textColor ), bounds );
+            using ( var text = new SolidBrush( _textColor ) )
+                e.Graphics.DrawString( item.Label, item.Type == WebMenuItemType.Group ? groupFont : itemFont, text, bounds );
 
             base.OnDrawItem( e );
         }
@@ -168,9 +170,10 @@ namespace Awesomium.Windows.Forms
         {
             // Clear background.
             Region iRegion = new Region( e.ClipRectangle );
-            // The whole clip area is first filled with the highlight colour, and then each visible
+            // The whole clip area is first filled with the back colour, and then each visible
             // item is painted over it.
-            e.Graphics.FillRegion( SystemBrushes.Highlight, iRegion );
+            using ( var back = new SolidBrush( this.BackColor ) )
+                e.Graphics.FillRegion( back, iRegion );
 
             if ( Items.Count > 0 )
             {
@@ -200,6 +203,7 @@ namespace Awesomium.Windows.Forms
                     }
                 }
             }
+            iRegion.Dispose();
 
             base.OnPaint( e );
         }
@@ -260,7 +264,12 @@ namespace Awesomium.Windows.Forms
             this.MaximumSize = new Size( 10000, Screen.FromControl( control ).WorkingArea.Height - bounds.Bottom );
             this.MinimumSize = new Size( info.Bounds.Width, info.Bounds.Height );
             // Both fonts are in pixel units and sized from menu.MenuInfo, not from the info
-            // argument. They must exist before AddRange, which triggers item measurement.
+            // argument. They must exist before AddRange, which triggers item measurement; the
+            // fonts of the previous menu are released first.
+            if ( this.itemFont != null )
+                this.itemFont.Dispose();
+            if ( this.groupFont != null )
+                this.groupFont.Dispose();
             this.itemFont = new Font( this.Font.FontFamily, ( float ) this.menu.MenuInfo.ItemFontSize, GraphicsUnit.Pixel );
             this.groupFont = new Font( this.Font.FontFamily, ( float ) this.menu.MenuInfo.ItemFontSize, FontStyle.Bold, GraphicsUnit.Pixel );
             Items.AddRange( info.Items.Cast<object>().ToArray() );
