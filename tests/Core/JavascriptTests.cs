@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Linq;
 using Awesomium.Core;
 using Xunit;
@@ -83,6 +84,32 @@ namespace Tests.Core
 
             Assert.Equal(new[] { "kept", JSONObject.OSM_JSON }, json.OrderedKeys);
             Assert.Equal("added", (string)json[JSONObject.OSM_JSON]);
+        }
+
+        [Fact]
+        public void HostObjectIgnoresCallsShorterThanTheirHandlersRead()
+        {
+            string log = CoreHost.TempPath(".log");
+
+            CoreHost.Run(() =>
+            {
+                WebSession session = WebCore.CreateWebSession(new WebPreferences { JavascriptViews = true });
+                WebView view = WebCore.CreateWebView(16, 16, session);
+                view.Source = CoreHost.TempPage("Host");
+                CoreHost.UpdateUntil(() => view.IsDocumentReady);
+                JSObject host = (JSObject)view.CreateGlobalJavascriptObject("internal.awesomium");
+                Assert.True((bool)host.Invoke("viewIsLive", view.Identifier));
+
+                Assert.True(host.Invoke("sendMessage", "message").IsUndefined);
+                host.InvokeAsync("sendMessageAsync", "message", new JSObject());
+                host.InvokeAsync("getViewAsync", view.Identifier);
+                WebCore.Update();
+                WebCore.Update();
+            }, new WebConfig { LogPath = log });
+
+            string text = File.Exists(log) ? File.ReadAllText(log) : string.Empty;
+            File.Delete(log);
+            Assert.DoesNotContain("Exception", text);
         }
     }
 }

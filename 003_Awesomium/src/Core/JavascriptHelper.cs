@@ -1292,7 +1292,7 @@ namespace Awesomium.Core
                     return;
 
                 case CALLBACK_MESSAGE_ASYNC:
-                    if (e.Arguments.Length >= 1 && e.Arguments[0].IsString && e.Arguments[1].IsObject && e.Arguments[2].IsArray)
+                    if (e.Arguments.Length >= 3 && e.Arguments[0].IsString && e.Arguments[1].IsObject && e.Arguments[2].IsArray)
                         SendMessageAsync(e);
                     return;
 
@@ -1330,7 +1330,7 @@ namespace Awesomium.Core
                     return;
 
                 case CALLBACK_VIEW_ASYNC:
-                    if (e.Arguments.Length >= 1 && e.Arguments[0].IsNumber && e.Arguments[1].IsObject)
+                    if (e.Arguments.Length >= 2 && e.Arguments[0].IsNumber && e.Arguments[1].IsObject)
                         GetView(e, true);
                     return;
 
@@ -1358,7 +1358,7 @@ namespace Awesomium.Core
                     break;
 
                 case CALLBACK_MESSAGE:
-                    if (e.Arguments.Length >= 1 && e.Arguments[0].IsString && e.Arguments[1].IsArray)
+                    if (e.Arguments.Length >= 2 && e.Arguments[0].IsString && e.Arguments[1].IsArray)
                         SendMessage(e);
                     return;
 
