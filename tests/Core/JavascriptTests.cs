@@ -111,5 +111,11 @@ namespace Tests.Core
             File.Delete(log);
             Assert.DoesNotContain("Exception", text);
         }
+
+        [Fact]
+        public void BooleanFormatterWritesTrueForTrue()
+        {
+            Assert.Equal(bool.TrueString, string.Format(new JSBooleanFormatter(), "{0}", true));
+        }
     }
 }

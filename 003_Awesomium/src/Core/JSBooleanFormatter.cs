@@ -11,8 +11,9 @@ namespace Awesomium.Core {
         }
 
         string ICustomFormatter.Format(string format, object arg, IFormatProvider formatProvider) {
-            // Any argument that is not a string, including null or an actual bool, yields False.
-            if (!(arg is string)) return bool.FalseString;
+            // An actual bool keeps its value; any other argument that is not a string, including
+            // null, yields False.
+            if (!(arg is string)) return arg is bool && (bool)arg ? bool.TrueString : bool.FalseString;
 
             var s = (string)arg;
             bool b;
