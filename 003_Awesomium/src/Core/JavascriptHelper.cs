@@ -1055,11 +1055,13 @@ namespace Awesomium.Core
                 view = WebCore.Views.GetById((int)args.Arguments[1]);
             }
 
-            if (view == null)
+            WebViewEventType type;
+
+            if (view == null || !Enum.TryParse<WebViewEventType>((string)args.Arguments[0], out type))
                 return;
 
             ((JSEventListenerCollection)WebViewListener.EventListeners).Add(
-                (WebViewEventType)Enum.Parse(typeof(WebViewEventType), (string)args.Arguments[0]),
+                type,
                 (IntPtr)view.Instance,
                 webView.Instance,
                 (JSObject)args.Arguments[3]);
@@ -1075,11 +1077,13 @@ namespace Awesomium.Core
                 view = WebCore.Views.GetById((int)args.Arguments[1]);
             }
 
-            if (view == null)
+            WebViewEventType type;
+
+            if (view == null || !Enum.TryParse<WebViewEventType>((string)args.Arguments[0], out type))
                 return;
 
             ((JSEventListenerCollection)WebViewListener.EventListeners).Remove(
-                (WebViewEventType)Enum.Parse(typeof(WebViewEventType), (string)args.Arguments[0]),
+                type,
                 (IntPtr)view.Instance,
                 webView.Instance,
                 (JSObject)args.Arguments[3]);
