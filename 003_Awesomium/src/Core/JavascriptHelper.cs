@@ -1448,6 +1448,12 @@ namespace Awesomium.Core
 
             if (disposing)
             {
+                if ((JSObject)jifDelegate != null)
+                {
+                    jifDelegate.Dispose();
+                    jifDelegate = null;
+                }
+
                 remoteObjectId = 0u;
                 webView = null;
                 listener = null;
