@@ -111,8 +111,10 @@ namespace Awesomium.Core {
 
         private void ParseUserSpecs(IDictionary<string,string> specs, string name, ref int result) {
             // A value that is not an integer is left in specs and so remains visible as a user
-            // setting.
-            if (specs.ContainsKey(name) && int.TryParse(specs[name], out result)) {
+            // setting, and the result keeps its value.
+            int value;
+            if (specs.ContainsKey(name) && int.TryParse(specs[name], out value)) {
+                result = value;
                 specs.Remove(name);
                 hasUserSpecs = false;
             }
@@ -130,7 +132,7 @@ namespace Awesomium.Core {
         }
 
         public override int GetHashCode() {
-            return base.GetHashCode();
+            return InitialPosition.GetHashCode();
         }
 
         public override bool Equals(object obj) {
@@ -180,7 +182,7 @@ namespace Awesomium.Core {
         public static bool operator ==(JSWindowOpenSpecs wo1, JSWindowOpenSpecs wo2) {
             if (wo1.Titlebar != wo2.Titlebar || wo1.Toolbar != wo2.Toolbar) return false;
             if (wo1.Menubar != wo2.Menubar || wo1.Resizable != wo2.Resizable) return false;
-            if (wo1.Scrollbars != wo2.Scrollbars) return false;
+            if (wo1.Scrollbars != wo2.Scrollbars || wo1.Location != wo2.Location) return false;
             if (AreReferenceEqual(wo2, null)) return AreReferenceEqual(wo1, null);
             if (!AreEqual(wo1.Name, wo2.Name)) return false;
             if (!AreEqual(wo1.InitialPosition, wo2.InitialPosition)) return false;
