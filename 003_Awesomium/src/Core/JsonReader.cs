@@ -425,13 +425,12 @@ namespace Awesomium.Core
 			var value = new StringBuilder();
 			var character = PeekNextCharAfterWhiteSpace();
 
-			// This loop skips whitespace between characters, so "1 2" is read as the single number
-			// 12.
+			// Whitespace ends the number, so "1 2" is read as 1 followed by 2.
 			while (char.IsDigit(character) || character == '.' || character == '-' || character == '+' || character == 'E' || character == 'e')
 			{
 				value.Append(character);
 				ReadChar();
-				character = PeekNextCharAfterWhiteSpace();
+				character = PeekCharacter();
 			}
 
 			var valueAsString = value.ToString();
