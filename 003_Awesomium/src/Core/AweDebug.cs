@@ -103,7 +103,7 @@ namespace Awesomium.Core
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static void PrintError(String message)
         {
-            Print(message, LogSeverity.Warning);
+            Print(message, LogSeverity.Error);
         }
 
         /// <summary>
