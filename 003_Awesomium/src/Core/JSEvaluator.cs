@@ -169,7 +169,7 @@ package JScript
                     WebCore.Log(e.ErrorNumber + ": " + e.ErrorText, LogSeverity.Error, e.FileName, e.Line);
             }
 
-            if (result == null)
+            if (result == null || result.Errors.HasErrors)
                 return;
 
             var asm = result.CompiledAssembly;
