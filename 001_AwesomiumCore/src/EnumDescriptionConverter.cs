@@ -48,15 +48,19 @@ namespace Awesomium.Core
             if (value is string && !string.IsNullOrEmpty((string)value))
             {
                 // The description list holds one entry per Description attribute found on the
-                // enum's fields.
+                // enum's fields, and the name list the name of the field each entry came from.
                 var resstrs = EnumType.GetFields().SelectMany(a => a.GetCustomAttributes(typeof(DescriptionAttribute), false)
                         .Cast<DescriptionAttribute>(), (a, b) => b.Description);
+                var names = EnumType.GetFields().SelectMany(a => a.GetCustomAttributes(typeof(DescriptionAttribute), false)
+                        .Cast<DescriptionAttribute>(), (a, b) => a.Name);
 
                 if (Enumerable.Contains(resstrs, Convert.ToString(value)))
                     return Enum.Parse(EnumType,
-                        Enum.GetNames(EnumType)[Array.IndexOf(resstrs.ToArray(), Convert.ToString(value))]);
+                        names.ElementAt(Array.IndexOf(resstrs.ToArray(), Convert.ToString(value))));
             }
-            return 0;
+            // A plain member name, as ConvertTo gives for a member without a description, and
+            // any other value go to the base conversion.
+            return base.ConvertFrom(context, culture, value);
         }
     }
 }

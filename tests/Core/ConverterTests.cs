@@ -20,6 +20,15 @@ namespace Tests.Core
             Plain
         }
 
+        public enum Tint
+        {
+            Plain,
+            [Description("Deep red")]
+            Red = 5,
+            [Description("Pale blue")]
+            Blue = 3
+        }
+
         [Fact]
         public void UriConverterMapsNullToBlankAndTextToWebURL()
         {
@@ -41,7 +50,19 @@ namespace Tests.Core
             Assert.Equal("Dark grey", converter.ConvertTo(null, null, Shade.Dark, typeof(string)));
             Assert.Equal("Plain", converter.ConvertTo(null, null, Shade.Plain, typeof(string)));
             Assert.Equal(Shade.Dark, converter.ConvertFrom(null, null, "Dark grey"));
-            Assert.Equal(0, converter.ConvertFrom(null, null, "No such shade"));
+            Assert.Throws<FormatException>(() => converter.ConvertFrom(null, null, "No such shade"));
+        }
+
+        [Fact]
+        public void EnumDescriptionConvertersGiveBackTheMemberOfADescriptionOrPlainName()
+        {
+            foreach (TypeConverter converter in new TypeConverter[] { new Awesomium.ComponentModel.EnumDescriptionConverter(typeof(Tint)), new Awesomium.Core.EnumDescriptionConverter(typeof(Tint)) })
+            {
+                Assert.Equal(Tint.Red, converter.ConvertFrom(null, null, "Deep red"));
+                Assert.Equal(Tint.Blue, converter.ConvertFrom(null, null, "Pale blue"));
+                Assert.Equal(Tint.Plain, converter.ConvertFrom(null, null, converter.ConvertTo(null, null, Tint.Plain, typeof(string))));
+                Assert.Throws<FormatException>(() => converter.ConvertFrom(null, null, "No such tint"));
+            }
         }
 
         [Fact]

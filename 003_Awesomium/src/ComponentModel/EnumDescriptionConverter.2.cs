@@ -38,24 +38,27 @@ namespace Awesomium.ComponentModel
 
         public override Object ConvertFrom(ITypeDescriptorContext context, CultureInfo culture, Object value)
         {
-            // Non-string, null, empty or unknown input all yield the integer 0 and not an enum
-            // value, so callers must handle a boxed Int32.
+            // Non-string, null, empty or unknown input, such as a plain member name, goes to the
+            // base conversion.
             if (!(value is String))
-                return 0;
+                return base.ConvertFrom(context, culture, value);
 
             if (String.IsNullOrEmpty((String)value))
-                return 0;
+                return base.ConvertFrom(context, culture, value);
 
             var descriptions = this.EnumType.GetFields().
                 SelectMany(a => a.GetCustomAttributes(
                     typeof(DescriptionAttribute), false).Cast<DescriptionAttribute>(), (a, b) => b.Description);
+            var names = this.EnumType.GetFields().
+                SelectMany(a => a.GetCustomAttributes(
+                    typeof(DescriptionAttribute), false).Cast<DescriptionAttribute>(), (a, b) => a.Name);
 
             if (!descriptions.Contains(Convert.ToString(value)))
-                return 0;
+                return base.ConvertFrom(context, culture, value);
 
-            // The index into the description list is used as an index into GetNames, so this lines
-            // up only when every field carries exactly one description.
-            return Enum.Parse(this.EnumType, Enum.GetNames(this.EnumType)[Array.IndexOf(descriptions.ToArray(), Convert.ToString(value))]);
+            // The index into the description list is used as an index into the names of the
+            // fields that carry the descriptions, collected in the same order.
+            return Enum.Parse(this.EnumType, names.ElementAt(Array.IndexOf(descriptions.ToArray(), Convert.ToString(value))));
         }
 
     }

@@ -36,18 +36,19 @@ namespace Awesomium.ComponentModel
 		public override object ConvertFrom(ITypeDescriptorContext context,
 		   CultureInfo culture, object value)
 		{
-			// Descriptions are collected in field order, and the index found here is applied to
-			// Enum.GetNames, so the two orders must line up.
+			// Descriptions and the names of the fields carrying them are collected in the same
+			// field order, so the index found here is applied to the names.
 			IEnumerable<string> descriptions = this.EnumType.GetFields().SelectMany(e => e.GetCustomAttributes(typeof(DescriptionAttribute), false).Cast<DescriptionAttribute>(), (e, a) => a.Description);
+			IEnumerable<string> names = this.EnumType.GetFields().SelectMany(e => e.GetCustomAttributes(typeof(DescriptionAttribute), false).Cast<DescriptionAttribute>(), (e, a) => e.Name);
 
 			if ((value is string) && descriptions.Contains((string)value))
 			{
 				if (!string.IsNullOrEmpty((string)value))
-					return Enum.Parse(this.EnumType, Enum.GetNames(this.EnumType)[Array.IndexOf(descriptions.ToArray(), Convert.ToString(value))]);
+					return Enum.Parse(this.EnumType, names.ElementAt(Array.IndexOf(descriptions.ToArray(), Convert.ToString(value))));
 			}
 
-			// Invalid value
-			return 0;
+			// A plain member name, or an invalid value, goes to the base conversion.
+			return base.ConvertFrom(context, culture, value);
 		}
 	}
 }
