@@ -29,6 +29,12 @@ namespace Tests.Core
             Blue = 3
         }
 
+        public struct Extent
+        {
+            public int Width { get; set; }
+            public int Height { get; set; }
+        }
+
         [Fact]
         public void UriConverterMapsNullToBlankAndTextToWebURL()
         {
@@ -63,6 +69,18 @@ namespace Tests.Core
                 Assert.Equal(Tint.Plain, converter.ConvertFrom(null, null, converter.ConvertTo(null, null, Tint.Plain, typeof(string))));
                 Assert.Throws<FormatException>(() => converter.ConvertFrom(null, null, "No such tint"));
             }
+        }
+
+        [Fact]
+        public void StructWrapperListsAndEditsTheWrappedStruct()
+        {
+            var wrapper = new StructWrapper<Extent>(new Extent { Width = 1, Height = 2 });
+            PropertyDescriptorCollection properties = new StructWrapperConverter().GetProperties(null, wrapper, null);
+
+            Assert.Equal(new[] { "Height", "Width" }, properties.Cast<PropertyDescriptor>().Select(p => p.Name).OrderBy(n => n));
+            PropertyDescriptor width = properties["Width"];
+            width.SetValue(((ICustomTypeDescriptor)wrapper).GetPropertyOwner(width), 5);
+            Assert.Equal(5, wrapper.Struct.Width);
         }
 
         [Fact]

@@ -83,12 +83,10 @@ namespace Awesomium.ComponentModel {
         public override ICustomTypeDescriptor
             GetTypeDescriptor(Type objectType, object instance)
         {
-            // The descriptor is built from WebPreferences.Default whatever objectType or instance
-            // is passed, so every type this provider serves lists the properties of that one
-            // value.
-            var parent = TypeDescriptor.GetProvider
-                (WebPreferences.Default).GetTypeDescriptor
-                (WebPreferences.Default);
+            // The descriptor is built by the parent provider for the objectType and instance
+            // passed, so every type this provider serves lists its own properties.
+            var parent = base.GetTypeDescriptor
+                (objectType, instance);
             AweDebug.Print("GetTypeDescriptor");
             // A new descriptor is created on every call; nothing here caches it.
             return new StructWrapperTypeDescriptor(parent);
@@ -151,12 +149,11 @@ namespace Awesomium.ComponentModel {
              Attribute[] attributes)
         {
             // The base result is discarded and only the call is kept; the returned collection
-            // comes from WebPreferences.Default, not from value, so the listed properties are the
-            // same for any value passed.
+            // comes from value, so a wrapper lists the properties of the struct it wraps.
             base.GetProperties(context, value, attributes);
             // value is dereferenced here, so a null value throws NullReferenceException.
             AweDebug.Print("GetProperties: " + value.GetType().FullName);
-            return TypeDescriptor.GetProperties(WebPreferences.Default,
+            return TypeDescriptor.GetProperties(value,
                 attributes);
         }
 
@@ -226,7 +223,7 @@ namespace Awesomium.ComponentModel {
         /// T is a struct, so this holds a copy; changes to the struct passed in are not seen here,
         /// and Struct returns a copy.
         /// </summary>
-        private T _struct = new T();
+        private object _struct = new T();
 
         public StructWrapper(T instance) {
             this._struct = instance;
@@ -234,7 +231,7 @@ namespace Awesomium.ComponentModel {
 
         [Browsable(false)]
         public T Struct {
-            get { return _struct; }
+            get { return (T)_struct; }
             set { _struct = value; }
         }
 
@@ -263,7 +260,7 @@ namespace Awesomium.ComponentModel {
         /// editors see the struct's attributes, name, converter and members.
         /// </summary>
         AttributeCollection ICustomTypeDescriptor.GetAttributes() {
-            // _struct is boxed on each call, so descriptors read a copy taken at that moment.
+            // _struct is kept boxed, so descriptors read the wrapped value itself.
             return TypeDescriptor.GetAttributes(this._struct);
         }
 
@@ -321,8 +318,8 @@ namespace Awesomium.ComponentModel {
 
         Object ICustomTypeDescriptor.GetPropertyOwner(PropertyDescriptor pd) {
             AweDebug.Print("GetPropertyOwner");
-            // The struct is returned boxed, so a property descriptor that sets a value on this
-            // owner changes that box, not _struct.
+            // The struct's own box is returned, so a property descriptor that sets a value on
+            // this owner changes the wrapped struct.
             return this._struct;
         }
 
