@@ -64,5 +64,17 @@ namespace Tests.Core
             Assert.Equal(1, interceptor.RemoveRules("http://b*"));
             Assert.Empty(interceptor.Blacklist);
         }
+
+        [Fact]
+        public void AnAbsorbingRuleTakesThePlaceOfTheRulesItAbsorbs()
+        {
+            var interceptor = new NavigationInterceptor();
+            interceptor.AddRule("http://a.example.com/*", NavigationRule.Allow);
+            interceptor.AddRule("http://*.com/*", NavigationRule.Deny);
+
+            Assert.Equal(CollectionChangeAction.Refresh, interceptor.AddRule("http://*.example.com/*", NavigationRule.Allow));
+            Assert.Equal(NavigationRule.Allow, interceptor.GetRule("http://a.example.com/page"));
+            Assert.Equal(NavigationRule.Deny, interceptor.GetRule("http://b.com/"));
+        }
     }
 }

@@ -230,16 +230,19 @@ namespace Awesomium.Core
                 }
                 if (newList.Count > 0)
                 {
+                    // The absorbed rules were collected in list order, so the first one holds the
+                    // earliest position of them all.
+                    int index = base.IndexOf(newList[0]);
                     foreach (NavigationFilterRule value in newList)
                     {
-                        // The absorbed rules are removed before the new rule is appended. The new
-                        // rule lands at the end, not at the removed rules' positions, which can
-                        // change first-match results.
+                        // The absorbed rules are removed before the new rule is inserted. The new
+                        // rule takes the first removed rule's position, so an address that one of
+                        // them matched first still gets the same first-match result.
                         base.Remove(value);
                     }
                     if (!flag)
                     {
-                        base.Add(item);
+                        base.Insert(index, item);
                     }
                     List<NavigationFilterRule> list3 = Utilities.GetList<NavigationFilterRule>(ref this.tempFiltersPool);
                     list3.Add(item);
