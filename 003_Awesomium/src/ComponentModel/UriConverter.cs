@@ -68,7 +68,8 @@ namespace Awesomium.ComponentModel
             }
             else if (destinationType == typeof(Core.WebURL))
             {
-                return Core.WebURL.Create((string)((Uri)value).OriginalString);
+                // Null, text and Uri values are converted as ConvertFrom does.
+                return ConvertFrom(context, culture, value);
             }
             else
                 return base.ConvertTo(context, culture, value, destinationType);

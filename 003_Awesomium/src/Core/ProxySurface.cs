@@ -75,11 +75,11 @@ namespace Awesomium.Core
                     // Runs even if Initialize or Paint throws, so the buffer is always released.
                     if (buffered != null)
                         buffered.Dispose();
-                }
 
-                // Cleared so the replay happens only once and OnDispose does not dispose the
-                // buffer a second time.
-                bitmapSurface = null;
+                    // Cleared so the replay happens only once and OnDispose does not dispose the
+                    // buffer a second time.
+                    bitmapSurface = null;
+                }
             }
         }
 
