@@ -270,10 +270,11 @@ namespace Awesomium.Core.Data
                 // The byte count equals the array length, since each element is one byte. An empty
                 // download leaves d with no elements, so d[0] throws IndexOutOfRangeException,
                 // which is caught below and fails the request.
-                int bufferSize = Marshal.SizeOf(d[0]) * d.Length;
-                IntPtr pnt = Marshal.AllocHGlobal(bufferSize);
+                IntPtr pnt = IntPtr.Zero;
                 try
                 {
+                    int bufferSize = Marshal.SizeOf(d[0]) * d.Length;
+                    pnt = Marshal.AllocHGlobal(bufferSize);
                     Marshal.Copy(d, 0, pnt, d.Length);
                     var response = new DataSourceResponse()
                     {
