@@ -151,6 +151,16 @@ namespace Tests.Core
         }
 
         [Fact]
+        public void TheViewerFetchesItsDocumentWithTheWholeQuery()
+        {
+            RunWithViewer((view, server) =>
+            {
+                Assert.Equal(new[] { "complete" }, OpenDocument(view, "doc.pdf", new Uri(server.Root + "doc.pdf?name=report&part=2")));
+                Assert.Equal("doc.pdf?name=report&part=2", view.Title);
+            });
+        }
+
+        [Fact]
         public void AnEmptyOrMissingDocumentFailsTheViewersRequest()
         {
             RunWithViewer((view, server) =>

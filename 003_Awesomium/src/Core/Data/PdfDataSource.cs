@@ -206,7 +206,8 @@ namespace Awesomium.Core.Data
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static WebURL CreateViewerRequestQuery(IWebView view, String fileName, Uri url)
         {
-            return (WebURL)Utilities.ToUri(string.Format(@"{0}?file={1}&url={2}", ViewerRequestPath, fileName, url));
+            return (WebURL)Utilities.ToUri(string.Format(@"{0}?file={1}&url={2}", ViewerRequestPath,
+                Uri.EscapeDataString(fileName), Uri.EscapeDataString(url.ToString())));
         }
         #endregion
 
