@@ -16,13 +16,15 @@ namespace Tests.Core
     {
         /// <summary>
         /// A document server on the loopback: "/empty.pdf" answers with no body, "/doc.pdf" with a
-        /// page titled with its path and query; the rest get not found.
+        /// page titled with its path and query, and so does "/slow.pdf", its first request half a
+        /// second late; the rest get not found.
         /// </summary>
         private sealed class DocumentServer : IDisposable
         {
             private readonly HttpListener listener = new HttpListener();
             private int answering;
             public readonly string Root;
+            public int SlowRequests;
 
             public DocumentServer()
             {
@@ -56,7 +58,9 @@ namespace Tests.Core
             {
                 string path = context.Request.Url.AbsolutePath;
                 byte[] body = new byte[0];
-                if (path == "/doc.pdf")
+                if (path == "/slow.pdf" && Interlocked.Increment(ref SlowRequests) == 1)
+                    Thread.Sleep(500);
+                if (path == "/doc.pdf" || path == "/slow.pdf")
                     body = Encoding.UTF8.GetBytes("<html><title>" + context.Request.Url.PathAndQuery.TrimStart('/') + "</title></html>");
                 else if (path != "/empty.pdf")
                     context.Response.StatusCode = 404;
@@ -157,6 +161,22 @@ namespace Tests.Core
             {
                 Assert.Equal(new[] { "complete" }, OpenDocument(view, "doc.pdf", new Uri(server.Root + "doc.pdf?name=report&part=2")));
                 Assert.Equal("doc.pdf?name=report&part=2", view.Title);
+            });
+        }
+
+        [Fact]
+        public void ADocumentOpenedAgainWhileItLoadsIsFetchedAgain()
+        {
+            RunWithViewer((view, server) =>
+            {
+                var url = new Uri(server.Root + "slow.pdf");
+                view.Source = PdfDataSource.CreateViewerRequestQuery(view, "slow.pdf", url);
+                CoreHost.UpdateUntil(() => !view.IsLoading);
+                view.Source = new Uri("asset://osm-pdf/web/slow.pdf");
+                CoreHost.UpdateUntil(() => server.SlowRequests == 1);
+
+                Assert.Equal(new[] { "complete" }, OpenDocument(view, "slow.pdf", url));
+                Assert.Equal("slow.pdf", view.Title);
             });
         }
 

@@ -126,11 +126,13 @@ namespace Awesomium.Core.Data
                     // Pre-load the requests which will be requested by the PDF viewer.
                     var fileTag = Utilities.JoinWithExclamation(Utilities.ToStringFast(request.ViewId), webUri.ToString());
                     // A second viewer request for the same view and document disposes the download
-                    // still running for it; its callbacks then see IsDisposed and end through End.
+                    // still running for it and takes it out of the set, so the new one can be added;
+                    // its callbacks then see IsDisposed and end through End.
                     if (this.ReqStates.Contains(fileTag))
                     {
                         var os = this.ReqStates[fileTag];
                         os.Dispose();
+                        this.ReqStates.Remove(fileTag);
                     }
 
                     var s = ((string[])webUri.Tag)[0]; // file name
