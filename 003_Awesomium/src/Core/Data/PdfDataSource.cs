@@ -182,10 +182,11 @@ namespace Awesomium.Core.Data
                     os.View = v;
                     os.ViewSource = v.Source;
                     var a = os as RequestState;
+                    // Added before the download starts, so a callback that ends it finds it there.
+                    this.ReqStates.Add(a);
                     req.BeginGetResponse(new AsyncCallback(GetResponse), a);
 
                     ((SynchronizedCollection<FileRequest>)fRequests).Remove(d);
-                    this.ReqStates.Add(a);
                 }
                 else
                     base.OnRequest(request);
@@ -372,15 +373,15 @@ namespace Awesomium.Core.Data
             }
             catch (ObjectDisposedException)
             {
-                FailRequestWork(state);
+                End(state, false);
             }
             catch (NullReferenceException)
             {
-                FailRequestWork(state);
+                End(state, false);
             }
             catch (Exception ex)
             {
-                FailRequestWork(state);
+                End(state, false);
                 AweDebug.LogException(ex);
             }
         }
@@ -423,15 +424,15 @@ namespace Awesomium.Core.Data
             }
             catch (ObjectDisposedException)
             {
-                FailRequestWork(state);
+                End(state, false);
             }
             catch (NullReferenceException)
             {
-                FailRequestWork(state);
+                End(state, false);
             }
             catch (Exception ex)
             {
-                FailRequestWork(state);
+                End(state, false);
                 AweDebug.LogException(ex);
             }
         }
@@ -466,10 +467,11 @@ namespace Awesomium.Core.Data
                     return;
                 if (a.PDFView.Type != JSObjectType.Remote)
                     return;
+                // ContentLength is -1 when the server sends no length; no percentage is known then.
+                if (a.Response.ContentLength < 0)
+                    return;
                 // Progress is a whole percentage from integer division, e.g. 51200 bytes of 204800
-                // gives 25. ContentLength is -1 when the server sends no length; the division then
-                // yields a negative value, and a zero length throws DivideByZeroException, which
-                // is logged.
+                // gives 25. A zero length throws DivideByZeroException, which is logged.
                 a.PDFView.InvokeAsync(@"updateLoadingStatus",
                     (JSValue)(double)(((Stream)a.MemoryBuffer).Length * 100 / a.Response.ContentLength),
                     (JSValue)a.FileRequest.Url.ToString());
