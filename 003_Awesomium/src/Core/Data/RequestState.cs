@@ -88,7 +88,8 @@ namespace Awesomium.Core.Data
 
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            // Built from the same fields as the equality operator.
+            return FileRequest.ViewId ^ (FileRequest.Url == null ? 0 : FileRequest.Url.GetHashCode());
         }
 
         public override bool Equals(object obj)
