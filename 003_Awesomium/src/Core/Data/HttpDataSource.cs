@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -20,11 +21,11 @@ namespace Awesomium.Core.Data
         /// Keyed by session data path, so views sharing one on-disk session share one cookie
         /// container. Static, so entries outlive any single data source.
         /// </summary>
-        internal static Dictionary<String, CookieContainer> SessionCookies { get; set; }
+        internal static ConcurrentDictionary<String, CookieContainer> SessionCookies { get; set; }
 
         static HttpDataSource()
         {
-            SessionCookies = new Dictionary<string, CookieContainer>();
+            SessionCookies = new ConcurrentDictionary<string, CookieContainer>();
         }
         protected override void OnDispose()
         {
@@ -47,7 +48,8 @@ namespace Awesomium.Core.Data
 
                     // Registered before reading, so a load that throws partway leaves a partial
                     // container and is not retried.
-                    SessionCookies.Add(WebSession.DataPath, new CookieContainer());
+                    if (!SessionCookies.TryAdd(WebSession.DataPath, new CookieContainer()))
+                        return;
 
                     Cookies cookies = new Cookies(value);
 
