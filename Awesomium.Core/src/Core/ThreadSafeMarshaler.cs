@@ -83,7 +83,7 @@ namespace Awesomium.Core {
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)] 
         public object MarshalNativeToManaged(IntPtr pNativeData) {
-            return Utilities.ToHandleRef(pNativeData, (object)this);
+            return Utilities.ToHandleRef(pNativeData, this);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)] public static ICustomMarshaler GetInstance(string pstrCookie) {
