@@ -24,13 +24,13 @@ namespace Awesomium.Core
         /// InvalidCastException before any work is done.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static void InvokeCrashed(Object exception) => QnZQu1M0OD((Exception)exception);
+        internal static void InvokeCrashed(Object exception) => OnCrashed((Exception)exception);
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static void InvokeShutdown(Object args) => NU1Rwsn79N((CoreShutdownEventArgs)args);
+        internal static void InvokeShutdown(Object args) => OnShuttingDown((CoreShutdownEventArgs)args);
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static void InvokeError(Object exception) => ri6QB9qsii((Exception)exception);
+        internal static void InvokeError(Object exception) => OnError((Exception)exception);
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static void DestroyUnwrappedViewsDirect() => DestroyUnwrappedViews();
@@ -84,10 +84,10 @@ namespace Awesomium.Core
         internal static Boolean IsZeroPointer(IntPtr ptr) => Utilities.IsZero(ptr);
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static void ApplySessionPreferences(Object session, WebPreferences preferences) => KYhQPon56b((WebSession)session, preferences);
+        internal static void ApplySessionPreferences(Object session, WebPreferences preferences) => ApplyPreferencesToSession((WebSession)session, preferences);
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static Object ResolveString(Object value) => ySiRzXDjQL((String)value);
+        internal static Object ResolveString(Object value) => ResolveStringAsIs((String)value);
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static Object GetDevToolsScript() => CoreResources.JS_DevTools;
@@ -121,7 +121,7 @@ namespace Awesomium.Core
         internal static void VerifyLiveDirect() => VerifyLive();
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static void InvokeInternal() => qvtQ4mA2u6();
+        internal static void InvokeInternal() => ClearManagedState();
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static void ClearPointerList(Object list) => ((List<IntPtr>)list).Clear();
@@ -201,7 +201,7 @@ namespace Awesomium.Core
         internal static void SetInterceptorClient(Object interceptor, Object client) => ((ResourceInterceptor)interceptor).Client = (IResourceInterceptor)client;
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static void ReleaseSession(Object session) => NKGQv4QUKt(session);
+        internal static void ReleaseSession(Object session) => ReleaseWebSession(session);
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static void QueueWorkDirectly(Object work) => QueueWorkDirect((WebCoreAsyncResult)work);
@@ -231,7 +231,7 @@ namespace Awesomium.Core
             internal static Boolean AlwaysFalse() => false;
 
             [MethodImpl(MethodImplOptions.NoInlining)]
-            internal static void Queue(Object work, Int32 steps) => WebCore.CpdQxbWFKY((WebCoreAsyncResult)work, steps);
+            internal static void Queue(Object work, Int32 steps) => WebCore.EnqueueWithDelay((WebCoreAsyncResult)work, steps);
         }
     }
 }

@@ -273,7 +273,7 @@ namespace Awesomium.Core
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static void NotifyView(object view, int value)
         {
-            cfOQbWpRZe((IWebView)view, value);
+            SendViewEvent((IWebView)view, value);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -588,7 +588,7 @@ namespace Awesomium.Core
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static void InvokeCoreRoutine1()
         {
-            nR0QZuATmr();
+            VerifyNotInitialized();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -606,13 +606,13 @@ namespace Awesomium.Core
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static void CallStartingHandler(object args)
         {
-            j5yRhVstYS((CoreStartingEventArgs)args);
+            OnStarting((CoreStartingEventArgs)args);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static void InvokeCoreRoutine2()
         {
-            KG6RW1txO5();
+            CompleteNativeConfiguration();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -698,13 +698,13 @@ namespace Awesomium.Core
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static void InvokeCoreRoutine3()
         {
-            nWxQcXCmSy();
+            InstallCoreServices();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static void InvokeCoreRoutine4()
         {
-            hDpQXqs8AE();
+            InstallSynchronizationContext();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -716,19 +716,19 @@ namespace Awesomium.Core
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static void InvokeCoreRoutine5()
         {
-            eFwQHro2YI();
+            RunQueuedWork();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static void InvokeCoreRoutine6()
         {
-            evyQ7GCnoe();
+            UpdateNativeCore();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static void CallStartHandler(object args)
         {
-            v1uR0yTHpM((CoreStartEventArgs)args);
+            InvokeRunHandler((CoreStartEventArgs)args);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -752,7 +752,7 @@ namespace Awesomium.Core
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static void CallStartedHandler(object args)
         {
-            Ap0RKQvpux((CoreStartEventArgs)args);
+            OnStarted((CoreStartEventArgs)args);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -1215,7 +1215,7 @@ namespace Awesomium.Core
         /// <summary>
         /// Throws when the core is initialized already.
         /// </summary>
-        private static void nR0QZuATmr()
+        private static void VerifyNotInitialized()
         {
             if (isInitialized)
                 throw new InvalidOperationException((string)GetCoreReInitializeMessage());
@@ -1224,7 +1224,7 @@ namespace Awesomium.Core
         /// <summary>
         /// Raises <see cref="Starting"/>.
         /// </summary>
-        private static void j5yRhVstYS(CoreStartingEventArgs e)
+        private static void OnStarting(CoreStartingEventArgs e)
         {
             EventHandler<CoreStartingEventArgs> handler = Starting;
             if (handler != null)
@@ -1237,7 +1237,7 @@ namespace Awesomium.Core
         /// it.
         /// </summary>
         /// <exception cref="DirectoryNotFoundException">The configured package path does not exist.</exception>
-        private static void KG6RW1txO5()
+        private static void CompleteNativeConfiguration()
         {
             string assemblyDirectory = (string)GetDirectoryName(GetAssemblyLocation(GetExecutingAssembly()));
             string packagePath = Configuration.PackagePath;
@@ -1301,7 +1301,7 @@ namespace Awesomium.Core
         /// Installs the managed surface factory and resource interceptor in the native core,
         /// converts the home address, and routes debug output to the core's log when logging is on.
         /// </summary>
-        private static void nWxQcXCmSy()
+        private static void InstallCoreServices()
         {
             surfaceFactory = new SurfaceFactory();
             NativeMethods.WebCore_set_surface_factory(Utilities.ToHandleRef(instance), surfaceFactory.Handle);
@@ -1324,7 +1324,7 @@ namespace Awesomium.Core
         /// Installs the core's synchronization context on the core's thread (unless a UI
         /// framework installed its own) and keeps the context of that thread.
         /// </summary>
-        private static void hDpQXqs8AE()
+        private static void InstallSynchronizationContext()
         {
             CallVerifyThread();
             AwesomiumSynchronizationContext.Install();
@@ -1338,7 +1338,7 @@ namespace Awesomium.Core
         /// <summary>
         /// Runs the handler given to <see cref="Run"/>.
         /// </summary>
-        private static void v1uR0yTHpM(CoreStartEventArgs e)
+        private static void InvokeRunHandler(CoreStartEventArgs e)
         {
             CoreStartEventHandler handler = runHandler;
             if (handler != null)
@@ -1348,7 +1348,7 @@ namespace Awesomium.Core
         /// <summary>
         /// Raises <see cref="Started"/>.
         /// </summary>
-        private static void Ap0RKQvpux(CoreStartEventArgs e)
+        private static void OnStarted(CoreStartEventArgs e)
         {
             CoreStartEventHandler handler = Started;
             if (handler != null)
@@ -1431,7 +1431,7 @@ namespace Awesomium.Core
         /// <summary>
         /// Lets the native core deliver its pending events.
         /// </summary>
-        private static void evyQ7GCnoe()
+        private static void UpdateNativeCore()
         {
             try
             {
@@ -1456,7 +1456,7 @@ namespace Awesomium.Core
         /// <summary>
         /// Runs the queued work. An item with delay steps left waits for the next update.
         /// </summary>
-        private static void eFwQHro2YI()
+        private static void RunQueuedWork()
         {
             WebCoreAsyncResult[] items;
 
@@ -1606,7 +1606,7 @@ namespace Awesomium.Core
         /// Drops the managed state of the core: registrations, pending work (closed with an error
         /// so that waiters wake up), listeners.
         /// </summary>
-        private static void qvtQ4mA2u6()
+        private static void ClearManagedState()
         {
             WebCoreAsyncResult[] items;
 
@@ -1645,7 +1645,7 @@ namespace Awesomium.Core
         /// <summary>
         /// Raises <see cref="ShuttingDown"/>.
         /// </summary>
-        private static void NU1Rwsn79N(CoreShutdownEventArgs e)
+        private static void OnShuttingDown(CoreShutdownEventArgs e)
         {
             EventHandler<CoreShutdownEventArgs> handler = ShuttingDown;
             if (handler != null)
@@ -1655,7 +1655,7 @@ namespace Awesomium.Core
         /// <summary>
         /// Raises <see cref="Crashed"/> for a crash of the native core, then shuts the core down.
         /// </summary>
-        private static void QnZQu1M0OD(Exception exception)
+        private static void OnCrashed(Exception exception)
         {
             CoreShutdownEventArgs e = new CoreShutdownEventArgs(exception);
 
@@ -1679,7 +1679,7 @@ namespace Awesomium.Core
         /// <summary>
         /// Raises <see cref="Error"/>; without a handler the exception is logged.
         /// </summary>
-        private static void ri6QB9qsii(Exception exception)
+        private static void OnError(Exception exception)
         {
             if (exception == null)
                 return;
@@ -1809,13 +1809,13 @@ namespace Awesomium.Core
         /// </summary>
         internal static void QueueWork(WebCoreAsyncResult work, int delaySteps)
         {
-            CpdQxbWFKY(work, delaySteps);
+            EnqueueWithDelay(work, delaySteps);
         }
 
         /// <summary>
         /// Sets the delay of a work item and queues it.
         /// </summary>
-        private static void CpdQxbWFKY(WebCoreAsyncResult work, int delaySteps)
+        private static void EnqueueWithDelay(WebCoreAsyncResult work, int delaySteps)
         {
             if (work == null)
                 throw new ArgumentNullException("work");
@@ -1968,7 +1968,7 @@ namespace Awesomium.Core
         /// <summary>
         /// Applies preferences to a session.
         /// </summary>
-        private static void KYhQPon56b(WebSession session, WebPreferences preferences)
+        private static void ApplyPreferencesToSession(WebSession session, WebPreferences preferences)
         {
             if (session == null)
                 throw new ArgumentNullException("session");
@@ -1979,7 +1979,7 @@ namespace Awesomium.Core
         /// <summary>
         /// Releases a session, whether or not views use it, and forgets it.
         /// </summary>
-        private static void NKGQv4QUKt(object session)
+        private static void ReleaseWebSession(object session)
         {
             WebSession webSession = (WebSession)session;
 
@@ -2280,7 +2280,7 @@ namespace Awesomium.Core
         /// <summary>
         /// Sends a view an event of the given <see cref="WebViewEventType"/>.
         /// </summary>
-        private static void cfOQbWpRZe(IWebView view, int eventType)
+        private static void SendViewEvent(IWebView view, int eventType)
         {
             IWebViewListener listener = view as IWebViewListener;
 
@@ -2571,7 +2571,7 @@ namespace Awesomium.Core
         /// <summary>
         /// The string hook behind <see cref="ResolveString"/>: the string as it is given.
         /// </summary>
-        private static object ySiRzXDjQL(string value)
+        private static object ResolveStringAsIs(string value)
         {
             return value;
         }
