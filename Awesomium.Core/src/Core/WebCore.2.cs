@@ -121,7 +121,7 @@ namespace Awesomium.Core
         internal static void VerifyLiveDirect() => VerifyLive();
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static void InvokeInternal() => ClearManagedState();
+        internal static void CallClearManagedState() => ClearManagedState();
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static void ClearPointerList(Object list) => ((List<IntPtr>)list).Clear();

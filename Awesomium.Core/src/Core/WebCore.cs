@@ -586,7 +586,7 @@ namespace Awesomium.Core
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static void InvokeCoreRoutine1()
+        internal static void CallVerifyNotInitialized()
         {
             VerifyNotInitialized();
         }
@@ -610,7 +610,7 @@ namespace Awesomium.Core
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static void InvokeCoreRoutine2()
+        internal static void CallCompleteNativeConfiguration()
         {
             CompleteNativeConfiguration();
         }
@@ -696,13 +696,13 @@ namespace Awesomium.Core
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static void InvokeCoreRoutine3()
+        internal static void CallInstallCoreServices()
         {
             InstallCoreServices();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static void InvokeCoreRoutine4()
+        internal static void CallInstallSynchronizationContext()
         {
             InstallSynchronizationContext();
         }
@@ -714,13 +714,13 @@ namespace Awesomium.Core
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static void InvokeCoreRoutine5()
+        internal static void CallRunQueuedWork()
         {
             RunQueuedWork();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static void InvokeCoreRoutine6()
+        internal static void CallUpdateNativeCore()
         {
             UpdateNativeCore();
         }
@@ -1087,7 +1087,7 @@ namespace Awesomium.Core
         {
             lock (syncRoot)
             {
-                InvokeCoreRoutine1();
+                CallVerifyNotInitialized();
                 configuration = (config ?? WebConfig.Default).Clone();
                 isInitialized = true;
             }
@@ -1163,7 +1163,7 @@ namespace Awesomium.Core
 
                 using (configurationImpl = new WebConfigImpl(Configuration))
                 {
-                    InvokeCoreRoutine2();
+                    CallCompleteNativeConfiguration();
                     instance = NativeMethods.WebCore_Initialize(ToHandleRef(GetViewModelHandle(configurationImpl)));
                 }
                 configurationImpl = null;
@@ -1181,8 +1181,8 @@ namespace Awesomium.Core
 
                 try
                 {
-                    InvokeCoreRoutine3();
-                    InvokeCoreRoutine4();
+                    CallInstallCoreServices();
+                    CallInstallSynchronizationContext();
                 }
                 catch
                 {
@@ -1382,8 +1382,8 @@ namespace Awesomium.Core
 
             try
             {
-                InvokeCoreRoutine6();
-                InvokeCoreRoutine5();
+                CallUpdateNativeCore();
+                CallRunQueuedWork();
                 DestroyUnwrappedViewsDirect();
             }
             finally
@@ -1569,7 +1569,7 @@ namespace Awesomium.Core
                         ReleaseSession(session);
                 }
 
-                InvokeInternal();
+                CallClearManagedState();
 
                 if (isRunning)
                 {
