@@ -15,38 +15,38 @@ namespace Awesomium.Core
         #region Fields
 
         // The UI presenter of the view.
-        IWebViewPresenter aKSxeaAxfL;
+        IWebViewPresenter presenter;
         // Actions waiting for the native view to be initialized, by key.
-        Dictionary<string, Action> gcpxYT0Ntt;
+        Dictionary<string, Action> postNativeCreationActions;
         // Set once the queued actions have run (the native view counts as initialized).
-        bool uTIxvAiGgs;
+        bool isQueueProcessed;
         // Re-entrancy guard of ProcessQueuedEvent.
-        bool GvDxMSA527;
+        bool isProcessingQueue;
         // The Javascript helper of the view.
-        JavascriptHelper Xt5xuNGu2y;
+        JavascriptHelper jsHelper;
         // Subscribers of InitializeView, NativeViewInitialized, ProcessCreated, Crashed and
         // ResponsiveChanged; dropped when the view is cleaned up.
-        WebViewEventHandler FlWxrYI6Ec;
-        WebViewEventHandler oq0xUDmON7;
-        WebViewEventHandler gADx16BkAr;
-        CrashedEventHandler OQ9xIqtNi5;
-        ResponsiveChangedEventHandler eUZxOZ5uMe;
+        WebViewEventHandler initializeView;
+        WebViewEventHandler nativeViewInitialized;
+        WebViewEventHandler processCreated;
+        CrashedEventHandler crashed;
+        ResponsiveChangedEventHandler responsiveChanged;
         // Subscribers of IWebView.ShowPageInfo.
         PageInfoEventHandler showPageInfo;
         // Handlers of the custom methods of remote objects, by remote id and method name.
-        Dictionary<string, JSFunctionDelegate> MyHxyCohbZ;
+        Dictionary<string, JSFunctionDelegate> jsMethodHandlers;
         // The navigation interceptor of the view.
-        NavigationInterceptor TcTxgVVUvg;
+        NavigationInterceptor navigationInterceptor;
         // Names of the global Javascript objects, by remote id.
-        Dictionary<uint, string> RlLxRdXDCC;
+        Dictionary<uint, string> globalJavascriptObjects;
         // Specs of window.open calls waiting for their view, by view identifier.
-        Dictionary<int, JSWindowOpenSpecs> aJfxx3F0Gx;
+        Dictionary<int, JSWindowOpenSpecs> pendingWindowOpen;
         // PDF.js viewers open in the view, by file request.
-        Dictionary<FileRequest, JSObject> KhIxQK8Kq7;
+        Dictionary<FileRequest, JSObject> pdfJSObjects;
         // Downloads of this view that were accepted (a file was chosen for them).
-        List<int> N3WxZroVu7;
+        List<int> acceptedDownloads;
         // Native views the page created and that are not wrapped or destroyed yet.
-        List<IntPtr> aQuxERw7xI;
+        List<IntPtr> unwrappedChildViews;
 
         WebSession session;
         WebViewType viewType;
@@ -147,8 +147,8 @@ namespace Awesomium.Core
             InitializeJSMethodLists();
 
             // The interceptor is in place before the view is registered and can navigate.
-            TcTxgVVUvg = new NavigationInterceptor();
-            NavigationController.RegisterInterceptor(identifier, TcTxgVVUvg);
+            navigationInterceptor = new NavigationInterceptor();
+            NavigationController.RegisterInterceptor(identifier, navigationInterceptor);
 
             InitializeNativeView();
             AddJSMethodListener(this);
@@ -169,13 +169,13 @@ namespace Awesomium.Core
         public IWebViewPresenter Presenter
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get { return aKSxeaAxfL; }
+            get { return presenter; }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
-                if (aKSxeaAxfL == value) return;
+                if (presenter == value) return;
 
-                aKSxeaAxfL = value;
+                presenter = value;
                 RaisePropertyChanged("Presenter");
             }
         }
@@ -300,7 +300,7 @@ namespace Awesomium.Core
 
                 // Before the native view is initialized the parent is applied with the other
                 // queued actions; a window view waits for it before they run.
-                if (!uTIxvAiGgs)
+                if (!isQueueProcessed)
                 {
                     IntPtr parent = value;
                     AddPostNativeCreationAction("ParentWindow", () => ApplyParentWindow(parent));
@@ -363,7 +363,7 @@ namespace Awesomium.Core
 
                 isRendering = value;
 
-                if (!uTIxvAiGgs)
+                if (!isQueueProcessed)
                 {
                     AddPostNativeCreationAction("IsRendering", ApplyRendering);
                     RaisePropertyChanged("IsRendering");
@@ -1304,11 +1304,11 @@ namespace Awesomium.Core
         {
             if (IsCrashed)
                 return;
-            if(gcpxYT0Ntt == null)
-                gcpxYT0Ntt = new Dictionary<string, Action>();
+            if(postNativeCreationActions == null)
+                postNativeCreationActions = new Dictionary<string, Action>();
             // Same key replaces the earlier action, so only the last action stored per key runs.
             // Ignored entirely once the view has crashed.
-            gcpxYT0Ntt[key] = action;
+            postNativeCreationActions[key] = action;
         }
 
         /// <summary>
@@ -1319,13 +1319,13 @@ namespace Awesomium.Core
         {
             // Once the queued actions have run, later calls do nothing; the flag is set even when
             // an action throws, so a failing action is never retried.
-            if (uTIxvAiGgs)
+            if (isQueueProcessed)
                 return;
             // Guards against re-entry: a queued action or the initialized event can call back into
             // this method while it is still running.
-            if (GvDxMSA527)
+            if (isProcessingQueue)
                 return;
-            GvDxMSA527 = true;
+            isProcessingQueue = true;
 
             try
             {
@@ -1334,9 +1334,9 @@ namespace Awesomium.Core
 
                 // With nothing queued there is no parent window to wait for, so the view counts as
                 // initialized at once and the event is raised.
-                if (gcpxYT0Ntt == null)
+                if (postNativeCreationActions == null)
                 {
-                    uTIxvAiGgs = true;
+                    isQueueProcessed = true;
                     listener.InvokeWebViewEvent(initializedArgs);
                     return;
                 }
@@ -1346,12 +1346,12 @@ namespace Awesomium.Core
                 // later call.
                 if (Utilities.IsWindows && Utilities.IsZero(ParentWindow))
                 {
-                    if (gcpxYT0Ntt.ContainsKey("ParentWindow"))
+                    if (postNativeCreationActions.ContainsKey("ParentWindow"))
                     {
-                        gcpxYT0Ntt["ParentWindow"]();
+                        postNativeCreationActions["ParentWindow"]();
                         // Removed before the loop below so the parent window action does not run a
                         // second time.
-                        gcpxYT0Ntt.Remove("ParentWindow");
+                        postNativeCreationActions.Remove("ParentWindow");
                         if (Utilities.IsZero(ParentWindow))
                             return;
                     }
@@ -1363,24 +1363,24 @@ namespace Awesomium.Core
                 // and the initialized event below are then skipped.
                 try
                 {
-                    foreach (Action action in gcpxYT0Ntt.Values)
+                    foreach (Action action in postNativeCreationActions.Values)
                         action();
                 }
                 finally
                 {
-                    uTIxvAiGgs = true;
+                    isQueueProcessed = true;
                 }
                 // Dropping the dictionary lets AddPostNativeCreationAction start a fresh one if
                 // more actions are added later.
-                gcpxYT0Ntt.Clear();
-                gcpxYT0Ntt = null;
+                postNativeCreationActions.Clear();
+                postNativeCreationActions = null;
                 listener.InvokeWebViewEvent(initializedArgs);
             }
             finally
             {
                 // Always released, including on the early returns above, so a later call can try
                 // again.
-                GvDxMSA527 = false;
+                isProcessingQueue = false;
             }
         }
 
@@ -1394,7 +1394,7 @@ namespace Awesomium.Core
             if (CPtr.IsEmpty)
                 return;
 
-            Xt5xuNGu2y = new JavascriptHelper(this);
+            jsHelper = new JavascriptHelper(this);
             WebViewListener.Attach(this);
             WebCore.AddView(this);
 
@@ -1423,8 +1423,8 @@ namespace Awesomium.Core
         {
             RemoveJSMethodListener(this);
 
-            if (MyHxyCohbZ != null)
-                ClearJSFunctionHandlers(MyHxyCohbZ);
+            if (jsMethodHandlers != null)
+                ClearJSFunctionHandlers(jsMethodHandlers);
         }
 
         /// <summary>
@@ -1445,7 +1445,7 @@ namespace Awesomium.Core
 
             imeComposition = null;
             surface = null;
-            aKSxeaAxfL = null;
+            presenter = null;
 
             base.OnDispose();
         }
@@ -1476,11 +1476,11 @@ namespace Awesomium.Core
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void DestroyUnwrappedChildViews()
         {
-            if (aQuxERw7xI == null || aQuxERw7xI.Count == 0)
+            if (unwrappedChildViews == null || unwrappedChildViews.Count == 0)
                 return;
 
-            IntPtr[] children = aQuxERw7xI.ToArray();
-            aQuxERw7xI.Clear();
+            IntPtr[] children = unwrappedChildViews.ToArray();
+            unwrappedChildViews.Clear();
 
             foreach (IntPtr child in children)
             {
@@ -1501,58 +1501,58 @@ namespace Awesomium.Core
             WebViewListener.Detach(this);
             ReleaseNativeHandlers();
             WebViewListener.EventListeners.Remove(Instance.Handle);
-            FlWxrYI6Ec = null;
+            initializeView = null;
 
-            oq0xUDmON7 = null;
-            gADx16BkAr = null;
-            OQ9xIqtNi5 = null;
-            eUZxOZ5uMe = null;
+            nativeViewInitialized = null;
+            processCreated = null;
+            crashed = null;
+            responsiveChanged = null;
 
-            if (MyHxyCohbZ != null)
-                MyHxyCohbZ.Clear();
-            MyHxyCohbZ = null;
+            if (jsMethodHandlers != null)
+                jsMethodHandlers.Clear();
+            jsMethodHandlers = null;
 
-            if (TcTxgVVUvg != null)
+            if (navigationInterceptor != null)
             {
                 // The interceptor is unregistered before the reference is dropped so the
                 // navigation controller no longer calls into this view.
-                NavigationController.UnregisterInterceptor(TcTxgVVUvg);
-                TcTxgVVUvg = null;
+                NavigationController.UnregisterInterceptor(navigationInterceptor);
+                navigationInterceptor = null;
             }
 
-            if (Xt5xuNGu2y != null)
+            if (jsHelper != null)
             {
-                Xt5xuNGu2y.Dispose();
-                Xt5xuNGu2y = null;
+                jsHelper.Dispose();
+                jsHelper = null;
             }
 
-            if (RlLxRdXDCC != null)
+            if (globalJavascriptObjects != null)
             {
-                RlLxRdXDCC.Clear();
-                RlLxRdXDCC = null;
+                globalJavascriptObjects.Clear();
+                globalJavascriptObjects = null;
             }
 
-            if (aJfxx3F0Gx != null)
+            if (pendingWindowOpen != null)
             {
-                aJfxx3F0Gx.Clear();
-                aJfxx3F0Gx = null;
+                pendingWindowOpen.Clear();
+                pendingWindowOpen = null;
             }
 
-            if (KhIxQK8Kq7 != null)
+            if (pdfJSObjects != null)
             {
-                KhIxQK8Kq7.Clear();
-                KhIxQK8Kq7 = null;
+                pdfJSObjects.Clear();
+                pdfJSObjects = null;
             }
 
-            if (N3WxZroVu7 != null)
+            if (acceptedDownloads != null)
             {
-                N3WxZroVu7.Clear();
-                N3WxZroVu7 = null;
+                acceptedDownloads.Clear();
+                acceptedDownloads = null;
             }
-            if (aQuxERw7xI != null)
+            if (unwrappedChildViews != null)
             {
-                aQuxERw7xI.Clear();
-                aQuxERw7xI = null;
+                unwrappedChildViews.Clear();
+                unwrappedChildViews = null;
             }
         }
 
@@ -1591,40 +1591,40 @@ namespace Awesomium.Core
                 ? CoreResources.TITLE_Crashed
                 : string.Empty;
 
-            if (Xt5xuNGu2y != null)
+            if (jsHelper != null)
             {
-                Xt5xuNGu2y.Dispose();
-                Xt5xuNGu2y = null;
+                jsHelper.Dispose();
+                jsHelper = null;
             }
 
-            if (RlLxRdXDCC != null)
+            if (globalJavascriptObjects != null)
             {
-                RlLxRdXDCC.Clear();
-                RlLxRdXDCC = null;
+                globalJavascriptObjects.Clear();
+                globalJavascriptObjects = null;
             }
 
-            if (aJfxx3F0Gx != null)
+            if (pendingWindowOpen != null)
             {
-                aJfxx3F0Gx.Clear();
-                aJfxx3F0Gx = null;
+                pendingWindowOpen.Clear();
+                pendingWindowOpen = null;
             }
 
-            if (KhIxQK8Kq7 != null)
+            if (pdfJSObjects != null)
             {
-                KhIxQK8Kq7.Clear();
-                KhIxQK8Kq7 = null;
+                pdfJSObjects.Clear();
+                pdfJSObjects = null;
             }
 
-            if (N3WxZroVu7 != null)
+            if (acceptedDownloads != null)
             {
-                N3WxZroVu7.Clear();
-                N3WxZroVu7 = null;
+                acceptedDownloads.Clear();
+                acceptedDownloads = null;
             }
 
-            if (aQuxERw7xI != null)
+            if (unwrappedChildViews != null)
             {
-                aQuxERw7xI.Clear();
-                aQuxERw7xI = null;
+                unwrappedChildViews.Clear();
+                unwrappedChildViews = null;
             }
         }
 
@@ -1639,9 +1639,9 @@ namespace Awesomium.Core
         public event WebViewEventHandler InitializeView
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            add { FlWxrYI6Ec = (WebViewEventHandler)Delegate.Combine(FlWxrYI6Ec, value); }
+            add { initializeView = (WebViewEventHandler)Delegate.Combine(initializeView, value); }
             [MethodImpl(MethodImplOptions.NoInlining)]
-            remove { FlWxrYI6Ec = (WebViewEventHandler)Delegate.Remove(FlWxrYI6Ec, value); }
+            remove { initializeView = (WebViewEventHandler)Delegate.Remove(initializeView, value); }
         }
 
         /// <summary>
@@ -1650,9 +1650,9 @@ namespace Awesomium.Core
         public event WebViewEventHandler NativeViewInitialized
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            add { oq0xUDmON7 = (WebViewEventHandler)Delegate.Combine(oq0xUDmON7, value); }
+            add { nativeViewInitialized = (WebViewEventHandler)Delegate.Combine(nativeViewInitialized, value); }
             [MethodImpl(MethodImplOptions.NoInlining)]
-            remove { oq0xUDmON7 = (WebViewEventHandler)Delegate.Remove(oq0xUDmON7, value); }
+            remove { nativeViewInitialized = (WebViewEventHandler)Delegate.Remove(nativeViewInitialized, value); }
         }
 
         /// <summary>
@@ -1661,9 +1661,9 @@ namespace Awesomium.Core
         public event WebViewEventHandler ProcessCreated
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            add { gADx16BkAr = (WebViewEventHandler)Delegate.Combine(gADx16BkAr, value); }
+            add { processCreated = (WebViewEventHandler)Delegate.Combine(processCreated, value); }
             [MethodImpl(MethodImplOptions.NoInlining)]
-            remove { gADx16BkAr = (WebViewEventHandler)Delegate.Remove(gADx16BkAr, value); }
+            remove { processCreated = (WebViewEventHandler)Delegate.Remove(processCreated, value); }
         }
 
         /// <summary>
@@ -1672,9 +1672,9 @@ namespace Awesomium.Core
         public event CrashedEventHandler Crashed
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            add { OQ9xIqtNi5 = (CrashedEventHandler)Delegate.Combine(OQ9xIqtNi5, value); }
+            add { crashed = (CrashedEventHandler)Delegate.Combine(crashed, value); }
             [MethodImpl(MethodImplOptions.NoInlining)]
-            remove { OQ9xIqtNi5 = (CrashedEventHandler)Delegate.Remove(OQ9xIqtNi5, value); }
+            remove { crashed = (CrashedEventHandler)Delegate.Remove(crashed, value); }
         }
 
         /// <summary>
@@ -1683,9 +1683,9 @@ namespace Awesomium.Core
         public event ResponsiveChangedEventHandler ResponsiveChanged
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            add { eUZxOZ5uMe = (ResponsiveChangedEventHandler)Delegate.Combine(eUZxOZ5uMe, value); }
+            add { responsiveChanged = (ResponsiveChangedEventHandler)Delegate.Combine(responsiveChanged, value); }
             [MethodImpl(MethodImplOptions.NoInlining)]
-            remove { eUZxOZ5uMe = (ResponsiveChangedEventHandler)Delegate.Remove(eUZxOZ5uMe, value); }
+            remove { responsiveChanged = (ResponsiveChangedEventHandler)Delegate.Remove(responsiveChanged, value); }
         }
 
         /// <summary>
@@ -1810,7 +1810,7 @@ namespace Awesomium.Core
         [MethodImpl(MethodImplOptions.NoInlining)]
         protected virtual void OnInitializeView(WebViewEventArgs e)
         {
-            WebViewEventHandler handler = FlWxrYI6Ec;
+            WebViewEventHandler handler = initializeView;
             if (handler != null)
                 handler(this, e);
         }
@@ -1821,7 +1821,7 @@ namespace Awesomium.Core
         [MethodImpl(MethodImplOptions.NoInlining)]
         protected virtual void OnNativeViewInitialized(WebViewEventArgs e)
         {
-            WebViewEventHandler handler = oq0xUDmON7;
+            WebViewEventHandler handler = nativeViewInitialized;
             if (handler != null)
                 handler(this, e);
         }
@@ -1832,7 +1832,7 @@ namespace Awesomium.Core
         [MethodImpl(MethodImplOptions.NoInlining)]
         protected virtual void OnProcessCreated(WebViewEventArgs e)
         {
-            WebViewEventHandler handler = gADx16BkAr;
+            WebViewEventHandler handler = processCreated;
             if (handler != null)
                 handler(this, e);
         }
@@ -1843,7 +1843,7 @@ namespace Awesomium.Core
         [MethodImpl(MethodImplOptions.NoInlining)]
         protected virtual void OnCrashed(CrashedEventArgs e)
         {
-            CrashedEventHandler handler = OQ9xIqtNi5;
+            CrashedEventHandler handler = crashed;
             if (handler != null)
                 handler(this, e);
         }
@@ -1854,7 +1854,7 @@ namespace Awesomium.Core
         [MethodImpl(MethodImplOptions.NoInlining)]
         protected virtual void OnResponsiveChanged(ResponsiveChangedEventArgs e)
         {
-            ResponsiveChangedEventHandler handler = eUZxOZ5uMe;
+            ResponsiveChangedEventHandler handler = responsiveChanged;
             if (handler != null)
                 handler(this, e);
         }
@@ -2207,10 +2207,10 @@ namespace Awesomium.Core
             // A view created by window.open gets the specs the page passed; the entry is used
             // once.
             int childId = GetChildViewIdentifier(childView);
-            if (aJfxx3F0Gx != null && aJfxx3F0Gx.ContainsKey(childId))
+            if (pendingWindowOpen != null && pendingWindowOpen.ContainsKey(childId))
             {
-                SetSpecs(e, aJfxx3F0Gx[childId]);
-                aJfxx3F0Gx.Remove(childId);
+                SetSpecs(e, pendingWindowOpen[childId]);
+                pendingWindowOpen.Remove(childId);
             }
 
             AddNewChildView(newViewInstance, this, childView);
@@ -2225,9 +2225,9 @@ namespace Awesomium.Core
                 return;
             }
 
-            if (aQuxERw7xI == null)
-                aQuxERw7xI = new List<IntPtr>();
-            aQuxERw7xI.Add(newViewInstance);
+            if (unwrappedChildViews == null)
+                unwrappedChildViews = new List<IntPtr>();
+            unwrappedChildViews.Add(newViewInstance);
         }
 
         #endregion
@@ -2322,7 +2322,7 @@ namespace Awesomium.Core
         {
             EnsureViewProcessCreated(this);
 
-            JavascriptHelper helper = Xt5xuNGu2y;
+            JavascriptHelper helper = jsHelper;
             if (helper != null && isJSEnabled && !GetIsJSHelperRegistered(this))
                 RegisterJSHelper(helper);
 
@@ -2372,11 +2372,11 @@ namespace Awesomium.Core
             // A view coming back from a crash needs its helpers again.
             if (recovered)
             {
-                if (Xt5xuNGu2y == null)
-                    Xt5xuNGu2y = new JavascriptHelper(this);
+                if (jsHelper == null)
+                    jsHelper = new JavascriptHelper(this);
                 InitializeJSMethodLists();
                 AddJSMethodListener(this);
-                NavigationController.RegisterInterceptor(identifier, TcTxgVVUvg);
+                NavigationController.RegisterInterceptor(identifier, navigationInterceptor);
                 RaisePropertyChanged("IsCrashed");
                 RaisePropertyChanged("IsLive");
                 RaisePropertyChanged("NavigationInfo");
@@ -2634,10 +2634,10 @@ namespace Awesomium.Core
                 return;
             }
 
-            if (N3WxZroVu7 == null)
-                N3WxZroVu7 = new List<int>();
-            if (!N3WxZroVu7.Contains(e.Id))
-                N3WxZroVu7.Add(e.Id);
+            if (acceptedDownloads == null)
+                acceptedDownloads = new List<int>();
+            if (!acceptedDownloads.Contains(e.Id))
+                acceptedDownloads.Add(e.Id);
         }
 
         #endregion
@@ -2685,11 +2685,11 @@ namespace Awesomium.Core
         {
             // The engine reports the new view with its identifier, which is the routing id the
             // page will use next; the specs wait for it there.
-            if (aJfxx3F0Gx == null)
-                aJfxx3F0Gx = new Dictionary<int, JSWindowOpenSpecs>();
+            if (pendingWindowOpen == null)
+                pendingWindowOpen = new Dictionary<int, JSWindowOpenSpecs>();
 
             int nextViewId = GetViewIdFromRoute(NativeMethods.WebView_process_id(CPtr), ViewInternal.GetNextRoutingID());
-            aJfxx3F0Gx[nextViewId] = specs;
+            pendingWindowOpen[nextViewId] = specs;
         }
 
         /// <inheritdoc />
@@ -2926,14 +2926,14 @@ namespace Awesomium.Core
         bool IWebViewInternal.IsJSHelperRegistered
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get { return Xt5xuNGu2y != null && Xt5xuNGu2y.IsRegistered; }
+            get { return jsHelper != null && jsHelper.IsRegistered; }
         }
 
         /// <inheritdoc />
         NavigationInterceptor IWebViewInternal.NavigationInterceptor
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get { return TcTxgVVUvg; }
+            get { return navigationInterceptor; }
         }
 
         /// <inheritdoc />
@@ -2942,10 +2942,10 @@ namespace Awesomium.Core
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                if (Xt5xuNGu2y == null)
-                    Xt5xuNGu2y = new JavascriptHelper(this);
+                if (jsHelper == null)
+                    jsHelper = new JavascriptHelper(this);
 
-                return Xt5xuNGu2y;
+                return jsHelper;
             }
         }
 
@@ -2955,10 +2955,10 @@ namespace Awesomium.Core
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                if (RlLxRdXDCC == null)
-                    RlLxRdXDCC = new Dictionary<uint, string>();
+                if (globalJavascriptObjects == null)
+                    globalJavascriptObjects = new Dictionary<uint, string>();
 
-                return RlLxRdXDCC;
+                return globalJavascriptObjects;
             }
         }
 
@@ -2968,10 +2968,10 @@ namespace Awesomium.Core
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                if (KhIxQK8Kq7 == null)
-                    KhIxQK8Kq7 = new Dictionary<FileRequest, JSObject>();
+                if (pdfJSObjects == null)
+                    pdfJSObjects = new Dictionary<FileRequest, JSObject>();
 
-                return KhIxQK8Kq7;
+                return pdfJSObjects;
             }
         }
 
@@ -2981,10 +2981,10 @@ namespace Awesomium.Core
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                if (aJfxx3F0Gx == null)
-                    aJfxx3F0Gx = new Dictionary<int, JSWindowOpenSpecs>();
+                if (pendingWindowOpen == null)
+                    pendingWindowOpen = new Dictionary<int, JSWindowOpenSpecs>();
 
-                return aJfxx3F0Gx;
+                return pendingWindowOpen;
             }
         }
 
@@ -3302,10 +3302,10 @@ namespace Awesomium.Core
         {
             isCrashed = true;
             CleanupPendingData();
-            NavigationController.UnregisterInterceptor(TcTxgVVUvg);
+            NavigationController.UnregisterInterceptor(navigationInterceptor);
 
             // The queued actions run again for the new render process.
-            uTIxvAiGgs = false;
+            isQueueProcessed = false;
             IsViewInitialized = false;
             RaisePropertyChanged("NavigationInfo");
         }
@@ -3356,14 +3356,14 @@ namespace Awesomium.Core
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal void InitializeJSMethodLists()
         {
-            if (MyHxyCohbZ == null)
-                MyHxyCohbZ = new Dictionary<string, JSFunctionDelegate>();
-            if (RlLxRdXDCC == null)
-                RlLxRdXDCC = new Dictionary<uint, string>();
-            if (aJfxx3F0Gx == null)
-                aJfxx3F0Gx = new Dictionary<int, JSWindowOpenSpecs>();
-            if (KhIxQK8Kq7 == null)
-                KhIxQK8Kq7 = new Dictionary<FileRequest, JSObject>();
+            if (jsMethodHandlers == null)
+                jsMethodHandlers = new Dictionary<string, JSFunctionDelegate>();
+            if (globalJavascriptObjects == null)
+                globalJavascriptObjects = new Dictionary<uint, string>();
+            if (pendingWindowOpen == null)
+                pendingWindowOpen = new Dictionary<int, JSWindowOpenSpecs>();
+            if (pdfJSObjects == null)
+                pdfJSObjects = new Dictionary<FileRequest, JSObject>();
         }
 
         /// <inheritdoc />
@@ -3380,10 +3380,10 @@ namespace Awesomium.Core
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal void ClearRemoteObjectDelegates()
         {
-            if (MyHxyCohbZ != null)
-                ClearJSFunctionHandlers(MyHxyCohbZ);
-            if (RlLxRdXDCC != null)
-                ClearStringMap(RlLxRdXDCC);
+            if (jsMethodHandlers != null)
+                ClearJSFunctionHandlers(jsMethodHandlers);
+            if (globalJavascriptObjects != null)
+                ClearStringMap(globalJavascriptObjects);
         }
 
         /// <inheritdoc />
@@ -3435,8 +3435,8 @@ namespace Awesomium.Core
             if (IsNullOrEmptyString(path))
                 throw new ArgumentNullException("path");
 
-            if (N3WxZroVu7 != null)
-                N3WxZroVu7.Remove(downloadId);
+            if (acceptedDownloads != null)
+                acceptedDownloads.Remove(downloadId);
 
             if (!IsLive)
                 return;
@@ -3448,8 +3448,8 @@ namespace Awesomium.Core
         [MethodImpl(MethodImplOptions.NoInlining)]
         void IWebViewInternal.CancelDownload(int downloadId)
         {
-            if (N3WxZroVu7 != null)
-                N3WxZroVu7.Remove(downloadId);
+            if (acceptedDownloads != null)
+                acceptedDownloads.Remove(downloadId);
 
             if (!IsLive)
                 return;
@@ -3472,7 +3472,7 @@ namespace Awesomium.Core
 
             if (handler.IsEmpty)
             {
-                MyHxyCohbZ.Remove(key);
+                jsMethodHandlers.Remove(key);
                 return;
             }
 
@@ -3480,7 +3480,7 @@ namespace Awesomium.Core
             if (!NativeMethods.JSObject_HasMethod(JSObject.getCPtr(obj), methodName))
                 obj.SetCustomMethod(methodName, handler.IsSynchronous);
 
-            MyHxyCohbZ[key] = handler;
+            jsMethodHandlers[key] = handler;
         }
 
         /// <inheritdoc />
@@ -3508,7 +3508,7 @@ namespace Awesomium.Core
         [MethodImpl(MethodImplOptions.NoInlining)]
         void IWebViewInternal.OnJavascriptMethodCall(JavascriptMethodEventArgs e)
         {
-            JavascriptHelper helper = Xt5xuNGu2y;
+            JavascriptHelper helper = jsHelper;
 
             if (helper != null && helper.IsJIFObject(e.RemoteObjectId))
             {
@@ -3517,7 +3517,7 @@ namespace Awesomium.Core
             }
 
             JSFunctionDelegate handler;
-            if (MyHxyCohbZ == null || !MyHxyCohbZ.TryGetValue(JSObject.CreateMethodKey(e.RemoteObjectId, e.MethodName), out handler))
+            if (jsMethodHandlers == null || !jsMethodHandlers.TryGetValue(JSObject.CreateMethodKey(e.RemoteObjectId, e.MethodName), out handler))
                 return;
 
             handler.Invoke(this, e);
@@ -3554,7 +3554,7 @@ namespace Awesomium.Core
         [MethodImpl(MethodImplOptions.NoInlining)]
         void IWebViewInternal.UpdateSelectionStatus()
         {
-            JavascriptHelper helper = Xt5xuNGu2y;
+            JavascriptHelper helper = jsHelper;
 
             if (helper == null || !helper.IsConnected || !IsLive)
             {
@@ -3667,7 +3667,7 @@ namespace Awesomium.Core
             }
 
             if (serviceType == GetTypeFromHandle(typeof(INavigationInterceptor).TypeHandle))
-                return TcTxgVVUvg;
+                return navigationInterceptor;
 
             if (serviceType.IsInstanceOfType(this))
                 return this;
