@@ -1274,8 +1274,7 @@ namespace Awesomium.Core
             {
                 using (System.Diagnostics.Process process = System.Diagnostics.Process.GetCurrentProcess())
                 {
-                    object modules = GetProcessModules(process);
-                    object enumerator = GetCollectionEnumerator(modules);
+                    object enumerator = GetCollectionEnumerator(GetProcessModules(process));
 
                     while (MoveNext(enumerator))
                     {

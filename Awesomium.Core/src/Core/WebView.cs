@@ -2274,9 +2274,7 @@ namespace Awesomium.Core
         [MethodImpl(MethodImplOptions.NoInlining)]
         void IWebViewListener.OnLoadingFrameFailed(LoadingFrameFailedEventArgs e)
         {
-            bool isMainFrame = IsFrameEventMainFrame(e);
-
-            if (isMainFrame)
+            if (IsFrameEventMainFrame(e))
             {
                 IsNavigating = false;
 
