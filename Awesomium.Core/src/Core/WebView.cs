@@ -2892,7 +2892,7 @@ namespace Awesomium.Core
                 if (!value || !isInSyncMessageDispatcher || !IsLive)
                     return;
 
-                NativeMethods.WebView_set_sync_message_timeout(CPtr, -1);
+                NativeMethods.WebView_set_sync_message_timeout(CPtr, Timeout.Infinite);
                 SetSyncMessageTimeoutReset(this, true);
             }
         }
