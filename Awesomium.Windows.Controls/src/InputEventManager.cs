@@ -22,7 +22,7 @@ namespace Awesomium.Windows
         /// Routed events registered for UIElement; an InputEventType member is only wired up when
         /// its enum name matches one of these event names exactly.
         /// </summary>
-        private static readonly RoutedEvent[] PreviewEvents = (RoutedEvent[]) EventManager.GetRoutedEventsForOwner(typeof(UIElement));
+        private static readonly RoutedEvent[] PreviewEvents = EventManager.GetRoutedEventsForOwner(typeof(UIElement));
         #endregion
 
         #region Ctors

@@ -81,7 +81,7 @@ namespace Awesomium.Windows.Controls
 
             if (c.ParentProvider != null)
             {
-                foreach (KeyValuePair<string, DataSourceProvider> pair in (IEnumerable<KeyValuePair<string, DataSourceProvider>>)c.ParentProvider.DataSources)
+                foreach (KeyValuePair<string, DataSourceProvider> pair in c.ParentProvider.DataSources)
                 {
                     if (pair.Value == c)
                         return pair.Key;

@@ -704,7 +704,7 @@ namespace Awesomium.Windows.Controls {
                 if (scope != null)
                     break;
 
-                current = (DependencyObject)LogicalTreeHelper.GetParent(current);
+                current = LogicalTreeHelper.GetParent(current);
             }
 
             scopeOwner = scope == null ? null : current;

@@ -104,7 +104,7 @@ namespace Awesomium.Windows.Controls {
 
             switch (msg) {
                 case WindowMessages.Enumerator.WM_LBUTTONDOWN:
-                    if (view != null && ((IWebView)view).IsLive) {
+                    if (view != null && view.IsLive) {
                         view.LastInputPoint = new AweRect(lParam.LoWord, lParam.HiWord, 0, 0);
                         view.UserClosedPopup = false;
 
@@ -134,7 +134,7 @@ namespace Awesomium.Windows.Controls {
                     break;
 
                 case WindowMessages.Enumerator.WM_LBUTTONUP:
-                    if (view != null && ((IWebView)view).IsLive) {
+                    if (view != null && view.IsLive) {
                         view.UpdateSelectionStatus();
                     }
                     break;

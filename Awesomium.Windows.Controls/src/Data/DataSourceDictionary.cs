@@ -146,7 +146,7 @@ namespace Awesomium.Windows.Data
         ICollection IDictionary.Keys
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get { return (ICollection)((IDictionary)innerDictionary).Keys; }
+            get { return ((IDictionary)innerDictionary).Keys; }
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -171,7 +171,7 @@ namespace Awesomium.Windows.Data
         ICollection IDictionary.Values
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get { return (ICollection)((IDictionary)innerDictionary).Values; }
+            get { return ((IDictionary)innerDictionary).Values; }
         }
 
         object IDictionary.this[object key]
