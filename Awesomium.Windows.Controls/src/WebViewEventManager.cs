@@ -352,8 +352,6 @@ namespace Awesomium.Windows
             if (ProxyHandlers.ContainsKey(eventType))
                 return ProxyHandlers[eventType];
 
-            var proxy = e;
-
             if (handler == null)
             {
                 // The proxy forwards the sender as the source, so delivery looks up listeners for
@@ -366,7 +364,7 @@ namespace Awesomium.Windows
 
             // EventProxy.Create adapts the plain EventHandler to the event's own delegate type so
             // it can be attached through reflection.
-            r = EventProxy.Create(proxy, handler);
+            r = EventProxy.Create(e, handler);
 
             ProxyHandlers.Add(eventType, r);
 
@@ -383,7 +381,6 @@ namespace Awesomium.Windows
 
         protected override void StopListening(object source)
         {
-            var wv = (IWebView)source;
             foreach (var ke in ProxyHandlers.Keys)
             {
                 var ev = WebViewEvents.SingleOrDefault(

@@ -159,8 +159,6 @@ namespace Awesomium.Windows.Controls
         [MethodImpl(MethodImplOptions.NoInlining)]
         static void MessagePropertyChanged(DependencyObject c, DependencyPropertyChangedEventArgs e)
         {
-            var dialog = (WebControlDialogLayer)c;
-            string message = (string)e.NewValue;
         } 
         #endregion
 

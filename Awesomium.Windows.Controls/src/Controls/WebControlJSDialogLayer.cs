@@ -128,8 +128,6 @@ namespace Awesomium.Windows.Controls
 
         private static void OnPromptChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
-            var dialog = (WebControlJSDialogLayer)d;
-            String newValue = (String)e.NewValue;
         }
 
         private void OnGotFocus(Object sender, RoutedEventArgs e)

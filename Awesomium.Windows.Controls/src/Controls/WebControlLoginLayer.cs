@@ -101,10 +101,7 @@ namespace Awesomium.Windows.Controls
 
         private static void UsernameProperty_PropertyChanged(DependencyObject c, DependencyPropertyChangedEventArgs e)
         {
-            // Both locals are unused, so a change to Username never has any effect beyond storing
-            // the value.
-            var layer = (WebControlLoginLayer) c;
-            var name = (string) e.NewValue;
+            // A change to Username has no effect beyond storing the value.
         }
 
         public string Realm

@@ -100,8 +100,6 @@ namespace Awesomium.Windows.Controls {
 
     static void DialogsStyleChanged(DependencyObject d,
       DependencyPropertyChangedEventArgs e) {
-      WebDialogsLayer layer = (WebDialogsLayer)d;
-      WebDialogsStyle sty = (WebDialogsStyle)e.NewValue;
       AweDebug.Print("DialogsStyle for WebDialogsLayer Changed");
     }
   }

@@ -44,8 +44,6 @@ namespace Awesomium.Windows.Controls
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private static void OnPopupPropertyChanged(DependencyObject c, DependencyPropertyChangedEventArgs e)
 		{
-			var @this = (WebPageInfoControl)c;
-			var popup = (WebPageInfoPopup)e.NewValue;
 		}
 
 		/// <summary>

@@ -249,8 +249,7 @@ namespace Awesomium.Windows.Controls {
                         yield return new CustomPopupPlacement(offset, PopupPrimaryAxis.None);
                     } else {
                         for (int i = 0; i < _result.Length; ++i) {
-                            CustomPopupPlacement cpp = _result[i];
-                            yield return cpp;
+                            yield return _result[i];
                         }
                     }
                     break;

@@ -85,7 +85,6 @@ namespace Awesomium.Windows.Data
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void DPChanged(object sender, DependencyPropertyChangedEventArgs e)
         {
-            DataSourceProvider c = (DataSourceProvider)sender;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
