@@ -22,7 +22,7 @@ namespace Awesomium.Windows
         /// Routed events registered for UIElement; an InputEventType member is only wired up when
         /// its enum name matches one of these event names exactly.
         /// </summary>
-        private static readonly RoutedEvent[] PreviewEvents = EventManager.GetRoutedEventsForOwner(typeof(UIElement));
+        private static readonly RoutedEvent[] UIElementEvents = EventManager.GetRoutedEventsForOwner(typeof(UIElement));
         #endregion
 
         #region Ctors
@@ -234,7 +234,7 @@ namespace Awesomium.Windows
 
             // SingleOrDefault throws if more than one UIElement routed event shares the name; a
             // name with none leaves the event unwired.
-            r = PreviewEvents.SingleOrDefault(x => x.Name == name);
+            r = UIElementEvents.SingleOrDefault(x => x.Name == name);
 
             if (r != null)
                 ui.AddHandler(r, new RoutedEventHandler(OnInputEvent));
@@ -248,7 +248,7 @@ namespace Awesomium.Windows
             RoutedEvent r;
             string name = Enum.GetName(typeof(InputEventType), inputEvent);
 
-            r = PreviewEvents.SingleOrDefault(x => x.Name == name);
+            r = UIElementEvents.SingleOrDefault(x => x.Name == name);
 
             if (r != null)
                 ui.RemoveHandler(r, new RoutedEventHandler(OnInputEvent));
@@ -280,7 +280,7 @@ namespace Awesomium.Windows
             // discarded as a whole.
             foreach (string name in Enum.GetNames(typeof(InputEventType)))
             {
-                RoutedEvent routedEvent = PreviewEvents.SingleOrDefault(x => x.Name == name);
+                RoutedEvent routedEvent = UIElementEvents.SingleOrDefault(x => x.Name == name);
 
                 if (routedEvent != null)
                     el.RemoveHandler(routedEvent, new RoutedEventHandler(OnInputEvent));
@@ -317,7 +317,7 @@ namespace Awesomium.Windows
 
             // The routed event's name is parsed back to the enum key used in the per-source
             // dictionary; an event name with no matching member makes Enum.Parse throw.
-            var name = (InputEventType) Enum.Parse(typeof(InputEventType), e.RoutedEvent.Name, true);
+            var inputEvent = (InputEventType) Enum.Parse(typeof(InputEventType), e.RoutedEvent.Name, true);
 
             using (ReadLock)
             {
@@ -327,7 +327,7 @@ namespace Awesomium.Windows
                 d = (HybridDictionary)this[sender];
 
                 if (d != null)
-                    n = (ListenerList)d[name];
+                    n = (ListenerList)d[inputEvent];
                 else
                     n = null;
 
