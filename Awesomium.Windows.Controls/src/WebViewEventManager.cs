@@ -273,7 +273,7 @@ namespace Awesomium.Windows
             }
         }
 
-        private void DeliverEventProxy(WebViewEventType e, object c, EventArgs a)
+        private void DeliverEventProxy(WebViewEventType eventType, object sender, EventArgs args)
         {
             ListenerList listenerList;
 
@@ -282,7 +282,7 @@ namespace Awesomium.Windows
             using (ReadLock)
             {
                 HybridDictionary dict =
-                    (HybridDictionary)base[c];
+                    (HybridDictionary)base[sender];
                 if (dict == null)
                 {
                     // A view with no entry still gets an empty list, so delivery needs no null
@@ -292,7 +292,7 @@ namespace Awesomium.Windows
                 else
                 {
                     listenerList =
-                        (ListenerList)dict[e] ??
+                        (ListenerList)dict[eventType] ??
                         ListenerList.Empty;
                 }
 
@@ -301,7 +301,7 @@ namespace Awesomium.Windows
 
             try
             {
-                DeliverEventToList(c, a, listenerList);
+                DeliverEventToList(sender, args, listenerList);
             }
             finally
             {
@@ -311,37 +311,37 @@ namespace Awesomium.Windows
             }
         }
 
-        private void BeginUsingEvent(object c, WebViewEventType e)
+        private void BeginUsingEvent(object source, WebViewEventType eventType)
         {
             EventInfo ei;
 
             ei = WebViewEvents.SingleOrDefault(
-                x => x.Name == Enum.GetName(typeof(WebViewEventType), e));
+                x => x.Name == Enum.GetName(typeof(WebViewEventType), eventType));
 
             if (ei != null)
             {
-                ei.AddEventHandler(c, CreateProxyForEvent(e, ei));
+                ei.AddEventHandler(source, CreateProxyForEvent(eventType, ei));
             }
         }
 
-        private void EndUsingEvent(object c, WebViewEventType e)
+        private void EndUsingEvent(object source, WebViewEventType eventType)
         {
             EventInfo ei;
 
             ei = WebViewEvents.SingleOrDefault(
-                x => x.Name == Enum.GetName(typeof(WebViewEventType), e));
+                x => x.Name == Enum.GetName(typeof(WebViewEventType), eventType));
 
             if (ei != null)
             {
-                if (ProxyHandlers.ContainsKey(e))
+                if (ProxyHandlers.ContainsKey(eventType))
                 {
-                    ei.RemoveEventHandler(c,
-                        ProxyHandlers[e]);
+                    ei.RemoveEventHandler(source,
+                        ProxyHandlers[eventType]);
                 }
             }
         }
 
-        private Delegate CreateProxyForEvent(WebViewEventType eventType, EventInfo e)
+        private Delegate CreateProxyForEvent(WebViewEventType eventType, EventInfo eventInfo)
         {
             Delegate r;
 
@@ -364,7 +364,7 @@ namespace Awesomium.Windows
 
             // EventProxy.Create adapts the plain EventHandler to the event's own delegate type so
             // it can be attached through reflection.
-            r = EventProxy.Create(e, handler);
+            r = EventProxy.Create(eventInfo, handler);
 
             ProxyHandlers.Add(eventType, r);
 
