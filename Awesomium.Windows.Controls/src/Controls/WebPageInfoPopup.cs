@@ -733,12 +733,12 @@ namespace Awesomium.Windows.Controls {
         /// Forwards to FrameworkElement's registration, which stores the name in the enclosing
         /// scope rather than in this control.
         /// </summary>
-        void INameScope.RegisterName(String c, Object e) {
-            this.RegisterName(c, e);
+        void INameScope.RegisterName(String name, Object scopedElement) {
+            this.RegisterName(name, scopedElement);
         }
         
-        void INameScope.UnregisterName(String c) {
-            this.UnregisterName(c);
+        void INameScope.UnregisterName(String name) {
+            this.UnregisterName(name);
         }
 
         #endregion
