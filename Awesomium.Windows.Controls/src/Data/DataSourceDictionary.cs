@@ -191,22 +191,22 @@ namespace Awesomium.Windows.Data
 
                     // The old provider is read before the new one is verified, so if verification
                     // throws, the entry is left untouched and still attached.
-                    DataSourceProvider sc = innerDictionary.ContainsKey(cKey) ? innerDictionary[cKey] : null;
+                    DataSourceProvider oldProvider = innerDictionary.ContainsKey(cKey) ? innerDictionary[cKey] : null;
 
                     DataSourceProvider.VerifyAssetHost((string)key, c.GetType());
 
-                    if (sc == null)
+                    if (oldProvider == null)
                     {
                         AweDebug.Print(String.Format("Set: {0} Key: {1} New: {2}", Count, key, c.GetType().Name));
                     }
                     else
                     {
-                        AweDebug.Print(String.Format("Set: {0} Old: {1} Key: {2} New: {3}", Count, sc.GetType().Name, key, c.GetType().Name));
+                        AweDebug.Print(String.Format("Set: {0} Old: {1} Key: {2} New: {3}", Count, oldProvider.GetType().Name, key, c.GetType().Name));
 
                         // The replaced provider is detached before the new value is stored.
                         // Without this it would keep its ParentProvider and its PropertyChanged
                         // subscription while no longer being in the collection.
-                        RemoveProvider(sc);
+                        RemoveProvider(oldProvider);
                     }
 
                     ((IDictionary)innerDictionary)[key] = c;
