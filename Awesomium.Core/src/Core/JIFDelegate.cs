@@ -135,7 +135,7 @@ namespace Awesomium.Core
 		{
 			// Returns false without calling into script when this object is disposed or not
 			// remote.
-			if( !this.GetValidVInvoke() )
+			if( !this.CanInvoke() )
 			{ return false; }
 			// The script result is cast to Boolean, so a call that returns a non-boolean value
 			// depends on that conversion.
@@ -147,7 +147,7 @@ namespace Awesomium.Core
 		{
 			// Every getter in this group returns Undefined, not null, when the remote call cannot
 			// be made.
-			if( !this.GetValidVInvoke() )
+			if( !this.CanInvoke() )
 			{ return JSValue.Undefined; }
 			return this.Invoke( "getProperty", new JSValue[] { (JSValue)thisArg, (JSValue)isGlobal, (JSValue)property } );
 		}
@@ -155,7 +155,7 @@ namespace Awesomium.Core
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void SetProperty( JSObject thisArg, String property, Boolean asynchronously, JSValue value, JSPropertyDescriptor descriptor )
 		{
-			if( !this.GetValidVInvoke() )
+			if( !this.CanInvoke() )
 			{ return; }
 
 			// The async path queues the call and returns at once; the sync path waits for the
@@ -173,7 +173,7 @@ namespace Awesomium.Core
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public JSValue InvokeMember( JSObject thisArg, String methodName, JSValue[] arguments )
 		{
-			if( !this.GetValidVInvoke() )
+			if( !this.CanInvoke() )
 			{ return JSValue.Undefined; }
 			// The arguments array is sent as one JS value, so the script side gets a single array
 			// rather than spread arguments.
@@ -183,7 +183,7 @@ namespace Awesomium.Core
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void InvokeMemberAsync( JSObject thisArg, String methodName, JSValue[] arguments )
 		{
-			if( !this.GetValidVInvoke() )
+			if( !this.CanInvoke() )
 			{ return; }
 			this.InvokeAsync( "invokeMember", new JSValue[] { (JSValue)thisArg, (JSValue)methodName, (JSValue)arguments } );
 		}
@@ -191,7 +191,7 @@ namespace Awesomium.Core
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public JSValue InvokeMethod( JSObject method, JSValue[] arguments )
 		{
-			if( !this.GetValidVInvoke() )
+			if( !this.CanInvoke() )
 			{ return JSValue.Undefined; }
 			return this.Invoke( "invokeMethod", new JSValue[] { (JSValue)method, (JSValue)arguments } );
 		}
@@ -199,7 +199,7 @@ namespace Awesomium.Core
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void InvokeMethodAsync( JSObject method, JSValue[] arguments )
 		{
-			if( !this.GetValidVInvoke() )
+			if( !this.CanInvoke() )
 			{ return; }
 			this.InvokeAsync( "invokeMethod", new JSValue[] { (JSValue)method, (JSValue)arguments } );
 		}
@@ -209,7 +209,7 @@ namespace Awesomium.Core
 		{
 			// Undefined is cast to JSObject here, so callers get that cast result instead of null
 			// when the call is skipped.
-			if( !this.GetValidVInvoke() )
+			if( !this.CanInvoke() )
 			{ return (JSObject)JSValue.Undefined; }
 			// The UInt32 id is widened to Double because JS numbers are doubles; every UInt32 fits
 			// exactly.
@@ -219,7 +219,7 @@ namespace Awesomium.Core
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public JSObject GetAsyncAnonymous( UInt32 remoteId, String methodName )
 		{
-			if( !this.GetValidVInvoke() )
+			if( !this.CanInvoke() )
 			{ return (JSObject)JSValue.Undefined; }
 			return (JSObject)this.Invoke( "getAsyncAnonymous", new JSValue[] { (JSValue)(Double)remoteId, (JSValue)methodName } );
 		}
@@ -227,7 +227,7 @@ namespace Awesomium.Core
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public JSValue GetPropertyNames( JSObject thisArg )
 		{
-			if( !this.GetValidVInvoke() )
+			if( !this.CanInvoke() )
 			{ return JSValue.Undefined; }
 			return this.Invoke( "getPropertyNames", new JSValue[] { (JSValue)thisArg } );
 		}
@@ -235,7 +235,7 @@ namespace Awesomium.Core
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public JSValue GetEnumerablePropertyNames( JSObject thisArg )
 		{
-			if( !this.GetValidVInvoke() )
+			if( !this.CanInvoke() )
 			{ return JSValue.Undefined; }
 			return this.Invoke( "getEnumerablePropertyNames", new JSValue[] { (JSValue)thisArg } );
 		}
@@ -243,7 +243,7 @@ namespace Awesomium.Core
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public JSValue GetObjectDescriptor( JSObject thisArg )
 		{
-			if( !this.GetValidVInvoke() )
+			if( !this.CanInvoke() )
 			{ return JSValue.Undefined; }
 			return this.Invoke( "getObjectDescriptor", new JSValue[] { (JSValue)thisArg } );
 		}
@@ -251,7 +251,7 @@ namespace Awesomium.Core
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void LogInfo( string message )
 		{
-			if( !this.GetValidVInvoke() )
+			if( !this.CanInvoke() )
 			{ return; }
 			// Logging and throwing are sent asynchronously, so they never wait on the page and
 			// their results are not seen here.
@@ -261,7 +261,7 @@ namespace Awesomium.Core
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void LogWarning( string message )
 		{
-			if( !this.GetValidVInvoke() )
+			if( !this.CanInvoke() )
 			{ return; }
 			this.InvokeAsync( "logWarning", new JSValue[] { (JSValue)message } );
 		}
@@ -269,7 +269,7 @@ namespace Awesomium.Core
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void LogError( String message )
 		{
-			if( !this.GetValidVInvoke() )
+			if( !this.CanInvoke() )
 			{ return; }
 			this.InvokeAsync( "logError", new JSValue[] { (JSValue)message } );
 		}
@@ -277,7 +277,7 @@ namespace Awesomium.Core
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void ThrowError( string message )
 		{
-			if( !this.GetValidVInvoke() )
+			if( !this.CanInvoke() )
 			{ return; }
 			this.InvokeAsync( "throwError", new JSValue[] { (JSValue)message } );
 		}
@@ -404,7 +404,7 @@ namespace Awesomium.Core
 		/// object; every public call above checks this first.
 		/// </summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		private Boolean GetValidVInvoke()
+		private Boolean CanInvoke()
 		{
 			return !this.IsDisposed &&
 			       this.Type == JSObjectType.Remote;
