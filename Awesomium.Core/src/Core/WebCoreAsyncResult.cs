@@ -14,7 +14,7 @@ namespace Awesomium.Core
         private bool _isCompleted;
         private bool _hasView;
         private WeakReference _view;
-        private Int32 _viewHashId;
+        private Int32 _viewId;
         private Delegate _callback;
         private Object[] _args;
         private Object _asyncState;
@@ -34,7 +34,7 @@ namespace Awesomium.Core
             _hasView = view != null;
             // The identifier is snapshotted now so that TargetsView can compare it later against
             // the live view.
-            _viewHashId = _hasView ? view.Identifier : 0;
+            _viewId = _hasView ? view.Identifier : 0;
             _callback = action;
             _args = args;
             actionType = ActionDelegateType.Other;
@@ -49,7 +49,7 @@ namespace Awesomium.Core
         public void Dispose()
         {
             _view = null;
-            _viewHashId = 0;
+            _viewId = 0;
             _callback = null;
             _args = null;
             _asyncState = null;
@@ -152,7 +152,7 @@ namespace Awesomium.Core
                 return false;
 
             // Both reference equality and the captured identifier must match.
-            return _viewHashId == view.Identifier;
+            return _viewId == view.Identifier;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -222,7 +222,7 @@ namespace Awesomium.Core
         internal Int32 ViewId
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get { return _viewHashId; }
+            get { return _viewId; }
         }
 
         /// <summary>
@@ -337,19 +337,19 @@ namespace Awesomium.Core
     /// <typeparam name="T">The type of the argument.</typeparam>
     class WebCoreAsyncResult<T> : WebCoreAsyncResult
     {
-        private T t0;
+        private T argument;
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public WebCoreAsyncResult(IWebView view, Action<T> action, T argument)
             : base(view, action, null)
         {
-            t0 = argument;
+            this.argument = argument;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         protected override bool OnInvoke()
         {
-            ((Action<T>)Action)(this.t0);
+            ((Action<T>)Action)(this.argument);
             // Returning true stops the base from calling DynamicInvoke.
             return true;
         }
@@ -362,7 +362,7 @@ namespace Awesomium.Core
     /// <typeparam name="TResult">The type of the return value.</typeparam>
     class WebCoreAsyncResult<T, TResult> : WebCoreAsyncResult
     {
-        private T t0;
+        private T argument;
         private ActionDelegateType actionType2;
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -376,7 +376,7 @@ namespace Awesomium.Core
         public WebCoreAsyncResult(IWebView view, Func<T, TResult> action, T argument)
             : base(view, action, null)
         {
-            t0 = argument;
+            this.argument = argument;
             actionType2 = ActionDelegateType.FuncT;
         }
 
@@ -389,7 +389,7 @@ namespace Awesomium.Core
                     AsyncState = ((Func<TResult>)Action)();
                     return true;
                 case ActionDelegateType.FuncT:
-                    AsyncState = ((Func<T, TResult>)Action)(this.t0);
+                    AsyncState = ((Func<T, TResult>)Action)(this.argument);
                     return true;
             }
 
