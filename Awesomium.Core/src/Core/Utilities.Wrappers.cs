@@ -373,11 +373,11 @@ namespace Awesomium.Core
             /// The array is searched on every call with a linear scan, so each lookup costs time in
             /// proportion to its length. A null array throws ArgumentNullException from Contains.
             /// </summary>
-            public string[] strArray2;
+            public string[] strings;
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             public bool Contains(string s)
             {
-                return strArray2.Contains(s);
+                return strings.Contains(s);
             }
         }
 
@@ -419,7 +419,7 @@ namespace Awesomium.Core
             /// fold over a string's characters. The divider goes in only where a
             /// lowercase-to-uppercase boundary is found.
             /// </summary>
-            public char devider;
+            public char divider;
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             public string AppendWithDivider(string str, char c2)
             {
@@ -430,7 +430,7 @@ namespace Awesomium.Core
                 // front of it.
                 if (char.IsUpper(c2) && !string.IsNullOrEmpty(str) && !IsUpperChar(str.Last()))
                 {
-                    return (string)ConcatThree(str, (object)devider, (object)c2);
+                    return (string)ConcatThree(str, (object)divider, (object)c2);
                 }
                 // Concat with object arguments treats a null str as empty, so a null accumulator
                 // gives just the character and never throws.
@@ -452,11 +452,11 @@ namespace Awesomium.Core
             /// The array is searched with a linear scan. Elements are compared with their Equals
             /// override, so boxed values match by value, not by reference.
             /// </summary>
-            public object[] objects2;
+            public object[] objects;
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             public bool Contains(object s)
             {
-                return objects2.Contains(s);
+                return objects.Contains(s);
             }
         }
     }

@@ -32,7 +32,7 @@ namespace Awesomium.Core
 		/// <summary>
 		/// Midnight of January 1st, 1601 (UTC).
 		/// </summary>
-		private static readonly DateTime Dt1601Alias;
+		private static readonly DateTime FileTimeEpoch;
 
 	    /// <summary>
 	    /// List of registered types.
@@ -68,7 +68,7 @@ namespace Awesomium.Core
             // Ticks is 504911232000000000, so a FILETIME of 0 is this instant. DateTimeKind.Utc
             // matters: ToUniversalTime returns a Utc value unchanged, while an Unspecified value
             // would be shifted as if it were local time.
-            Dt1601Alias = new DateTime(1601, 1, 1, 0, 0, 0, DateTimeKind.Utc);
+            FileTimeEpoch = new DateTime(1601, 1, 1, 0, 0, 0, DateTimeKind.Utc);
             // The list starts empty. The field is not readonly, and List<T> has no
             // synchronization, so concurrent adds need an outside lock. Adding while another
             // thread enumerates makes that enumeration throw InvalidOperationException.
