@@ -188,9 +188,9 @@ namespace Awesomium.Core
         {
             // Copying the delegate to a local first means a handler removed between the null check
             // and the call cannot cause a null invocation.
-            ConsoleMessageEventHandler txt = ShowMessage;
-            if (txt != null)
-                txt(null, new ConsoleMessageEventArgs(message, 0, String.Empty));
+            ConsoleMessageEventHandler handler = ShowMessage;
+            if (handler != null)
+                handler(null, new ConsoleMessageEventArgs(message, 0, String.Empty));
         }
 
         static AweDebug()

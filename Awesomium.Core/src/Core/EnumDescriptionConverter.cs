@@ -29,14 +29,14 @@ namespace Awesomium.Core
             // named member, such as combined flags.
             if (destinationType == typeof(string) && Enum.IsDefined(EnumType, value))
             {
-                var resstrs = EnumType.GetField(Enum.GetName(EnumType, value)).GetCustomAttributes(typeof(DescriptionAttribute), false)
+                var descriptions = EnumType.GetField(Enum.GetName(EnumType, value)).GetCustomAttributes(typeof(DescriptionAttribute), false)
                                                 .Cast<DescriptionAttribute>()
                                                 .Select(a => a.Description);
 
                 // Only the first Description is used; a member without one falls through to the
                 // base conversion, which yields its plain name.
-                if (Enumerable.Count(resstrs) > 0)
-                    return resstrs.FirstOrDefault();
+                if (Enumerable.Count(descriptions) > 0)
+                    return descriptions.FirstOrDefault();
             }
 
             return base.ConvertTo(context, culture, value, destinationType);
@@ -49,14 +49,14 @@ namespace Awesomium.Core
             {
                 // The description list holds one entry per Description attribute found on the
                 // enum's fields, and the name list the name of the field each entry came from.
-                var resstrs = EnumType.GetFields().SelectMany(a => a.GetCustomAttributes(typeof(DescriptionAttribute), false)
+                var descriptions = EnumType.GetFields().SelectMany(a => a.GetCustomAttributes(typeof(DescriptionAttribute), false)
                         .Cast<DescriptionAttribute>(), (a, b) => b.Description);
                 var names = EnumType.GetFields().SelectMany(a => a.GetCustomAttributes(typeof(DescriptionAttribute), false)
                         .Cast<DescriptionAttribute>(), (a, b) => a.Name);
 
-                if (Enumerable.Contains(resstrs, Convert.ToString(value)))
+                if (Enumerable.Contains(descriptions, Convert.ToString(value)))
                     return Enum.Parse(EnumType,
-                        names.ElementAt(Array.IndexOf(resstrs.ToArray(), Convert.ToString(value))));
+                        names.ElementAt(Array.IndexOf(descriptions.ToArray(), Convert.ToString(value))));
             }
             // A plain member name, as ConvertTo gives for a member without a description, and
             // any other value go to the base conversion.

@@ -22,12 +22,12 @@ namespace Awesomium.Core
 			// Throws if properties is null; an empty array adds nothing.
 			for( Int32 i = 0; i < properties.Length; ++i )
 			{
-				JSEventProperty jSEventProperty = properties[ i ];
+				JSEventProperty property = properties[ i ];
 				// Undefined values are skipped, so a property left undefined is absent rather than
 				// set to undefined.
-				if( !jSEventProperty.Value.IsUndefined )
+				if( !property.Value.IsUndefined )
 				{
-					this[ jSEventProperty.Name ] = jSEventProperty.Value;
+					this[ property.Name ] = property.Value;
 				}
 			}
 		}
