@@ -168,7 +168,7 @@ namespace Awesomium.Core
         public System.ComponentModel.CollectionChangeAction AddRule(string filter, NavigationRule rule)
         {
             NavigationFilterRule item = new NavigationFilterRule(filter, rule);
-            bool flag = false;
+            bool replaced = false;
             // An exact key hit replaces the rule in place, keeping its position, so first-match
             // order is preserved. The Replace event carries the old and new rule at that index.
             if (this.Contains(filter))
@@ -187,11 +187,11 @@ namespace Awesomium.Core
                 }
                 select x).ToList<NavigationFilterRule>(), index);
                 OnCollectionChanged(e);
-                flag = true;
+                replaced = true;
             }
             // The redundancy scan runs only for a new key. A replaced key skips it, so an exact
             // replacement is never dropped even when a broader rule covers it.
-            if (!flag)
+            if (!replaced)
             {
                 using (IEnumerator<NavigationFilterRule> enumerator = this.GetEnumerator())
                 {
@@ -213,18 +213,18 @@ namespace Awesomium.Core
             List<NavigationFilterRule> newList = Utilities.GetList<NavigationFilterRule>(ref this.tempRulesPool);
             try
             {
-                using (IEnumerator<NavigationFilterRule> enumerator2 = this.GetEnumerator())
+                using (IEnumerator<NavigationFilterRule> enumerator = this.GetEnumerator())
                 {
-                    while (enumerator2.MoveNext())
+                    while (enumerator.MoveNext())
                     {
-                        NavigationFilterRule navigationFilterRule2 = enumerator2.Current;
+                        NavigationFilterRule current = enumerator.Current;
                         // The reverse check: existing rules with the same action that the new
                         // pattern covers are collected so the broader new rule can absorb them.
                         // With "*.example.com" Allow, an existing "a.example.com" Allow is
                         // collected.
-                        if (navigationFilterRule2.Rule == rule && item.FilterPattern.IsMatch(navigationFilterRule2.Filter) && navigationFilterRule2 != item)
+                        if (current.Rule == rule && item.FilterPattern.IsMatch(current.Filter) && current != item)
                         {
-                            newList.Add(navigationFilterRule2);
+                            newList.Add(current);
                         }
                     }
                 }
@@ -240,23 +240,23 @@ namespace Awesomium.Core
                         // them matched first still gets the same first-match result.
                         base.Remove(value);
                     }
-                    if (!flag)
+                    if (!replaced)
                     {
                         base.Insert(index, item);
                     }
-                    List<NavigationFilterRule> list3 = Utilities.GetList<NavigationFilterRule>(ref this.tempFiltersPool);
-                    list3.Add(item);
+                    List<NavigationFilterRule> addedItems = Utilities.GetList<NavigationFilterRule>(ref this.tempFiltersPool);
+                    addedItems.Add(item);
                     // A single Replace event reports all absorbed rules as old items with no
                     // index, since they may have come from several positions.
-                    OnCollectionChanged(new System.Collections.Specialized.NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Replace, list3, newList));
+                    OnCollectionChanged(new System.Collections.Specialized.NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Replace, addedItems, newList));
                     // The event list goes back to its pool right after the handlers run. Handlers
                     // must not keep a reference to the list.
-                    Utilities.ReleaseList<NavigationFilterRule>(list3, ref this.tempFiltersPool);
+                    Utilities.ReleaseList<NavigationFilterRule>(addedItems, ref this.tempFiltersPool);
                     // Refresh is returned both for a merge and for an in-place replacement.
                     // Callers can't tell these apart from the return value.
                     return System.ComponentModel.CollectionChangeAction.Refresh;
                 }
-                if (!flag)
+                if (!replaced)
                 {
                     base.Add(item);
                     OnCollectionChanged(new System.Collections.Specialized.NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Add, item, this.IndexOf(item)));
@@ -277,7 +277,7 @@ namespace Awesomium.Core
 
         public int AddRules(params NavigationFilterRule[] rules)
         {
-            int num = 0;
+            int added = 0;
             NavigationFilterRule[] array = rules;
             for (int i = 0; i < array.Length; i++)
             {
@@ -294,9 +294,9 @@ namespace Awesomium.Core
                     continue;
                 }
                 else
-                    num++;
+                    added++;
             }
-            return num;
+            return added;
         }
         
         public int RemoveRules(string pattern)
