@@ -106,10 +106,9 @@ namespace Awesomium.Core
         /// </summary>
         public void ClearNonActive()
         {
-            IList<DownloadItem> items = this.Items;
             // Snapshot the inactive items first: removing from Items while enumerating the Where
             // query would invalidate the enumerator.
-            List<DownloadItem> nonActive = new List<DownloadItem>(items.Where(IsNotActive));
+            List<DownloadItem> nonActive = new List<DownloadItem>(this.Items.Where(IsNotActive));
 
             foreach (DownloadItem thisInfo in nonActive)
             {

@@ -617,9 +617,7 @@ namespace Awesomium.Core
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void DOMInitialize()
         {
-            var nativeHandle = webView.Instance;
-
-            if (nativeHandle.IsEmpty)
+            if (webView.Instance.IsEmpty)
             {
                 return;
             }
@@ -632,9 +630,7 @@ namespace Awesomium.Core
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void JIFInitialize()
         {
-            var nativeHandle = webView.Instance;
-
-            if (nativeHandle.IsEmpty)
+            if (webView.Instance.IsEmpty)
             {
                 return;
             }

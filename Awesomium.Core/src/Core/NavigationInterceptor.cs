@@ -126,10 +126,8 @@ namespace Awesomium.Core
         {
             get
             {
-                // The upcast and downcast force the LINQ Where extension to run over the
-                // collection as an IEnumerable. The result is a snapshot in rule order.
-                Object value = this;
-                return ((NavigationInterceptor)value).Where(delegate(NavigationFilterRule a)
+                // The result is a snapshot in rule order.
+                return this.Where(delegate(NavigationFilterRule a)
                 {
                     return a.Rule == NavigationRule.Allow;
                 }).Select(delegate(NavigationFilterRule a)
@@ -143,8 +141,7 @@ namespace Awesomium.Core
         {
             get
             {
-                Object value = this;
-                return ((NavigationInterceptor)value).Where(delegate(NavigationFilterRule a)
+                return this.Where(delegate(NavigationFilterRule a)
                 {
                     return a.Rule == NavigationRule.Deny;
                 }).Select(delegate(NavigationFilterRule a)
@@ -278,10 +275,9 @@ namespace Awesomium.Core
         public int AddRules(params NavigationFilterRule[] rules)
         {
             int added = 0;
-            NavigationFilterRule[] array = rules;
-            for (int i = 0; i < array.Length; i++)
+            for (int i = 0; i < rules.Length; i++)
             {
-                NavigationFilterRule navigationFilterRule = array[i];
+                NavigationFilterRule navigationFilterRule = rules[i];
                 System.ComponentModel.CollectionChangeAction collectionChangeAction = AddRule(navigationFilterRule.Filter, navigationFilterRule.Rule);
                 // Only plain additions are counted. Replacements, merges and redundant filters
                 // that were skipped all add 0, so the result can be smaller than rules.Length.

@@ -68,8 +68,7 @@ namespace Awesomium.Core
                 var retPtr = NativeMethods.WebFileChooserInfo_accept_types_get(CPtr);
                 // A zero pointer yields null rather than an empty array; the wrapper is created
                 // with cMemoryOwn false, so disposing it leaves the native array to this object.
-                var ret = (retPtr == IntPtr.Zero ? null : new WebStringArray(retPtr, false));
-				return ret;
+                return (retPtr == IntPtr.Zero ? null : new WebStringArray(retPtr, false));
             }
         }
     }

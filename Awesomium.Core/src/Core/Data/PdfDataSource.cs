@@ -130,8 +130,7 @@ namespace Awesomium.Core.Data
                     // its callbacks then see IsDisposed and end through End.
                     if (this.ReqStates.Contains(fileTag))
                     {
-                        var os = this.ReqStates[fileTag];
-                        os.Dispose();
+                        this.ReqStates[fileTag].Dispose();
                         this.ReqStates.Remove(fileTag);
                     }
 
@@ -181,10 +180,9 @@ namespace Awesomium.Core.Data
                     os.Request = req;
                     os.View = v;
                     os.ViewSource = v.Source;
-                    var a = os as RequestState;
                     // Added before the download starts, so a callback that ends it finds it there.
-                    this.ReqStates.Add(a);
-                    req.BeginGetResponse(new AsyncCallback(GetResponse), a);
+                    this.ReqStates.Add(os);
+                    req.BeginGetResponse(new AsyncCallback(GetResponse), os);
 
                     ((SynchronizedCollection<FileRequest>)fRequests).Remove(d);
                 }
@@ -363,8 +361,7 @@ namespace Awesomium.Core.Data
 
             try
             {
-                WebRequest j = state.Request;
-                state.Response = j.EndGetResponse(a);
+                state.Response = state.Request.EndGetResponse(a);
                 state.ResponseStream = state.Response.GetResponseStream();
 
                 // Reads go in chunks the size of the 2048-byte buffer given to RequestState.
