@@ -516,7 +516,7 @@ namespace Awesomium.Core
                 {
 					// The target view is stored as an IntPtr, so the handle is compared by its
 					// IntPtr value.
-					if ((IntPtr)listener.TargetView == (IntPtr)targetView)
+					if (listener.TargetView == (IntPtr)targetView)
                         listeners.Add(listener);
                 }
 

@@ -115,13 +115,13 @@ namespace Awesomium.Core
 		public JSFunction Get
 		{
 			[MethodImpl(MethodImplOptions.NoInlining)]
-			get { return (JSFunction)(JSValue)this[PROP_GET]; }
+			get { return (JSFunction)this[PROP_GET]; }
 		}
 
 		public JSFunction Set
 		{
 			[MethodImpl(MethodImplOptions.NoInlining)]
-			get { return (JSFunction)(JSValue)this[PROP_SET]; }
+			get { return (JSFunction)this[PROP_SET]; }
 		}
     }
 }

@@ -789,7 +789,7 @@ namespace Awesomium.Core
 
                 var _args = new DocumentReadyEventArgs(
                     NativeMethods.WebView_url((HandleRef)((IWebView)listener).Instance), DocumentReadyState.Ready);
-                _args.Environment = (Global)jifDelegate.GetGlobal();
+                _args.Environment = jifDelegate.GetGlobal();
 
                 WebViewListener.FireEvent(listener, _args);
             }
@@ -799,7 +799,7 @@ namespace Awesomium.Core
 
                 WebViewListener.FireEvent(listener, new DocumentReadyEventArgs(
                     NativeMethods.WebView_url((HandleRef)((IWebView)listener).Instance), DocumentReadyState.Loaded)
-                { Environment = (Global)jifDelegate.GetGlobal() });
+                { Environment = jifDelegate.GetGlobal() });
             }
         }
 
@@ -1128,7 +1128,7 @@ namespace Awesomium.Core
             {
                 if (!wait)
                 {
-                    nArgs.Environment = (Global)jifDelegate.GetGlobal();
+                    nArgs.Environment = jifDelegate.GetGlobal();
                 }
 
                 JavascriptExecutionContext.Execute<JavascriptMethodEventArgs>(new Action<JavascriptMethodEventArgs>(webView.OnJavascriptMethodCall), nArgs, jifDelegate);
@@ -1203,7 +1203,7 @@ namespace Awesomium.Core
 
             if (IsConnected)
             {
-                __args.Environment = (Global)jifDelegate.GetGlobal();
+                __args.Environment = jifDelegate.GetGlobal();
             }
 
             WebViewListener.FireEvent(listener, __args);

@@ -120,11 +120,11 @@ namespace Awesomium.Core
         public static bool operator ==(NavigationFilterRule nvf1, NavigationFilterRule nvf2)
         {
             // We need to specify both in order to eliminate recursion.
-            if(Object.ReferenceEquals((object) nvf1, null))
-                return Object.ReferenceEquals((object) nvf2, null);
+            if(Object.ReferenceEquals(nvf1, null))
+                return Object.ReferenceEquals(nvf2, null);
 
-            if(Object.ReferenceEquals((object) nvf2, null))
-                return Object.ReferenceEquals((object) nvf1, null);
+            if(Object.ReferenceEquals(nvf2, null))
+                return Object.ReferenceEquals(nvf1, null);
 
             // Compare filter and rule.
             if(String.Equals(nvf1.Filter, nvf2.Filter, StringComparison.OrdinalIgnoreCase))

@@ -430,11 +430,11 @@ namespace Awesomium.Core
                 // front of it.
                 if (char.IsUpper(c2) && !string.IsNullOrEmpty(str) && !IsUpperChar(str.Last()))
                 {
-                    return (string)ConcatThree(str, (object)divider, (object)c2);
+                    return (string)ConcatThree(str, divider, c2);
                 }
                 // Concat with object arguments treats a null str as empty, so a null accumulator
                 // gives just the character and never throws.
-                return string.Concat((object)str, (object)c2);
+                return string.Concat(str, c2);
             }
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             internal static bool IsUpperChar(char a) {

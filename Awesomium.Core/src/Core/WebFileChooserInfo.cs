@@ -42,7 +42,7 @@ namespace Awesomium.Core
                 // Native errors are not thrown across the boundary; they are parked and rethrown
                 // here, so the check must follow the call before the value is used.
                 if (NativeMethods.PendingException.Pending)
-					throw (Exception)NativeMethods.PendingException.Retrieve();
+					throw NativeMethods.PendingException.Retrieve();
 				return ret;
             }
         }

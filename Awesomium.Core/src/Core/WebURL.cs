@@ -45,7 +45,7 @@ namespace Awesomium.Core
           if (string.IsNullOrEmpty (url)) return Blank;
           Uri result;
           if (baseUri == null || Uri.IsWellFormedUriString (url, UriKind.Absolute))
-            return (WebURL)Create (url);
+            return Create (url);
 
           if (Uri.TryCreate (baseUri, url, out result) && result != null)
             return new WebURL (result.ToString (), false);
@@ -141,7 +141,7 @@ namespace Awesomium.Core
             return false;
 
           // Delegates to Equals, so a WebURL equals one built from the same string.
-          return wu2.Equals((object)wu1);
+          return wu2.Equals(wu1);
         }
 
         public static bool operator !=(WebURL wu1, WebURL wu2) {
@@ -151,7 +151,7 @@ namespace Awesomium.Core
             return true;
           if ((object)wu2 == null)
             return true;
-          return !wu2.Equals((object)wu1);
+          return !wu2.Equals(wu1);
         }
 
         private string originalString;

@@ -22,7 +22,7 @@ namespace Awesomium.Core.Data {
                 string href = Utilities.ParseQueryString(request.Url)["href"];
                 // Query parsing decodes '+' as a space, so for the data scheme the spaces are
                 // turned back into '+' to keep the payload intact.
-                if ((string)Utilities.ParseQueryString(request.Url)["scheme"]
+                if (Utilities.ParseQueryString(request.Url)["scheme"]
                     == "data")
                     href = href.Replace(' ', '+');
                 // The link is HTML-encoded before it is placed into the page template.

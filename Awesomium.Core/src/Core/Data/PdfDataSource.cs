@@ -268,7 +268,7 @@ namespace Awesomium.Core.Data
 
             using (a)
             {
-                var d = ((MemoryStream)a.MemoryBuffer).ToArray();
+                var d = a.MemoryBuffer.ToArray();
                 // The byte count equals the array length, since each element is one byte. An empty
                 // download leaves d with no elements, so d[0] throws IndexOutOfRangeException,
                 // which is caught below and fails the request.
@@ -470,7 +470,7 @@ namespace Awesomium.Core.Data
                 // Progress is a whole percentage from integer division, e.g. 51200 bytes of 204800
                 // gives 25. A zero length throws DivideByZeroException, which is logged.
                 a.PDFView.InvokeAsync(@"updateLoadingStatus",
-                    (JSValue)(double)(((Stream)a.MemoryBuffer).Length * 100 / a.Response.ContentLength),
+                    (JSValue)(double)(a.MemoryBuffer.Length * 100 / a.Response.ContentLength),
                     (JSValue)a.FileRequest.Url.ToString());
             }
             catch (ObjectDisposedException)

@@ -82,7 +82,7 @@ namespace Awesomium.Core.Dynamic {
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static bool TypesEqual(global::System.Type a, global::System.Type b) {
-            return ((global::System.Type)(a)) == ((global::System.Type)(b));
+            return a == b;
         }
         
         /// <summary>
