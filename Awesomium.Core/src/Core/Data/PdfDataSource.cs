@@ -19,9 +19,9 @@ namespace Awesomium.Core.Data
         /// <summary>
         /// Represents the name of the PDF data pak.
         /// </summary>
-        internal const String PDF_JS = "pdf_js.pak"; // used in Utilities.cs
+        internal const String PDF_JS = "pdf_js.pak"; // used in WebSession.cs
 
-        internal const String PDF_JS_MAC = @"../Resources/" + PDF_JS; // used in Utilities.cs
+        internal const String PDF_JS_MAC = @"../Resources/" + PDF_JS; // used in WebSession.cs
 
         internal const String PDF_VIEWER_ROOT = "osm-pdf";
         #endregion
