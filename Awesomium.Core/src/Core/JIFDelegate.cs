@@ -162,11 +162,11 @@ namespace Awesomium.Core
 			// script side. Both send the same four arguments in the same order.
 			if( asynchronously )
 			{
-				this.InvokeAsync( "setProperty", new JSValue[] { (JSValue)thisArg, (JSValue)property, value, (JSValue)(JSObject)descriptor } );
+				this.InvokeAsync( "setProperty", new JSValue[] { (JSValue)thisArg, (JSValue)property, value, (JSValue)descriptor } );
 			}
 			else
 			{
-				this.Invoke( "setProperty", new JSValue[] { (JSValue)thisArg, (JSValue)property, value, (JSValue)(JSObject)descriptor } );
+				this.Invoke( "setProperty", new JSValue[] { (JSValue)thisArg, (JSValue)property, value, (JSValue)descriptor } );
 			}
 		}
 

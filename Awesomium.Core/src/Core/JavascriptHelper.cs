@@ -701,10 +701,10 @@ namespace Awesomium.Core
                     features = emptyFeatures;
                 }
 
-                bool hasUrl = (bool)((JSValue)(args.Arguments.Length >= 1) && args.Arguments[0]);
+                bool hasUrl = (JSValue)(args.Arguments.Length >= 1) && args.Arguments[0];
                 Uri url = hasUrl ? Utilities.ToUri(args.Arguments[0].ToString(), webView.Source) : null;
 
-                bool hasName = (bool)((JSValue)(args.Arguments.Length >= 2) && args.Arguments[1]);
+                bool hasName = (JSValue)(args.Arguments.Length >= 2) && args.Arguments[1];
                 string name = hasName ? (string)args.Arguments[1] : string.Empty;
 
                 var specs = new JSWindowOpenSpecs(url, name, new Dictionary<string, string>(features));
@@ -725,7 +725,7 @@ namespace Awesomium.Core
         {
             ClearSelection();
 
-            if ((JSObject)jifDelegate != null)
+            if (jifDelegate != null)
             {
                 jifDelegate.Dispose();
                 jifDelegate = null;
@@ -766,7 +766,7 @@ namespace Awesomium.Core
         [MethodImpl(MethodImplOptions.NoInlining)]
         void WindowHTML(JavascriptMethodEventArgs args)
         {
-            if ((JSObject)jifDelegate != null)
+            if (jifDelegate != null)
             {
                 jifDelegate.Dispose();
             }
@@ -1056,7 +1056,7 @@ namespace Awesomium.Core
             if (view == null || !Enum.TryParse<WebViewEventType>((string)args.Arguments[0], out type))
                 return;
 
-            ((JSEventListenerCollection)WebViewListener.EventListeners).Add(
+            WebViewListener.EventListeners.Add(
                 type,
                 (IntPtr)view.Instance,
                 webView.Instance,
@@ -1078,7 +1078,7 @@ namespace Awesomium.Core
             if (view == null || !Enum.TryParse<WebViewEventType>((string)args.Arguments[0], out type))
                 return;
 
-            ((JSEventListenerCollection)WebViewListener.EventListeners).Remove(
+            WebViewListener.EventListeners.Remove(
                 type,
                 (IntPtr)view.Instance,
                 webView.Instance,
@@ -1159,7 +1159,7 @@ namespace Awesomium.Core
                 var pair = (JSValue[])_arg;
                 bool isJson = (bool)pair[0];
 
-                JSValue value = isJson ? (JSValue)JsonReader.ReadJson((string)pair[1]) : pair[1];
+                JSValue value = isJson ? JsonReader.ReadJson((string)pair[1]) : pair[1];
                 args.Add(value);
             }
 
@@ -1190,7 +1190,7 @@ namespace Awesomium.Core
                 ((JSObject)_jsonObj)[key] = _args.Arguments[_number - 1];
             }
 
-            args.ReturnValue = (JSValue)new JSValue[] { _args.Result, (JSValue)(JSObject)_jsonObj };
+            args.ReturnValue = (JSValue)new JSValue[] { _args.Result, (JSValue)_jsonObj };
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -1217,7 +1217,7 @@ namespace Awesomium.Core
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void OnMethodCall(IWebView caller, JavascriptMethodEventArgs e)
         {
-            if ((object)caller != (object)webView)
+            if (caller != webView)
                 return;
 
             if (listener == null)
@@ -1427,7 +1427,7 @@ namespace Awesomium.Core
 
         public JIFDelegate Delegate => jifDelegate;
 
-        public bool IsConnected => (JSObject)jifDelegate != (JSObject)null;
+        public bool IsConnected => jifDelegate != null;
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void Dispose()
@@ -1444,7 +1444,7 @@ namespace Awesomium.Core
 
             if (disposing)
             {
-                if ((JSObject)jifDelegate != null)
+                if (jifDelegate != null)
                 {
                     jifDelegate.Dispose();
                     jifDelegate = null;

@@ -89,7 +89,7 @@ namespace Awesomium.Core
                     // Object results are taken out of the execution context's tracked set, so that
                     // context no longer owns or disposes an object that is handed back as a
                     // result.
-                    JavascriptExecutionContext.Remove((IDisposable) ((JSObject) value));
+                    JavascriptExecutionContext.Remove((JSObject) value);
                 }
             }
         }

@@ -116,7 +116,7 @@ namespace Awesomium.Core
         {
             if (value.IsObject)
             {
-                JavascriptExecutionContext.Remove((IDisposable)((JSObject)value));
+                JavascriptExecutionContext.Remove((JSObject)value);
             }
             else if (value.IsArray)
             {

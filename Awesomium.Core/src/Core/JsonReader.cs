@@ -54,7 +54,7 @@ namespace Awesomium.Core
 			{
 				// Every parse error, including null or empty input, yields the same shared empty
 				// object instead of an exception.
-				return (JSValue)(JSObject)emptyJsonObject;
+				return (JSValue)emptyJsonObject;
 			}
 		}
 

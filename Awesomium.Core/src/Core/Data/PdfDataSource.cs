@@ -146,14 +146,14 @@ namespace Awesomium.Core.Data
                         ViewId = request.ViewId
                     };
 
-                    if (((SynchronizedCollection<FileRequest>)fRequests).Contains(fReq))
-                        ((SynchronizedCollection<FileRequest>)fRequests).Remove(fReq);
+                    if (fRequests.Contains(fReq))
+                        fRequests.Remove(fReq);
 
                     this.fRequests.Add(fReq);
 
                     base.OnRequest(request);
                 }
-                else if (((SynchronizedCollection<FileRequest>)fRequests).Contains((FileRequest)request)) // It's a 'cached' pre-load
+                else if (fRequests.Contains((FileRequest)request)) // It's a 'cached' pre-load
                 {
                     // The pending entry is looked up by the data request; the cast to FileRequest
                     // is what makes the comparison possible.
@@ -169,7 +169,7 @@ namespace Awesomium.Core.Data
                     // and no download.
                     if (v == null)
                     {
-                        ((SynchronizedCollection<FileRequest>)fRequests).Remove(d);
+                        fRequests.Remove(d);
                         this.SendRequestFailed(request);
                         return;
                     }
@@ -184,7 +184,7 @@ namespace Awesomium.Core.Data
                     this.ReqStates.Add(os);
                     req.BeginGetResponse(new AsyncCallback(GetResponse), os);
 
-                    ((SynchronizedCollection<FileRequest>)fRequests).Remove(d);
+                    fRequests.Remove(d);
                 }
                 else
                     base.OnRequest(request);
