@@ -39,11 +39,11 @@ namespace Awesomium.Windows.Forms
             // without disposing them.
             ReleaseFileObjects();
             LM.EventListeners.Remove(Instance.Handle);
-            NXq09iwI0y = null;
-            c6Z0PR6HjI = null;
-            DXD0gdLOVO = null;
-            DdU0LMyW7e = null;
-            C210xubEhS = null;
+            initializeView = null;
+            processCreated = null;
+            nativeViewInitialized = null;
+            unusedViewEvent = null;
+            propertyChanged = null;
             // Each collection is cleared before its reference is dropped, so anything else still
             // holding the same instance sees it empty too.
             if (Rda0akccG8 != null)

@@ -29,19 +29,19 @@ namespace Awesomium.Windows.Forms
         #region Fields
 
         // Backing fields of the events of WebControl.cs, in that file's order.
-        private WebViewEventHandler DXD0gdLOVO;
-        private WindowCloseEventHandler M3U05luC9t;
-        private JavascriptDialogEventHandler gCa04BLvpE;
-        private PrintOperationEventHandler v370VOilg3;
-        private JavascriptRequestEventHandler s6W0XoXvlo;
-        private JavascriptMessageEventHandler hKb0EG8ntI;
-        private TitleChangedEventHandler q7E0o8tP6r;
+        private WebViewEventHandler nativeViewInitialized;
+        private WindowCloseEventHandler windowClose;
+        private JavascriptDialogEventHandler showJavascriptDialog;
+        private PrintOperationEventHandler printing;
+        private JavascriptRequestEventHandler javascriptRequest;
+        private JavascriptMessageEventHandler javascriptMessage;
+        private TitleChangedEventHandler titleChanged;
 
         // Further handler lists dropped with the view (ReleaseViewResources).
-        private WebViewEventHandler NXq09iwI0y;
-        private WebViewEventHandler c6Z0PR6HjI;
-        private WebViewEventHandler DdU0LMyW7e;
-        private PropertyChangedEventHandler C210xubEhS;
+        private WebViewEventHandler initializeView;
+        private WebViewEventHandler processCreated;
+        private WebViewEventHandler unusedViewEvent;
+        private PropertyChangedEventHandler propertyChanged;
 
         private Uri XA50fbOe2Z;
         private Uri KT90BemxIy;
@@ -1909,14 +1909,14 @@ namespace Awesomium.Windows.Forms
         /// </summary>
         public event PropertyChangedEventHandler PropertyChanged
         {
-            add { C210xubEhS += value; }
-            remove { C210xubEhS -= value; }
+            add { propertyChanged += value; }
+            remove { propertyChanged -= value; }
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal void RaisePropertyChanged(string propertyName)
         {
-            PropertyChangedEventHandler handler = C210xubEhS;
+            PropertyChangedEventHandler handler = propertyChanged;
 
             if (handler == null)
                 return;
@@ -2218,8 +2218,8 @@ namespace Awesomium.Windows.Forms
         /// </summary>
         event WebViewEventHandler IWebView.InitializeView
         {
-            add { NXq09iwI0y += value; }
-            remove { NXq09iwI0y -= value; }
+            add { initializeView += value; }
+            remove { initializeView -= value; }
         }
 
         /// <summary>
@@ -2227,8 +2227,8 @@ namespace Awesomium.Windows.Forms
         /// </summary>
         public event WebViewEventHandler ProcessCreated
         {
-            add { c6Z0PR6HjI += value; }
-            remove { c6Z0PR6HjI -= value; }
+            add { processCreated += value; }
+            remove { processCreated -= value; }
         }
 
         /// <summary>Occurs when the render process crashes.</summary>
@@ -2304,7 +2304,7 @@ namespace Awesomium.Windows.Forms
         /// <summary>Raises <see cref="IWebView.InitializeView"/>.</summary>
         protected virtual void OnInitializeView(WebViewEventArgs e)
         {
-            WebViewEventHandler handler = NXq09iwI0y;
+            WebViewEventHandler handler = initializeView;
             if (handler != null)
                 handler(this, e);
         }
@@ -2312,7 +2312,7 @@ namespace Awesomium.Windows.Forms
         /// <summary>Raises <see cref="ProcessCreated"/>.</summary>
         protected virtual void OnProcessCreated(WebViewEventArgs e)
         {
-            WebViewEventHandler handler = c6Z0PR6HjI;
+            WebViewEventHandler handler = processCreated;
             if (handler != null)
                 handler(this, e);
         }

@@ -27,7 +27,7 @@ namespace Awesomium.Windows.Forms
                 WebViewEventHandler combinedHandler;
                 // Read the field once. Every pass of the loop works on this snapshot and never
                 // rereads the field directly.
-                onEvent = DXD0gdLOVO;
+                onEvent = nativeViewInitialized;
                 do
                 {
                     previous = onEvent;
@@ -44,7 +44,7 @@ namespace Awesomium.Windows.Forms
                     // adding at once could both start from the same list, and one handler would be
                     // silently lost.
                     onEvent = System.Threading.Interlocked.CompareExchange
-                        (ref DXD0gdLOVO, combinedHandler, previous);
+                        (ref nativeViewInitialized, combinedHandler, previous);
                 } while (onEvent != previous);
             }
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -52,7 +52,7 @@ namespace Awesomium.Windows.Forms
             {
                 WebViewEventHandler onEvent, previous;
                 WebViewEventHandler combinedHandler;
-                onEvent = DXD0gdLOVO;
+                onEvent = nativeViewInitialized;
                 do
                 {
                     previous = onEvent;
@@ -65,7 +65,7 @@ namespace Awesomium.Windows.Forms
                     // Same compare-and-retry rule as in add: the removal only takes effect against
                     // the exact list it was computed from.
                     onEvent = System.Threading.Interlocked.CompareExchange
-                        (ref DXD0gdLOVO, combinedHandler, previous);
+                        (ref nativeViewInitialized, combinedHandler, previous);
                 } while (onEvent != previous);
             }
         }
@@ -80,7 +80,7 @@ namespace Awesomium.Windows.Forms
             // Copy the field to a local before the null test. A handler removed on another thread
             // between the test and the call then cannot turn the field null under us. Handlers
             // removed after this copy may still run once.
-            var handler = DXD0gdLOVO;
+            var handler = nativeViewInitialized;
             if (handler != null)
                 handler(this, e);
         }
@@ -91,7 +91,7 @@ namespace Awesomium.Windows.Forms
 
         /// <summary>
         /// Uses the same lock-free add and remove as NativeViewInitialized, over its own field
-        /// M3U05luC9t.
+        /// windowClose.
         /// </summary>
         public event WindowCloseEventHandler WindowClose
         {
@@ -100,14 +100,14 @@ namespace Awesomium.Windows.Forms
             {
                 WindowCloseEventHandler onEvent, previous;
                 WindowCloseEventHandler combinedHandler;
-                onEvent = M3U05luC9t;
+                onEvent = windowClose;
                 do
                 {
                     previous = onEvent;
                     combinedHandler = (WindowCloseEventHandler)System.Delegate.Combine
                         (previous, value);
                     onEvent = System.Threading.Interlocked.CompareExchange
-                        (ref M3U05luC9t, combinedHandler, previous);
+                        (ref windowClose, combinedHandler, previous);
                 } while (onEvent != previous);
             }
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -115,14 +115,14 @@ namespace Awesomium.Windows.Forms
             {
                 WindowCloseEventHandler onEvent, previous;
                 WindowCloseEventHandler combinedHandler;
-                onEvent = M3U05luC9t;
+                onEvent = windowClose;
                 do
                 {
                     previous = onEvent;
                     combinedHandler = (WindowCloseEventHandler)System.Delegate.Remove
                         (previous, value);
                     onEvent = System.Threading.Interlocked.CompareExchange
-                        (ref M3U05luC9t, combinedHandler, previous);
+                        (ref windowClose, combinedHandler, previous);
                 } while (onEvent != previous);
             }
         }
@@ -130,7 +130,7 @@ namespace Awesomium.Windows.Forms
         protected virtual void OnWindowClose(WindowCloseEventArgs e)
         {
             // Local snapshot for the same reason as in OnNativeViewInitialized.
-            var handler = M3U05luC9t;
+            var handler = windowClose;
             if (handler != null)
                 handler(this, e);
         }
@@ -140,7 +140,7 @@ namespace Awesomium.Windows.Forms
         #region ShowJavascriptDialog
 
         /// <summary>
-        /// Same lock-free pattern, over the field gCa04BLvpE.
+        /// Same lock-free pattern, over the field showJavascriptDialog.
         /// </summary>
         public event JavascriptDialogEventHandler ShowJavascriptDialog
         {
@@ -149,14 +149,14 @@ namespace Awesomium.Windows.Forms
             {
                 JavascriptDialogEventHandler onEvent, previous;
                 JavascriptDialogEventHandler combinedHandler;
-                onEvent = gCa04BLvpE;
+                onEvent = showJavascriptDialog;
                 do
                 {
                     previous = onEvent;
                     combinedHandler = (JavascriptDialogEventHandler)System.Delegate.Combine
                         (previous, value);
                     onEvent = System.Threading.Interlocked.CompareExchange
-                        (ref gCa04BLvpE, combinedHandler, previous);
+                        (ref showJavascriptDialog, combinedHandler, previous);
                 } while (onEvent != previous);
             }
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -164,14 +164,14 @@ namespace Awesomium.Windows.Forms
             {
                 JavascriptDialogEventHandler onEvent, previous;
                 JavascriptDialogEventHandler combinedHandler;
-                onEvent = gCa04BLvpE;
+                onEvent = showJavascriptDialog;
                 do
                 {
                     previous = onEvent;
                     combinedHandler = (JavascriptDialogEventHandler)System.Delegate.Remove
                         (previous, value);
                     onEvent = System.Threading.Interlocked.CompareExchange
-                        (ref gCa04BLvpE, combinedHandler, previous);
+                        (ref showJavascriptDialog, combinedHandler, previous);
                 } while (onEvent != previous);
             }
         }
@@ -180,7 +180,7 @@ namespace Awesomium.Windows.Forms
         {
             // Handlers share one args instance, so a value set on ea by one handler is seen by the
             // next one.
-            var handler = gCa04BLvpE;
+            var handler = showJavascriptDialog;
             if (handler != null)
                 handler(this, ea);
         }
@@ -190,7 +190,7 @@ namespace Awesomium.Windows.Forms
         #region Printing
 
         /// <summary>
-        /// Same lock-free pattern, over the field v370VOilg3.
+        /// Same lock-free pattern, over the field printing.
         /// </summary>
         public event PrintOperationEventHandler Printing
         {
@@ -199,14 +199,14 @@ namespace Awesomium.Windows.Forms
             {
                 PrintOperationEventHandler onEvent, previous;
                 PrintOperationEventHandler combinedHandler;
-                onEvent = v370VOilg3;
+                onEvent = printing;
                 do
                 {
                     previous = onEvent;
                     combinedHandler = (PrintOperationEventHandler)System.Delegate.Combine
                         (previous, value);
                     onEvent = System.Threading.Interlocked.CompareExchange
-                        (ref v370VOilg3, combinedHandler, previous);
+                        (ref printing, combinedHandler, previous);
                 } while (onEvent != previous);
             }
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -214,21 +214,21 @@ namespace Awesomium.Windows.Forms
             {
                 PrintOperationEventHandler onEvent, previous;
                 PrintOperationEventHandler combinedHandler;
-                onEvent = v370VOilg3;
+                onEvent = printing;
                 do
                 {
                     previous = onEvent;
                     combinedHandler = (PrintOperationEventHandler)System.Delegate.Remove
                         (previous, value);
                     onEvent = System.Threading.Interlocked.CompareExchange
-                        (ref v370VOilg3, combinedHandler, previous);
+                        (ref printing, combinedHandler, previous);
                 } while (onEvent != previous);
             }
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         protected virtual void OnPrinting(PrintOperationEventArgs e)
         {
-            var handler = v370VOilg3;
+            var handler = printing;
             if (handler != null)
                 handler(this, e);
         }
@@ -238,7 +238,7 @@ namespace Awesomium.Windows.Forms
         #region JavascriptRequest
 
         /// <summary>
-        /// Same lock-free pattern, over the field s6W0XoXvlo.
+        /// Same lock-free pattern, over the field javascriptRequest.
         /// </summary>
         public event JavascriptRequestEventHandler JavascriptRequest
         {
@@ -247,14 +247,14 @@ namespace Awesomium.Windows.Forms
             {
                 JavascriptRequestEventHandler onEvent, previous;
                 JavascriptRequestEventHandler combinedHandler;
-                onEvent = s6W0XoXvlo;
+                onEvent = javascriptRequest;
                 do
                 {
                     previous = onEvent;
                     combinedHandler = (JavascriptRequestEventHandler)System.Delegate.Combine
                         (previous, value);
                     onEvent = System.Threading.Interlocked.CompareExchange
-                        (ref s6W0XoXvlo, combinedHandler, previous);
+                        (ref javascriptRequest, combinedHandler, previous);
                 } while (onEvent != previous);
             }
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -262,21 +262,21 @@ namespace Awesomium.Windows.Forms
             {
                 JavascriptRequestEventHandler onEvent, previous;
                 JavascriptRequestEventHandler combinedHandler;
-                onEvent = s6W0XoXvlo;
+                onEvent = javascriptRequest;
                 do
                 {
                     previous = onEvent;
                     combinedHandler = (JavascriptRequestEventHandler)System.Delegate.Remove
                         (previous, value);
                     onEvent = System.Threading.Interlocked.CompareExchange
-                        (ref s6W0XoXvlo, combinedHandler, previous);
+                        (ref javascriptRequest, combinedHandler, previous);
                 } while (onEvent != previous);
             }
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         protected virtual void OnJavascriptRequest(JavascriptRequestEventArgs e)
         {
-            var handler = s6W0XoXvlo;
+            var handler = javascriptRequest;
             if (handler != null)
                 handler(this, e);
         }
@@ -286,7 +286,7 @@ namespace Awesomium.Windows.Forms
         #region JavascriptMessage
 
         /// <summary>
-        /// Same lock-free pattern, over the field hKb0EG8ntI.
+        /// Same lock-free pattern, over the field javascriptMessage.
         /// </summary>
         public event JavascriptMessageEventHandler JavascriptMessage
         {
@@ -295,14 +295,14 @@ namespace Awesomium.Windows.Forms
             {
                 JavascriptMessageEventHandler onEvent, previous;
                 JavascriptMessageEventHandler combinedHandler;
-                onEvent = hKb0EG8ntI;
+                onEvent = javascriptMessage;
                 do
                 {
                     previous = onEvent;
                     combinedHandler = (JavascriptMessageEventHandler)System.Delegate.Combine
                         (previous, value);
                     onEvent = System.Threading.Interlocked.CompareExchange
-                        (ref hKb0EG8ntI, combinedHandler, previous);
+                        (ref javascriptMessage, combinedHandler, previous);
                 } while (onEvent != previous);
             }
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -310,21 +310,21 @@ namespace Awesomium.Windows.Forms
             {
                 JavascriptMessageEventHandler onEvent, previous;
                 JavascriptMessageEventHandler combinedHandler;
-                onEvent = hKb0EG8ntI;
+                onEvent = javascriptMessage;
                 do
                 {
                     previous = onEvent;
                     combinedHandler = (JavascriptMessageEventHandler)System.Delegate.Remove
                         (previous, value);
                     onEvent = System.Threading.Interlocked.CompareExchange
-                        (ref hKb0EG8ntI, combinedHandler, previous);
+                        (ref javascriptMessage, combinedHandler, previous);
                 } while (onEvent != previous);
             }
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         protected virtual void OnJavascriptMessage(JavascriptMessageEventArgs e)
         {
-            var handler = hKb0EG8ntI;
+            var handler = javascriptMessage;
             if (handler != null)
                 handler(this, e);
         }
@@ -334,7 +334,7 @@ namespace Awesomium.Windows.Forms
         #region TitleChanged
 
         /// <summary>
-        /// Same lock-free pattern, over the field q7E0o8tP6r.
+        /// Same lock-free pattern, over the field titleChanged.
         /// </summary>
         public event TitleChangedEventHandler TitleChanged
         {
@@ -343,14 +343,14 @@ namespace Awesomium.Windows.Forms
             {
                 TitleChangedEventHandler onEvent, previous;
                 TitleChangedEventHandler combinedHandler;
-                onEvent = q7E0o8tP6r;
+                onEvent = titleChanged;
                 do
                 {
                     previous = onEvent;
                     combinedHandler = (TitleChangedEventHandler)System.Delegate.Combine
                         (previous, value);
                     onEvent = System.Threading.Interlocked.CompareExchange
-                        (ref q7E0o8tP6r, combinedHandler, previous);
+                        (ref titleChanged, combinedHandler, previous);
                 } while (onEvent != previous);
             }
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -358,14 +358,14 @@ namespace Awesomium.Windows.Forms
             {
                 TitleChangedEventHandler onEvent, previous;
                 TitleChangedEventHandler combinedHandler;
-                onEvent = q7E0o8tP6r;
+                onEvent = titleChanged;
                 do
                 {
                     previous = onEvent;
                     combinedHandler = (TitleChangedEventHandler)System.Delegate.Remove
                         (previous, value);
                     onEvent = System.Threading.Interlocked.CompareExchange
-                        (ref q7E0o8tP6r, combinedHandler, previous);
+                        (ref titleChanged, combinedHandler, previous);
                 } while (onEvent != previous);
             }
         }
@@ -374,7 +374,7 @@ namespace Awesomium.Windows.Forms
         {
             // Local snapshot so that a concurrent removal cannot null the field between the test
             // and the call.
-            var handler = q7E0o8tP6r;
+            var handler = titleChanged;
             if (handler != null)
                 handler(this, e);
         }
