@@ -84,7 +84,7 @@ namespace Awesomium.Windows.Forms
             {
                 // A new main-frame load clears the remembered certificate-error URL and the
                 // current error, so OnLoadingFrameFailed does not match a stale URL.
-                XA50fbOe2Z = null;
+                certificateErrorUrl = null;
                 CurrentCertificateError = CertError.None;
             }
             RaisePropertyChanged("IsLoading");
@@ -129,7 +129,7 @@ namespace Awesomium.Windows.Forms
             Title = NavigationInfo <= NavigationInfo.None || !e.IsMainFrame
                         ? null
                         : ((e.ErrorCode == NetError.Aborted) && (NavigationInfo == NavigationInfo.Normal)) ||
-                          ((e.ErrorCode == NetError.Aborted) && (e.Url == KT90BemxIy))
+                          ((e.ErrorCode == NetError.Aborted) && (e.Url == pendingDownloadUrl))
                               ? null
                               : string.Format(e.Url.IsValidUrl() ? CoreResources.TITLE_LoadError : CoreResources.TITLE_Error,
                                               e.ErrorCode, e.ErrorDescription);
@@ -139,7 +139,7 @@ namespace Awesomium.Windows.Forms
             }
             // A failure of the URL that raised the last certificate error drops that error state,
             // so it does not carry over to the next page.
-            if (e.Url == XA50fbOe2Z)
+            if (e.Url == certificateErrorUrl)
             {
                 CurrentCertificateError = CertError.None;
                 UsesCachedCertificateForDnsName = false;
@@ -225,7 +225,7 @@ namespace Awesomium.Windows.Forms
             IWebViewInternal viewInternal = ViewInternal;
             CurrentCertificateError = e.Error;
             // The URL and error are kept so a later load failure of the same URL can reset them.
-            XA50fbOe2Z = e.Url;
+            certificateErrorUrl = e.Url;
             viewInternal.IsExpectingCertificateResponse = true;
             OnCertificateError(e);
             if (e.Handled == EventHandling.Default)
@@ -281,7 +281,7 @@ namespace Awesomium.Windows.Forms
         [MethodImpl(MethodImplOptions.NoInlining)]
         void IWebViewListener.OnBeforeDownload(UrlEventArgs e)
         {
-            KT90BemxIy = e.Url;
+            pendingDownloadUrl = e.Url;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -290,9 +290,9 @@ namespace Awesomium.Windows.Forms
             IWebViewInternal viewInternal = ViewInternal;
             // The aborted-download URL is forgotten once its download request arrives, so later
             // failures of that URL show an error title again.
-            if (KT90BemxIy == e.Url)
+            if (pendingDownloadUrl == e.Url)
             {
-                KT90BemxIy = null;
+                pendingDownloadUrl = null;
             }
             // A PDF download while PDF.js is enabled, and not a PDF download action, skips the
             // handlers. It is cancelled and restarted through OnSaveFile instead.

@@ -17,14 +17,14 @@ namespace Awesomium.Windows.Forms
             // IME events reach the composition helper only when one is registered under its type;
             // with none registered, they are dropped.
             var m = typeof(WebViewIMEComposition);
-            if (!Rda0akccG8.ContainsKey(m))
+            if (!services.ContainsKey(m))
             {
                 return;
             }
 
             // The entry stored under this type key is cast to that type, so it must hold an
             // instance of it.
-            var o = (WebViewIMEComposition)Rda0akccG8[m];
+            var o = (WebViewIMEComposition)services[m];
             o.OnUpdate(e);
         }
 
@@ -32,12 +32,12 @@ namespace Awesomium.Windows.Forms
         void IWebViewListener.OnChangeIMERange(IMERangeChangedEventArgs e)
         {
             var m = typeof(WebViewIMEComposition);
-            if (!Rda0akccG8.ContainsKey(m))
+            if (!services.ContainsKey(m))
             {
                 return;
             }
 
-            var o = (WebViewIMEComposition)Rda0akccG8[m];
+            var o = (WebViewIMEComposition)services[m];
             o.OnChangeRange(e);
         }
 
@@ -45,12 +45,12 @@ namespace Awesomium.Windows.Forms
         void IWebViewListener.OnCancelIME(EventArgs e)
         {
             var m = typeof(WebViewIMEComposition);
-            if (!Rda0akccG8.ContainsKey(m))
+            if (!services.ContainsKey(m))
             {
                 return;
             }
 
-            var o = (WebViewIMEComposition)Rda0akccG8[m];
+            var o = (WebViewIMEComposition)services[m];
             o.OnCancel(e);
         }
 
@@ -171,14 +171,14 @@ namespace Awesomium.Windows.Forms
         internal NativeHandle Instance
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get => VHN0QnPApr;
+            get => instance;
 
             // Changing the native instance also raises a notice for IsLive, since that value
             // depends on the handle.
             [MethodImpl(MethodImplOptions.NoInlining)]
             private set
             {
-                VHN0QnPApr = value;
+                instance = value;
                 RaisePropertyChanged("Instance");
                 RaisePropertyChanged("IsLive");
             }
@@ -214,12 +214,12 @@ namespace Awesomium.Windows.Forms
             {
                 // Preferences are taken from the session on the first read while they are
                 // uninitialized, and the stored copy is returned after that.
-                if (!MM50U21T4T.IsInitialized)
+                if (!preferences.IsInitialized)
                 {
-                    MM50U21T4T = WebSession.Preferences;
+                    preferences = WebSession.Preferences;
                 }
 
-                return MM50U21T4T;
+                return preferences;
             }
         }
 
@@ -229,12 +229,12 @@ namespace Awesomium.Windows.Forms
         internal bool IsViewInitialized
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get => BagOBGLCDj;
+            get => isViewInitialized;
 
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
-                BagOBGLCDj = value;
+                isViewInitialized = value;
             }
         }
 
@@ -244,12 +244,12 @@ namespace Awesomium.Windows.Forms
         internal IntPtr TemporaryWindow
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get => awWOf63lHJ;
+            get => temporaryWindow;
 
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
-                awWOf63lHJ = value;
+                temporaryWindow = value;
             }
         }
 
@@ -259,12 +259,12 @@ namespace Awesomium.Windows.Forms
         internal bool IsPdfJSEnabled
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get => uS0ODfeW4L;
+            get => isPdfJSEnabled;
 
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
-                uS0ODfeW4L = value;
+                isPdfJSEnabled = value;
             }
         }
 
@@ -274,12 +274,12 @@ namespace Awesomium.Windows.Forms
         internal int InspectedView
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get => OGVOZVyBtO;
+            get => inspectedView;
 
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
-                OGVOZVyBtO = value;
+                inspectedView = value;
             }
         }
 
@@ -335,7 +335,7 @@ namespace Awesomium.Windows.Forms
         NativeHandle IWebView.Instance
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get => VHN0QnPApr;
+            get => instance;
         }
 
         /// <inheritdoc />
@@ -346,7 +346,7 @@ namespace Awesomium.Windows.Forms
             {
                 // On the core's own thread the managed Identifier is used; from other threads the
                 // value is read from the native view by its handle.
-                return WebCore.CheckAccess() ? Identifier : Utilities.GetViewId(VHN0QnPApr.Handle);
+                return WebCore.CheckAccess() ? Identifier : Utilities.GetViewId(instance.Handle);
             }
         }
 
@@ -581,17 +581,17 @@ namespace Awesomium.Windows.Forms
             // Setting the same value again returns at once, so the native timeout call runs only
             // on a real change to true.
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get => Foi0DnKb59;
+            get => isSynchronousJSContext;
 
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
-                if (Foi0DnKb59 == value)
+                if (isSynchronousJSContext == value)
                 {
                     return;
                 }
 
-                Foi0DnKb59 = value;
+                isSynchronousJSContext = value;
                 // Turning the synchronous context off only records the flag; nothing is restored
                 // natively here.
                 if (!value)
@@ -601,14 +601,14 @@ namespace Awesomium.Windows.Forms
 
                 // The native timeout is changed only when this flag is also set; otherwise the new
                 // value is stored and nothing else happens.
-                if (!E480ZAnBCZ)
+                if (!isInSyncMessageDispatcher)
                 {
                     return;
                 }
 
                 // A timeout of -1 is passed for the native view handle, and the reset is recorded
                 // so other code can tell the timeout was changed.
-                SetSyncMessageTimeout(ToHandleRef(VHN0QnPApr), -1);
+                SetSyncMessageTimeout(ToHandleRef(instance), -1);
                 ViewInternal.IsSyncMessageTimeoutReset = true;
             }
         }

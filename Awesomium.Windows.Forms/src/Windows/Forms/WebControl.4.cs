@@ -23,7 +23,7 @@ namespace Awesomium.Windows.Forms
         {
             get
             {
-                return E480ZAnBCZ;
+                return isInSyncMessageDispatcher;
 
             }
 
@@ -31,17 +31,17 @@ namespace Awesomium.Windows.Forms
             {
                 // An unchanged value returns early, so the timeout is restored only on an actual
                 // true-to-false change.
-                if (E480ZAnBCZ == value)
+                if (isInSyncMessageDispatcher == value)
                     return;
 
-                E480ZAnBCZ = value;
+                isInSyncMessageDispatcher = value;
 
                 // When dispatching ends, any timeout that was reset during dispatch is pushed back
                 // to the engine as SynchronousMessageTimeout, and the flag is cleared so this
                 // happens once.
                 if (!value && ViewInternal.IsSyncMessageTimeoutReset)
                 {
-                    NativeMethods.WebView_set_sync_message_timeout((HandleRef)VHN0QnPApr, SynchronousMessageTimeout);
+                    NativeMethods.WebView_set_sync_message_timeout((HandleRef)instance, SynchronousMessageTimeout);
                     ViewInternal.IsSyncMessageTimeoutReset = false;
                 }
             }
@@ -51,7 +51,7 @@ namespace Awesomium.Windows.Forms
         {
             get
             {
-                return Ec60hGpa1f != null && Ec60hGpa1f.IsRegistered;
+                return javascriptHelper != null && javascriptHelper.IsRegistered;
 
             }
         }
@@ -60,7 +60,7 @@ namespace Awesomium.Windows.Forms
         {
             get
             {
-                return LFOO0bGHnq;
+                return navigationInterceptor;
 
             }
         }
@@ -71,10 +71,10 @@ namespace Awesomium.Windows.Forms
             {
                 // Created lazily on first use. IsJSHelperRegistered treats a missing helper as not
                 // registered.
-                if (Ec60hGpa1f == null)
-                    Ec60hGpa1f = new JavascriptHelper(this);
+                if (javascriptHelper == null)
+                    javascriptHelper = new JavascriptHelper(this);
 
-                return Ec60hGpa1f;
+                return javascriptHelper;
 
             }
         }
@@ -83,10 +83,10 @@ namespace Awesomium.Windows.Forms
         {
             get
             {
-                if (hNB0maVSTh == null)
-                    hNB0maVSTh = new Dictionary<uint, string>();
+                if (globalJavascriptObjects == null)
+                    globalJavascriptObjects = new Dictionary<uint, string>();
 
-                return hNB0maVSTh;
+                return globalJavascriptObjects;
 
             }
         }
@@ -95,10 +95,10 @@ namespace Awesomium.Windows.Forms
         {
             get
             {
-                if (Iap0W3eCtD == null)
-                    Iap0W3eCtD = new Dictionary<FileRequest, JSObject>();
+                if (pdfJSObjects == null)
+                    pdfJSObjects = new Dictionary<FileRequest, JSObject>();
 
-                return Iap0W3eCtD;
+                return pdfJSObjects;
 
             }
         }
@@ -107,10 +107,10 @@ namespace Awesomium.Windows.Forms
         {
             get
             {
-                if (SnL06bggw7 == null)
-                    SnL06bggw7 = new Dictionary<int, JSWindowOpenSpecs>();
+                if (pendingWindowOpen == null)
+                    pendingWindowOpen = new Dictionary<int, JSWindowOpenSpecs>();
 
-                return SnL06bggw7;
+                return pendingWindowOpen;
 
             }
         }
@@ -119,13 +119,13 @@ namespace Awesomium.Windows.Forms
         {
             get
             {
-                return aHCO6IvSXf;
+                return downloadIdentifier;
 
             }
 
             set
             {
-                aHCO6IvSXf = value;
+                downloadIdentifier = value;
 
             }
         }
@@ -134,13 +134,13 @@ namespace Awesomium.Windows.Forms
         {
             get
             {
-                return f5sOUaQ9dl;
+                return destructionRequested;
 
             }
 
             set
             {
-                f5sOUaQ9dl = value;
+                destructionRequested = value;
 
             }
         }
@@ -149,13 +149,13 @@ namespace Awesomium.Windows.Forms
         {
             get
             {
-                return XlcOQdra3G;
+                return isSyncMessageTimeoutReset;
 
             }
 
             set
             {
-                XlcOQdra3G = value;
+                isSyncMessageTimeoutReset = value;
 
             }
         }
@@ -164,13 +164,13 @@ namespace Awesomium.Windows.Forms
         {
             get
             {
-                return uKBOc29pIg;
+                return isModalContext;
 
             }
 
             set
             {
-                uKBOc29pIg = value;
+                isModalContext = value;
 
             }
         }
@@ -179,13 +179,13 @@ namespace Awesomium.Windows.Forms
         {
             get
             {
-                return KUHOmcqM1k;
+                return isExpectingCertificateResponse;
 
             }
 
             set
             {
-                KUHOmcqM1k = value;
+                isExpectingCertificateResponse = value;
 
             }
         }
@@ -194,13 +194,13 @@ namespace Awesomium.Windows.Forms
         {
             get
             {
-                return zqqOCAUuIe;
+                return openPopupBounds;
 
             }
 
             set
             {
-                zqqOCAUuIe = value;
+                openPopupBounds = value;
 
             }
         }
@@ -209,13 +209,13 @@ namespace Awesomium.Windows.Forms
         {
             get
             {
-                return AvxOlMPslv;
+                return lastInputPoint;
 
             }
 
             set
             {
-                AvxOlMPslv = value;
+                lastInputPoint = value;
 
             }
         }
@@ -224,13 +224,13 @@ namespace Awesomium.Windows.Forms
         {
             get
             {
-                return PvAOWA7chO;
+                return userClosedPopup;
 
             }
 
             set
             {
-                PvAOWA7chO = value;
+                userClosedPopup = value;
 
             }
         }
@@ -239,13 +239,13 @@ namespace Awesomium.Windows.Forms
         {
             get
             {
-                return QtSOaAGiY8;
+                return temporaryContextData;
 
             }
 
             set
             {
-                QtSOaAGiY8 = value;
+                temporaryContextData = value;
 
             }
         }
@@ -271,7 +271,7 @@ namespace Awesomium.Windows.Forms
             }
 
             // Falls back to the blank address if WebURL.Create produced null.
-            NativeMethods.WebView_LoadURL((HandleRef)VHN0QnPApr, e ?? WebURL.Blank);
+            NativeMethods.WebView_LoadURL((HandleRef)instance, e ?? WebURL.Blank);
 
             // Native failures are recorded rather than thrown across the interop boundary, so they
             // are rethrown here on the managed side.
@@ -286,7 +286,7 @@ namespace Awesomium.Windows.Forms
             if (!IsLive)
                 return;
 
-            NativeMethods.WebView_Touch_Cancel_Event((HandleRef)VHN0QnPApr, pointerID);
+            NativeMethods.WebView_Touch_Cancel_Event((HandleRef)instance, pointerID);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -295,7 +295,7 @@ namespace Awesomium.Windows.Forms
             if (!IsLive)
                 return;
 
-            NativeMethods.WebView_DidCancelPopupMenu((HandleRef)VHN0QnPApr);
+            NativeMethods.WebView_DidCancelPopupMenu((HandleRef)instance);
         }
 
         /// <param name="potentialMatches"></param>
@@ -316,7 +316,7 @@ namespace Awesomium.Windows.Forms
 
                     // The native array is disposed only after the engine call has returned, so the
                     // pointer handed over stays valid for the whole call.
-                    NativeMethods.WebView_ExpandToken((HandleRef)VHN0QnPApr, NativeViewModel.getCPtr(native).Handle, stripQuery);
+                    NativeMethods.WebView_ExpandToken((HandleRef)instance, NativeViewModel.getCPtr(native).Handle, stripQuery);
                 }
 
                 if (NativeMethods.PendingException.Pending)
@@ -333,7 +333,7 @@ namespace Awesomium.Windows.Forms
             if (!IsLive)
                 return;
 
-            NativeMethods.WebView_DidLogin((HandleRef)VHN0QnPApr, frameId, username, password);
+            NativeMethods.WebView_DidLogin((HandleRef)instance, frameId, username, password);
 
             if (NativeMethods.PendingException.Pending)
                 throw NativeMethods.PendingException.Retrieve();
@@ -346,7 +346,7 @@ namespace Awesomium.Windows.Forms
             if (!IsLive)
                 return;
 
-            NativeMethods.WebView_Stop_Frame((HandleRef)VHN0QnPApr, frameId);
+            NativeMethods.WebView_Stop_Frame((HandleRef)instance, frameId);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -355,7 +355,7 @@ namespace Awesomium.Windows.Forms
             if (!IsLive)
                 return;
 
-            NativeMethods.WebView_DidOverrideCertificateError((HandleRef)VHN0QnPApr);
+            NativeMethods.WebView_DidOverrideCertificateError((HandleRef)instance);
             // The pending-certificate flag is cleared only after the override has reached the
             // engine.
             ViewInternal.IsExpectingCertificateResponse = false;
@@ -395,23 +395,23 @@ namespace Awesomium.Windows.Forms
             // A crashed view never initializes, so callbacks queued for it are dropped.
             if (IsCrashed)
                 return;
-            if (wQX0c4RBX6 == null)
-                wQX0c4RBX6 = new Dictionary<string, Action>();
+            if (domReadyCallbacks == null)
+                domReadyCallbacks = new Dictionary<string, Action>();
 
             // The indexer replaces any earlier callback with the same name, so each name runs at
             // most once per initialization.
-            wQX0c4RBX6[callbackName] = callback;
+            domReadyCallbacks[callbackName] = callback;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void OnUIReady()
         {
-            if (Xxe0zfZcAX || gDc0Hj9tcx)
+            if (isUIReady || isRunningUIReady)
                 return;
 
             // Re-entrancy guard: set before any callback runs so a nested call returns early at
             // the check above; the outer finally always clears it.
-            gDc0Hj9tcx = true;
+            isRunningUIReady = true;
 
             try
             {
@@ -420,9 +420,9 @@ namespace Awesomium.Windows.Forms
 
                 // With nothing queued, the view is marked initialized and the listener is notified
                 // at once, with no parent-window check.
-                if (wQX0c4RBX6 == null)
+                if (domReadyCallbacks == null)
                 {
-                    Xxe0zfZcAX = true;
+                    isUIReady = true;
                     listener.OnInitializeView(args);
                     return;
                 }
@@ -433,12 +433,12 @@ namespace Awesomium.Windows.Forms
                 // later call can retry.
                 if (Utilities.IsWindows)
                     if (Utilities.IsZero(ParentWindow))
-                        if (wQX0c4RBX6.ContainsKey("ParentWindow"))
+                        if (domReadyCallbacks.ContainsKey("ParentWindow"))
                         {
-                            wQX0c4RBX6["ParentWindow"]();
+                            domReadyCallbacks["ParentWindow"]();
                             // The callback is removed once it has run, so a retry never runs it a
                             // second time even if the handle stayed zero.
-                            wQX0c4RBX6.Remove("ParentWindow");
+                            domReadyCallbacks.Remove("ParentWindow");
 
                             if (Utilities.IsZero(ParentWindow))
                                 return;
@@ -448,36 +448,36 @@ namespace Awesomium.Windows.Forms
 
                 try
                 {
-                    foreach (var wrd in wQX0c4RBX6.Values)
+                    foreach (var wrd in domReadyCallbacks.Values)
                         wrd();
                 }
                 finally
                 {
                     // Initialization is marked done even when a queued callback throws, so later
                     // calls return early and the callbacks are never replayed.
-                    Xxe0zfZcAX = true;
+                    isUIReady = true;
                 }
 
                 // The queue is released only after every callback has completed. Setting it to
                 // null also lets OnDOMReady start a fresh queue.
-                wQX0c4RBX6.Clear();
-                wQX0c4RBX6 = null;
+                domReadyCallbacks.Clear();
+                domReadyCallbacks = null;
                 listener.OnInitializeView(args);
             }
             finally
             {
-                gDc0Hj9tcx = false;
+                isRunningUIReady = false;
             }
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void CheckViewType()
         {
-            if (VHN0QnPApr.IsEmpty)
+            if (instance.IsEmpty)
                 return;
 
             // This replaces any helper created earlier by the lazy JavascriptFramework getter.
-            Ec60hGpa1f = new JavascriptHelper(this);
+            javascriptHelper = new JavascriptHelper(this);
             WebCore.RegisterParentControl(this);
             JSMethodHandler.AddListener(this);
 

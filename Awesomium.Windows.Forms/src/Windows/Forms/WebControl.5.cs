@@ -46,45 +46,45 @@ namespace Awesomium.Windows.Forms
             propertyChanged = null;
             // Each collection is cleared before its reference is dropped, so anything else still
             // holding the same instance sees it empty too.
-            if (Rda0akccG8 != null)
+            if (services != null)
             {
-                Rda0akccG8.Clear();
-                Rda0akccG8 = null;
+                services.Clear();
+                services = null;
             }
-            if (LFOO0bGHnq != null)
+            if (navigationInterceptor != null)
             {
-                DisposeInterceptor(LFOO0bGHnq);
-                LFOO0bGHnq = null;
+                DisposeInterceptor(navigationInterceptor);
+                navigationInterceptor = null;
             }
-            if (Ec60hGpa1f != null)
+            if (javascriptHelper != null)
             {
-                Ec60hGpa1f.Dispose();
-                Ec60hGpa1f = null;
+                javascriptHelper.Dispose();
+                javascriptHelper = null;
             }
-            if (hNB0maVSTh != null)
+            if (globalJavascriptObjects != null)
             {
-                hNB0maVSTh.Clear();
-                hNB0maVSTh = null;
+                globalJavascriptObjects.Clear();
+                globalJavascriptObjects = null;
             }
-            if (SnL06bggw7 != null)
+            if (pendingWindowOpen != null)
             {
-                SnL06bggw7.Clear();
-                SnL06bggw7 = null;
+                pendingWindowOpen.Clear();
+                pendingWindowOpen = null;
             }
-            if (aIT0CjZUrp != null)
+            if (localMethodHandlers != null)
             {
-                aIT0CjZUrp.Clear();
-                aIT0CjZUrp = null;
+                localMethodHandlers.Clear();
+                localMethodHandlers = null;
             }
-            if (fRm0lLIkfo != null)
+            if (remoteMethodHandlers != null)
             {
-                fRm0lLIkfo.Clear();
-                fRm0lLIkfo = null;
+                remoteMethodHandlers.Clear();
+                remoteMethodHandlers = null;
             }
-            if (Iap0W3eCtD != null)
+            if (pdfJSObjects != null)
             {
-                Iap0W3eCtD.Clear();
-                Iap0W3eCtD = null;
+                pdfJSObjects.Clear();
+                pdfJSObjects = null;
             }
         }
 
@@ -120,35 +120,35 @@ namespace Awesomium.Windows.Forms
                 CoreResources.TITLE_Crashed : String.Empty;
             // The collections are nulled rather than only cleared, so EnsureCollections has to
             // recreate them before they are used again.
-            if (Ec60hGpa1f != null)
+            if (javascriptHelper != null)
             {
-                Ec60hGpa1f.Dispose();
-                Ec60hGpa1f = null;
+                javascriptHelper.Dispose();
+                javascriptHelper = null;
             }
-            if (hNB0maVSTh != null)
+            if (globalJavascriptObjects != null)
             {
-                hNB0maVSTh.Clear();
-                hNB0maVSTh = null;
+                globalJavascriptObjects.Clear();
+                globalJavascriptObjects = null;
             }
-            if (SnL06bggw7 != null)
+            if (pendingWindowOpen != null)
             {
-                SnL06bggw7.Clear();
-                SnL06bggw7 = null;
+                pendingWindowOpen.Clear();
+                pendingWindowOpen = null;
             }
-            if (aIT0CjZUrp != null)
+            if (localMethodHandlers != null)
             {
-                aIT0CjZUrp.Clear();
-                aIT0CjZUrp = null;
+                localMethodHandlers.Clear();
+                localMethodHandlers = null;
             }
-            if (fRm0lLIkfo != null)
+            if (remoteMethodHandlers != null)
             {
-                fRm0lLIkfo.Clear();
-                fRm0lLIkfo = null;
+                remoteMethodHandlers.Clear();
+                remoteMethodHandlers = null;
             }
-            if (Iap0W3eCtD != null)
+            if (pdfJSObjects != null)
             {
-                Iap0W3eCtD.Clear();
-                Iap0W3eCtD = null;
+                pdfJSObjects.Clear();
+                pdfJSObjects = null;
             }
         }
 
@@ -205,16 +205,16 @@ namespace Awesomium.Windows.Forms
         private void EnsureCollections()
         {
             // Only missing collections are created, so existing entries survive repeated calls.
-            if (hNB0maVSTh == null)
-                hNB0maVSTh = new Dictionary<uint, string>();
-            if (SnL06bggw7 == null)
-                SnL06bggw7 = new Dictionary<int, JSWindowOpenSpecs>();
-            if (aIT0CjZUrp == null)
-                aIT0CjZUrp = new Dictionary<string, JSFunctionDelegate>();
-            if (fRm0lLIkfo == null)
-                fRm0lLIkfo = new Dictionary<string, JSFunctionDelegate>();
-            if (Iap0W3eCtD == null)
-                Iap0W3eCtD = new Dictionary<FileRequest, JSObject>();
+            if (globalJavascriptObjects == null)
+                globalJavascriptObjects = new Dictionary<uint, string>();
+            if (pendingWindowOpen == null)
+                pendingWindowOpen = new Dictionary<int, JSWindowOpenSpecs>();
+            if (localMethodHandlers == null)
+                localMethodHandlers = new Dictionary<string, JSFunctionDelegate>();
+            if (remoteMethodHandlers == null)
+                remoteMethodHandlers = new Dictionary<string, JSFunctionDelegate>();
+            if (pdfJSObjects == null)
+                pdfJSObjects = new Dictionary<FileRequest, JSObject>();
         }
 
         /// <summary>
@@ -224,15 +224,15 @@ namespace Awesomium.Windows.Forms
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void ReleaseFileObjects()
         {
-            if (fRm0lLIkfo != null)
-                fRm0lLIkfo.Clear();
-            if (Iap0W3eCtD != null)
+            if (remoteMethodHandlers != null)
+                remoteMethodHandlers.Clear();
+            if (pdfJSObjects != null)
             {
                 // Every script object is disposed before the dictionary is cleared, because
                 // clearing alone would only drop the references.
-                foreach (KeyValuePair<FileRequest, JSObject> pair in Iap0W3eCtD)
+                foreach (KeyValuePair<FileRequest, JSObject> pair in pdfJSObjects)
                     pair.Value.Dispose();
-                Iap0W3eCtD.Clear();
+                pdfJSObjects.Clear();
             }
             WebCore.ClearGlobalEventListeners((IntPtr)Instance);
             LM.EventListeners.Remove((IntPtr)Instance);
@@ -310,7 +310,7 @@ namespace Awesomium.Windows.Forms
         {
             if (!IsLive)
                 return;
-            NativeShowContextMenu(GetViewPointer(VHN0QnPApr), requestId);
+            NativeShowContextMenu(GetViewPointer(instance), requestId);
         }
 
         /// <summary>
@@ -323,7 +323,7 @@ namespace Awesomium.Windows.Forms
         {
             if (!IsLive)
                 return;
-            NativeLoadPageFinished(GetViewPointer(VHN0QnPApr),
+            NativeLoadPageFinished(GetViewPointer(instance),
                 result, url);
             // An exception raised during the native call is stored rather than thrown, so it is
             // checked and rethrown here on the calling thread.
@@ -354,38 +354,38 @@ namespace Awesomium.Windows.Forms
                     {
                         // An empty handler removes an existing entry, and is dropped when no entry
                         // exists; a non-empty one replaces or adds the entry.
-                        if (aIT0CjZUrp.ContainsKey(key))
+                        if (localMethodHandlers.ContainsKey(key))
                         {
                             if (function.IsEmpty)
                             {
-                                aIT0CjZUrp.Remove(key);
+                                localMethodHandlers.Remove(key);
                                 return;
                             }
-                            aIT0CjZUrp[key] = function;
+                            localMethodHandlers[key] = function;
                         }
                         else
                         {
                             if (function.IsEmpty)
                                 return;
-                            aIT0CjZUrp.Add(key, function);
+                            localMethodHandlers.Add(key, function);
                         }
                     } break;
                 case JSObjectType.Remote:
                     {
-                        if (fRm0lLIkfo.ContainsKey(key))
+                        if (remoteMethodHandlers.ContainsKey(key))
                         {
                             if (function.IsEmpty)
                             {
-                                fRm0lLIkfo.Remove(key);
+                                remoteMethodHandlers.Remove(key);
                                 return;
                             }
-                            fRm0lLIkfo[key] = function;
+                            remoteMethodHandlers[key] = function;
                         }
                         else
                         {
                             if (function.IsEmpty)
                                 return;
-                            fRm0lLIkfo.Add(key, function);
+                            remoteMethodHandlers.Add(key, function);
                         }
                     } break;
             }
@@ -406,7 +406,7 @@ namespace Awesomium.Windows.Forms
             // first.
             FileRequest loc = new FileRequest(file, this.Identifier);
             loc.Frame = frame;
-            Iap0W3eCtD.Add(loc, jsObject);
+            pdfJSObjects.Add(loc, jsObject);
         }
 
         #endregion

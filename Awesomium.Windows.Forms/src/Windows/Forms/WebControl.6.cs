@@ -403,7 +403,7 @@ namespace Awesomium.Windows.Forms {
             try {
             // The collection of the unfiltered call is built once and cached; a call with
             // attributes builds its own from the set its filter gives.
-            var shown = attributes == null ? LQoOOeyuJe : null;
+            var shown = attributes == null ? designerProperties : null;
             if (shown == null) {
                 // Any property carrying an AweBrowsableAttribute is dropped, whatever its value,
                 // not only those marked false.
@@ -413,7 +413,7 @@ namespace Awesomium.Windows.Forms {
                   select attr).FirstOrDefault() == null
                  select prop).ToArray());
                 if (attributes == null)
-                    LQoOOeyuJe = shown;
+                    designerProperties = shown;
             }
             // Only the designer sees the filtered list; at run time the full default property set
             // is returned.
@@ -429,9 +429,9 @@ namespace Awesomium.Windows.Forms {
         {
             [MethodImpl (MethodImplOptions.NoInlining)]
             get {
-                if (gjDOi62gxy == null)
-                    gjDOi62gxy = new Attribute[] { new AweBrowsableAttribute (false) };
-                return gjDOi62gxy;
+                if (hiddenAttributes == null)
+                    hiddenAttributes = new Attribute[] { new AweBrowsableAttribute (false) };
+                return hiddenAttributes;
             }
         }
 
@@ -442,9 +442,9 @@ namespace Awesomium.Windows.Forms {
         {
             [MethodImpl (MethodImplOptions.NoInlining)]
             get {
-                if (IDRO8Gkf8l == null)
-                    IDRO8Gkf8l = new Attribute[] { BrowsableAttribute.No };
-                return IDRO8Gkf8l;
+                if (nonBrowsableAttributes == null)
+                    nonBrowsableAttributes = new Attribute[] { BrowsableAttribute.No };
+                return nonBrowsableAttributes;
             }
         }
 
@@ -469,13 +469,13 @@ namespace Awesomium.Windows.Forms {
         public bool IsProcessCreated
         {
             [MethodImpl (MethodImplOptions.NoInlining)]
-            get { return eXROp1cGP0; }
+            get { return isProcessCreated; }
             [MethodImpl (MethodImplOptions.NoInlining)]
             internal set {
                 // Setting the same value again is a no-op, so neither the notification nor the
                 // reset event is raised twice.
-                if (eXROp1cGP0 == value)  return;
-                eXROp1cGP0 = value;
+                if (isProcessCreated == value)  return;
+                isProcessCreated = value;
                 // Listeners are told about the change before the reset event is queued.
                 RaisePropertyChanged ("IsProcessCreated");
                 // Only the transition to true resets delegates; going back to false just raises
@@ -492,8 +492,8 @@ namespace Awesomium.Windows.Forms {
         {
             // The stored value is kept only while navigation info is set and the string is
             // non-empty; in every other case it is reloaded from the view.
-            if (NavigationInfo != NavigationInfo.None && !String.IsNullOrEmpty (uSDOAX8dcW)) return;
-            uSDOAX8dcW = (string)GetAbsoluteUri (NativeGetUrl (ToHandleRef (VHN0QnPApr)));
+            if (NavigationInfo != NavigationInfo.None && !String.IsNullOrEmpty (loadedUrl)) return;
+            loadedUrl = (string)GetAbsoluteUri (NativeGetUrl (ToHandleRef (instance)));
         }
     }
 }

@@ -43,41 +43,41 @@ namespace Awesomium.Windows.Forms
         private WebViewEventHandler unusedViewEvent;
         private PropertyChangedEventHandler propertyChanged;
 
-        private Uri XA50fbOe2Z;
-        private Uri KT90BemxIy;
-        private Dictionary<Type, object> Rda0akccG8;
-        private NativeHandle VHN0QnPApr;
-        private WebPreferences MM50U21T4T;
-        private bool BagOBGLCDj;
-        private IntPtr awWOf63lHJ;
-        private bool uS0ODfeW4L;
-        private int OGVOZVyBtO;
-        private bool Foi0DnKb59;
-        private bool E480ZAnBCZ;
-        private JavascriptHelper Ec60hGpa1f;
-        private NavigationInterceptor LFOO0bGHnq;
-        private Dictionary<uint, string> hNB0maVSTh;
-        private Dictionary<FileRequest, JSObject> Iap0W3eCtD;
-        private Dictionary<int, JSWindowOpenSpecs> SnL06bggw7;
-        private int aHCO6IvSXf;
-        private bool f5sOUaQ9dl;
-        private bool XlcOQdra3G;
-        private bool uKBOc29pIg;
-        private bool KUHOmcqM1k;
-        private AweRect zqqOCAUuIe;
-        private AweRect AvxOlMPslv;
-        private bool PvAOWA7chO;
-        private WebContextMenuInfo? QtSOaAGiY8;
-        private Dictionary<string, Action> wQX0c4RBX6;
-        private bool Xxe0zfZcAX;
-        private bool gDc0Hj9tcx;
-        private Dictionary<string, JSFunctionDelegate> aIT0CjZUrp;
-        private Dictionary<string, JSFunctionDelegate> fRm0lLIkfo;
-        private PropertyDescriptorCollection LQoOOeyuJe;
-        private static Attribute[] gjDOi62gxy;
-        private static Attribute[] IDRO8Gkf8l;
-        private bool eXROp1cGP0;
-        private string uSDOAX8dcW;
+        private Uri certificateErrorUrl;
+        private Uri pendingDownloadUrl;
+        private Dictionary<Type, object> services;
+        private NativeHandle instance;
+        private WebPreferences preferences;
+        private bool isViewInitialized;
+        private IntPtr temporaryWindow;
+        private bool isPdfJSEnabled;
+        private int inspectedView;
+        private bool isSynchronousJSContext;
+        private bool isInSyncMessageDispatcher;
+        private JavascriptHelper javascriptHelper;
+        private NavigationInterceptor navigationInterceptor;
+        private Dictionary<uint, string> globalJavascriptObjects;
+        private Dictionary<FileRequest, JSObject> pdfJSObjects;
+        private Dictionary<int, JSWindowOpenSpecs> pendingWindowOpen;
+        private int downloadIdentifier;
+        private bool destructionRequested;
+        private bool isSyncMessageTimeoutReset;
+        private bool isModalContext;
+        private bool isExpectingCertificateResponse;
+        private AweRect openPopupBounds;
+        private AweRect lastInputPoint;
+        private bool userClosedPopup;
+        private WebContextMenuInfo? temporaryContextData;
+        private Dictionary<string, Action> domReadyCallbacks;
+        private bool isUIReady;
+        private bool isRunningUIReady;
+        private Dictionary<string, JSFunctionDelegate> localMethodHandlers;
+        private Dictionary<string, JSFunctionDelegate> remoteMethodHandlers;
+        private PropertyDescriptorCollection designerProperties;
+        private static Attribute[] hiddenAttributes;
+        private static Attribute[] nonBrowsableAttributes;
+        private bool isProcessCreated;
+        private string loadedUrl;
 
         private WebSession session;
         private WebViewType viewType;
@@ -143,7 +143,7 @@ namespace Awesomium.Windows.Forms
             title = string.Empty;
             selection = Selection.Empty;
             latestContextData = WebContextMenuInfo.Empty;
-            Rda0akccG8 = new Dictionary<Type, object>();
+            services = new Dictionary<Type, object>();
         }
 
         #endregion
@@ -188,7 +188,7 @@ namespace Awesomium.Windows.Forms
         public int ProcessId
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get { return IsLive ? NativeGetProcessId((HandleRef)VHN0QnPApr) : 0; }
+            get { return IsLive ? NativeGetProcessId((HandleRef)instance) : 0; }
         }
 
         /// <summary>
@@ -198,7 +198,7 @@ namespace Awesomium.Windows.Forms
         public IntPtr ProcessHandle
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get { return IsLive ? NativeGetProcessHandle((HandleRef)VHN0QnPApr) : IntPtr.Zero; }
+            get { return IsLive ? NativeGetProcessHandle((HandleRef)instance) : IntPtr.Zero; }
         }
 
         /// <summary>
@@ -212,7 +212,7 @@ namespace Awesomium.Windows.Forms
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                if (session == null && !VHN0QnPApr.IsEmpty)
+                if (session == null && !instance.IsEmpty)
                     session = WebCore.CoerceWebSession(this);
 
                 return session;
@@ -223,14 +223,14 @@ namespace Awesomium.Windows.Forms
                 if (session == value)
                     return;
 
-                if (!VHN0QnPApr.IsEmpty)
+                if (!instance.IsEmpty)
                     throw new InvalidOperationException(CoreResources.ERR_ViewWrapped);
 
                 session = value;
                 if (session != null)
                 {
                     isJSEnabled = session.IsJavascriptEnabled;
-                    uS0ODfeW4L = session.IsPdfJSEnabled;
+                    isPdfJSEnabled = session.IsPdfJSEnabled;
                     // The provider's mark lasts only for this assignment.
                     session.IsSetByProvider = false;
                 }
@@ -265,7 +265,7 @@ namespace Awesomium.Windows.Forms
         public IntPtr NativeWindow
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get { return IsLive && ViewType == WebViewType.Window ? NativeGetWindow((HandleRef)VHN0QnPApr) : IntPtr.Zero; }
+            get { return IsLive && ViewType == WebViewType.Window ? NativeGetWindow((HandleRef)instance) : IntPtr.Zero; }
         }
 
         /// <summary>
@@ -277,14 +277,14 @@ namespace Awesomium.Windows.Forms
         public IntPtr ParentWindow
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get { return VHN0QnPApr.IsEmpty ? IntPtr.Zero : NativeGetParentWindow((HandleRef)VHN0QnPApr); }
+            get { return instance.IsEmpty ? IntPtr.Zero : NativeGetParentWindow((HandleRef)instance); }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
-                if (VHN0QnPApr.IsEmpty)
+                if (instance.IsEmpty)
                     throw new InvalidOperationException(CoreResources.ERR_InvalidWebView);
 
-                if (!Xxe0zfZcAX)
+                if (!isUIReady)
                 {
                     IntPtr parent = value;
                     OnDOMReady("ParentWindow", () => ApplyParentWindow(parent));
@@ -314,7 +314,7 @@ namespace Awesomium.Windows.Forms
 
                 isRendering = value;
 
-                if (!Xxe0zfZcAX)
+                if (!isUIReady)
                     OnDOMReady("IsRendering", ApplyRendering);
                 else
                     ApplyRendering();
@@ -330,11 +330,11 @@ namespace Awesomium.Windows.Forms
         public bool IsTransparent
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get { return !VHN0QnPApr.IsEmpty && NativeIsTransparent((HandleRef)VHN0QnPApr); }
+            get { return !instance.IsEmpty && NativeIsTransparent((HandleRef)instance); }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
-                if (VHN0QnPApr.IsEmpty)
+                if (instance.IsEmpty)
                 {
                     bool transparent = value;
                     OnDOMReady("IsTransparent", () => IsTransparent = transparent);
@@ -344,7 +344,7 @@ namespace Awesomium.Windows.Forms
                 if (IsTransparent == value)
                     return;
 
-                NativeSetTransparent((HandleRef)VHN0QnPApr, value);
+                NativeSetTransparent((HandleRef)instance, value);
                 RaisePropertyChanged("IsTransparent");
             }
         }
@@ -363,7 +363,7 @@ namespace Awesomium.Windows.Forms
                 if (viewType == value)
                     return;
 
-                if (!VHN0QnPApr.IsEmpty)
+                if (!instance.IsEmpty)
                     throw new InvalidOperationException(CoreResources.ERR_ViewWrapped);
 
                 viewType = value;
@@ -378,7 +378,7 @@ namespace Awesomium.Windows.Forms
         public bool IsLive
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get { return !VHN0QnPApr.IsEmpty && !IsDisposed && !IsCrashed; }
+            get { return !instance.IsEmpty && !IsDisposed && !IsCrashed; }
         }
 
         /// <summary>
@@ -388,7 +388,7 @@ namespace Awesomium.Windows.Forms
         public bool IsCrashed
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get { return isCrashed || (!VHN0QnPApr.IsEmpty && NativeMethods.WebView_IsCrashed((HandleRef)VHN0QnPApr)); }
+            get { return isCrashed || (!instance.IsEmpty && NativeMethods.WebView_IsCrashed((HandleRef)instance)); }
         }
 
         /// <summary>
@@ -474,7 +474,7 @@ namespace Awesomium.Windows.Forms
         public bool IsLoading
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get { return IsLive && NativeIsLoading((HandleRef)VHN0QnPApr); }
+            get { return IsLive && NativeIsLoading((HandleRef)instance); }
         }
 
         /// <summary>
@@ -546,14 +546,14 @@ namespace Awesomium.Windows.Forms
         public Uri Source
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get { return VHN0QnPApr.IsEmpty ? source : (Uri)NativeGetUrl((HandleRef)VHN0QnPApr); }
+            get { return instance.IsEmpty ? source : (Uri)NativeGetUrl((HandleRef)instance); }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 if (value == null)
                     throw new ArgumentNullException("value");
 
-                if (VHN0QnPApr.IsEmpty)
+                if (instance.IsEmpty)
                 {
                     source = value;
                     RaisePropertyChanged("Source");
@@ -599,7 +599,7 @@ namespace Awesomium.Windows.Forms
             internal set
             {
                 // A null title falls back to the page's own title, if any.
-                string newTitle = value ?? (IsLive ? (string)NativeGetTitle((HandleRef)VHN0QnPApr) : null) ?? string.Empty;
+                string newTitle = value ?? (IsLive ? (string)NativeGetTitle((HandleRef)instance) : null) ?? string.Empty;
                 HasTitle = newTitle.Length > 0;
 
                 if (string.Equals(title, newTitle))
@@ -638,7 +638,7 @@ namespace Awesomium.Windows.Forms
         public int Zoom
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get { return IsLive ? NativeGetZoom((HandleRef)VHN0QnPApr) : 100; }
+            get { return IsLive ? NativeGetZoom((HandleRef)instance) : 100; }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
@@ -650,7 +650,7 @@ namespace Awesomium.Windows.Forms
                 if (Zoom == value)
                     return;
 
-                NativeMethods.WebView_SetZoom((HandleRef)VHN0QnPApr, value);
+                NativeMethods.WebView_SetZoom((HandleRef)instance, value);
                 RaisePropertyChanged("Zoom");
             }
         }
@@ -662,7 +662,7 @@ namespace Awesomium.Windows.Forms
         public FocusedElementType FocusedElementType
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get { return IsLive ? (FocusedElementType)NativeMethods.WebView_focused_element_type((HandleRef)VHN0QnPApr) : default(FocusedElementType); }
+            get { return IsLive ? (FocusedElementType)NativeMethods.WebView_focused_element_type((HandleRef)instance) : default(FocusedElementType); }
         }
 
         /// <summary>
@@ -827,7 +827,7 @@ namespace Awesomium.Windows.Forms
                 synchronousMessageTimeout = value;
 
                 if (IsLive)
-                    NativeMethods.WebView_set_sync_message_timeout((HandleRef)VHN0QnPApr, value);
+                    NativeMethods.WebView_set_sync_message_timeout((HandleRef)instance, value);
 
                 RaisePropertyChanged("SynchronousMessageTimeout");
             }
@@ -889,7 +889,7 @@ namespace Awesomium.Windows.Forms
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void CreateView()
         {
-            if (!VHN0QnPApr.IsEmpty || InDesigner || IsDisposed)
+            if (!instance.IsEmpty || InDesigner || IsDisposed)
                 return;
 
             // A WebSessionProvider hooked to this event gives the session now.
@@ -898,7 +898,7 @@ namespace Awesomium.Windows.Forms
             IntPtr view = WebCore.CreateViewInstance(ClientSize.Width, ClientSize.Height, session, viewType);
             Instance = ToNativeHandle(view, this);
             identifier = Utilities.GetViewId(view);
-            synchronousMessageTimeout = NativeGetSyncMessageTimeout((HandleRef)VHN0QnPApr);
+            synchronousMessageTimeout = NativeGetSyncMessageTimeout((HandleRef)instance);
 
             if (session == null)
                 session = WebCore.CoerceWebSession(this);
@@ -906,13 +906,13 @@ namespace Awesomium.Windows.Forms
             if (session != null)
             {
                 isJSEnabled = session.IsJavascriptEnabled;
-                uS0ODfeW4L = session.IsPdfJSEnabled;
+                isPdfJSEnabled = session.IsPdfJSEnabled;
             }
 
             StartUpdateTimer();
             EnsureCollections();
-            LFOO0bGHnq = new NavigationInterceptor();
-            NavigationController.RegisterInterceptor(identifier, LFOO0bGHnq);
+            navigationInterceptor = new NavigationInterceptor();
+            NavigationController.RegisterInterceptor(identifier, navigationInterceptor);
             CheckViewType();
 
             if (viewType == WebViewType.Window && Utilities.IsWindows)
@@ -936,18 +936,18 @@ namespace Awesomium.Windows.Forms
         {
             bool recovered = isCrashed;
             isCrashed = false;
-            identifier = Utilities.GetViewId(VHN0QnPApr.Handle);
+            identifier = Utilities.GetViewId(instance.Handle);
             view.InitializeJSMethodLists();
 
             if (recovered)
             {
-                if (Ec60hGpa1f == null)
-                    Ec60hGpa1f = new JavascriptHelper(this);
+                if (javascriptHelper == null)
+                    javascriptHelper = new JavascriptHelper(this);
 
                 JSMethodHandler.AddListener(this);
 
-                if (LFOO0bGHnq != null)
-                    NavigationController.RegisterInterceptor(identifier, LFOO0bGHnq);
+                if (navigationInterceptor != null)
+                    NavigationController.RegisterInterceptor(identifier, navigationInterceptor);
 
                 RaisePropertyChanged("IsLive");
                 RaisePropertyChanged("NavigationInfo");
@@ -962,7 +962,7 @@ namespace Awesomium.Windows.Forms
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void HandleProcessCreated()
         {
-            if (IsProcessCreated || VHN0QnPApr.IsEmpty)
+            if (IsProcessCreated || instance.IsEmpty)
                 return;
 
             OnProcessCreated();
@@ -976,11 +976,11 @@ namespace Awesomium.Windows.Forms
         private void RebuildView()
         {
             isCrashed = true;
-            Xxe0zfZcAX = false;
+            isUIReady = false;
             IsViewInitialized = false;
 
-            if (LFOO0bGHnq != null)
-                NavigationController.UnregisterInterceptor(LFOO0bGHnq);
+            if (navigationInterceptor != null)
+                NavigationController.UnregisterInterceptor(navigationInterceptor);
 
             JSMethodHandler.RemoveListener(this);
             RaisePropertyChanged("IsLive");
@@ -1035,10 +1035,10 @@ namespace Awesomium.Windows.Forms
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void ApplyParentWindow(IntPtr value)
         {
-            if (VHN0QnPApr.IsEmpty || ParentWindow == value)
+            if (instance.IsEmpty || ParentWindow == value)
                 return;
 
-            NativeSetParentWindow((HandleRef)VHN0QnPApr, value);
+            NativeSetParentWindow((HandleRef)instance, value);
 
             // The temporary host is no longer needed once the view has a parent of its own.
             if (!Utilities.IsZero(TemporaryWindow) && TemporaryWindow != value)
@@ -1059,9 +1059,9 @@ namespace Awesomium.Windows.Forms
                 return;
 
             if (isRendering)
-                NativeMethods.WebView_ResumeRendering((HandleRef)VHN0QnPApr);
+                NativeMethods.WebView_ResumeRendering((HandleRef)instance);
             else
-                NativePauseRendering((HandleRef)VHN0QnPApr);
+                NativePauseRendering((HandleRef)instance);
         }
 
         /// <summary>
@@ -1080,8 +1080,8 @@ namespace Awesomium.Windows.Forms
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void UnregisterView(IWebView view)
         {
-            if (LFOO0bGHnq != null)
-                NavigationController.UnregisterInterceptor(LFOO0bGHnq);
+            if (navigationInterceptor != null)
+                NavigationController.UnregisterInterceptor(navigationInterceptor);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -1110,7 +1110,7 @@ namespace Awesomium.Windows.Forms
             if (url == null)
                 throw new ArgumentNullException("url");
 
-            if (VHN0QnPApr.IsEmpty)
+            if (instance.IsEmpty)
             {
                 Source = url;
                 return;
@@ -1127,7 +1127,7 @@ namespace Awesomium.Windows.Forms
         public void GoBack()
         {
             VerifyLiveView();
-            NativeGoToHistoryOffset((HandleRef)VHN0QnPApr, -1);
+            NativeGoToHistoryOffset((HandleRef)instance, -1);
         }
 
         /// <summary>
@@ -1137,7 +1137,7 @@ namespace Awesomium.Windows.Forms
         public void GoForward()
         {
             VerifyLiveView();
-            NativeGoForward((HandleRef)VHN0QnPApr);
+            NativeGoForward((HandleRef)instance);
         }
 
         /// <summary>
@@ -1146,7 +1146,7 @@ namespace Awesomium.Windows.Forms
         [MethodImpl(MethodImplOptions.NoInlining)]
         public bool CanGoBack()
         {
-            return IsLive && NativeMethods.WebView_CanGoBack((HandleRef)VHN0QnPApr);
+            return IsLive && NativeMethods.WebView_CanGoBack((HandleRef)instance);
         }
 
         /// <summary>
@@ -1155,7 +1155,7 @@ namespace Awesomium.Windows.Forms
         [MethodImpl(MethodImplOptions.NoInlining)]
         public bool CanGoForward()
         {
-            return IsLive && NativeCanGoForward((HandleRef)VHN0QnPApr);
+            return IsLive && NativeCanGoForward((HandleRef)instance);
         }
 
         /// <summary>
@@ -1165,7 +1165,7 @@ namespace Awesomium.Windows.Forms
         public void Reload(bool ignoreCache)
         {
             VerifyLiveView();
-            NativeReload((HandleRef)VHN0QnPApr, ignoreCache);
+            NativeReload((HandleRef)instance, ignoreCache);
         }
 
         /// <summary>
@@ -1177,7 +1177,7 @@ namespace Awesomium.Windows.Forms
             if (!IsLive)
                 return;
 
-            NativeMethods.WebView_Stop((HandleRef)VHN0QnPApr);
+            NativeMethods.WebView_Stop((HandleRef)instance);
             ViewInternal.IsExpectingCertificateResponse = false;
         }
 
@@ -1194,7 +1194,7 @@ namespace Awesomium.Windows.Forms
             if (!IsLive)
                 return;
 
-            NativeFocus((HandleRef)VHN0QnPApr);
+            NativeFocus((HandleRef)instance);
         }
 
         /// <summary>
@@ -1206,7 +1206,7 @@ namespace Awesomium.Windows.Forms
             if (!IsLive)
                 return;
 
-            NativeUnfocus((HandleRef)VHN0QnPApr);
+            NativeUnfocus((HandleRef)instance);
         }
 
         /// <summary>
@@ -1216,7 +1216,7 @@ namespace Awesomium.Windows.Forms
         public void RequestPageInfo()
         {
             VerifyLiveView();
-            NativeMethods.WebView_RequestPageInfo((HandleRef)VHN0QnPApr);
+            NativeMethods.WebView_RequestPageInfo((HandleRef)instance);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -1225,7 +1225,7 @@ namespace Awesomium.Windows.Forms
             if (width <= 0 || height <= 0 || !IsLive)
                 return;
 
-            NativeMethods.WebView_Resize((HandleRef)VHN0QnPApr, width, height);
+            NativeMethods.WebView_Resize((HandleRef)instance, width, height);
         }
 
         #endregion
@@ -1241,8 +1241,8 @@ namespace Awesomium.Windows.Forms
             if (!IsLive || (processInput & ViewInput.Mouse) == 0)
                 return;
 
-            AvxOlMPslv = new AweRect(x, y, 0, 0);
-            NativeInjectMouseMove((HandleRef)VHN0QnPApr, x, y);
+            lastInputPoint = new AweRect(x, y, 0, 0);
+            NativeInjectMouseMove((HandleRef)instance, x, y);
         }
 
         /// <summary>
@@ -1254,7 +1254,7 @@ namespace Awesomium.Windows.Forms
             if (!IsLive || (processInput & ViewInput.Mouse) == 0)
                 return;
 
-            NativeInjectMouseDown((HandleRef)VHN0QnPApr, (int)button);
+            NativeInjectMouseDown((HandleRef)instance, (int)button);
         }
 
         /// <summary>
@@ -1266,7 +1266,7 @@ namespace Awesomium.Windows.Forms
             if (!IsLive || (processInput & ViewInput.Mouse) == 0)
                 return;
 
-            NativeMethods.WebView_InjectMouseUp((HandleRef)VHN0QnPApr, (int)button);
+            NativeMethods.WebView_InjectMouseUp((HandleRef)instance, (int)button);
         }
 
         /// <summary>
@@ -1278,7 +1278,7 @@ namespace Awesomium.Windows.Forms
             if (!IsLive || (processInput & ViewInput.Mouse) == 0)
                 return;
 
-            NativeInjectMouseWheel((HandleRef)VHN0QnPApr, scrollVert, scrollHorz);
+            NativeInjectMouseWheel((HandleRef)instance, scrollVert, scrollHorz);
         }
 
         /// <summary>
@@ -1291,7 +1291,7 @@ namespace Awesomium.Windows.Forms
                 return;
 
             using (WebKeyboardEventImpl native = WebKeyboardEventImpl.Create(keyboardEvent))
-                NativeInjectKeyboardEvent((HandleRef)VHN0QnPApr, NativeViewModel.getCPtr(native).Handle);
+                NativeInjectKeyboardEvent((HandleRef)instance, NativeViewModel.getCPtr(native).Handle);
         }
 
         #endregion
@@ -1307,7 +1307,7 @@ namespace Awesomium.Windows.Forms
             if (!IsLive)
                 return;
 
-            NativeMethods.WebView_Copy((HandleRef)VHN0QnPApr);
+            NativeMethods.WebView_Copy((HandleRef)instance);
         }
 
         /// <summary>
@@ -1319,7 +1319,7 @@ namespace Awesomium.Windows.Forms
             if (!IsLive)
                 return;
 
-            NativeCut((HandleRef)VHN0QnPApr);
+            NativeCut((HandleRef)instance);
         }
 
         /// <summary>
@@ -1331,7 +1331,7 @@ namespace Awesomium.Windows.Forms
             if (!IsLive)
                 return;
 
-            NativePaste((HandleRef)VHN0QnPApr);
+            NativePaste((HandleRef)instance);
         }
 
         /// <summary>
@@ -1343,7 +1343,7 @@ namespace Awesomium.Windows.Forms
             if (!IsLive)
                 return;
 
-            NativeSelectAll((HandleRef)VHN0QnPApr);
+            NativeSelectAll((HandleRef)instance);
         }
 
         /// <summary>
@@ -1355,7 +1355,7 @@ namespace Awesomium.Windows.Forms
             if (!IsLive)
                 return;
 
-            NativeCopyImageAt((HandleRef)VHN0QnPApr, x, y);
+            NativeCopyImageAt((HandleRef)instance, x, y);
         }
 
         #endregion
@@ -1376,7 +1376,7 @@ namespace Awesomium.Windows.Forms
             if (!isJSEnabled)
                 return;
 
-            NativeMethods.WebView_ExecuteJavascript((HandleRef)VHN0QnPApr, javascript, string.Empty);
+            NativeMethods.WebView_ExecuteJavascript((HandleRef)instance, javascript, string.Empty);
 
             if (NativeMethods.PendingException.Pending)
                 throw NativeMethods.PendingException.Retrieve();
@@ -1393,7 +1393,7 @@ namespace Awesomium.Windows.Forms
             if (!isJSEnabled)
                 throw new InvalidOperationException((string)GetJSDisabledMessage());
 
-            JSValue value = new JSValue(NativeExecuteJavascriptWithResult((HandleRef)VHN0QnPApr, javascript ?? string.Empty, string.Empty), true);
+            JSValue value = new JSValue(NativeExecuteJavascriptWithResult((HandleRef)instance, javascript ?? string.Empty, string.Empty), true);
 
             if (NativeMethods.PendingException.Pending)
                 throw NativeMethods.PendingException.Retrieve();
@@ -1415,7 +1415,7 @@ namespace Awesomium.Windows.Forms
             if (!isJSEnabled)
                 throw new InvalidOperationException((string)GetJSDisabledMessage());
 
-            JSValue value = new JSValue(NativeCreateGlobalJavascriptObject((HandleRef)VHN0QnPApr, objectName), true);
+            JSValue value = new JSValue(NativeCreateGlobalJavascriptObject((HandleRef)instance, objectName), true);
 
             if (value.IsObject)
                 ViewInternal.GlobalJavascriptObjects[((JSObject)value).RemoteId] = objectName;
@@ -1430,12 +1430,12 @@ namespace Awesomium.Windows.Forms
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void SelectPopupMenuItem(int itemIndex)
         {
-            PvAOWA7chO = false;
+            userClosedPopup = false;
 
             if (!IsLive)
                 return;
 
-            CallDidSelectPopupMenuItem((HandleRef)VHN0QnPApr, itemIndex);
+            CallDidSelectPopupMenuItem((HandleRef)instance, itemIndex);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -1453,7 +1453,7 @@ namespace Awesomium.Windows.Forms
                         native.Push(file);
                 }
 
-                CallNativeDidChooseFiles((HandleRef)VHN0QnPApr, NativeViewModel.getCPtr(native).Handle, shouldWriteFiles);
+                CallNativeDidChooseFiles((HandleRef)instance, NativeViewModel.getCPtr(native).Handle, shouldWriteFiles);
             }
 
             if (NativeMethods.PendingException.Pending)
@@ -1466,7 +1466,7 @@ namespace Awesomium.Windows.Forms
             if (!IsLive)
                 return;
 
-            CallDidCancelLogin((HandleRef)VHN0QnPApr, requestId);
+            CallDidCancelLogin((HandleRef)instance, requestId);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -1481,7 +1481,7 @@ namespace Awesomium.Windows.Forms
             if (!IsLive)
                 return;
 
-            NativeDidChooseDownloadPath((HandleRef)VHN0QnPApr, downloadId, path);
+            NativeDidChooseDownloadPath((HandleRef)instance, downloadId, path);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -1493,7 +1493,7 @@ namespace Awesomium.Windows.Forms
             if (!IsLive)
                 return;
 
-            NativeDidCancelDownload((HandleRef)VHN0QnPApr, downloadId);
+            NativeDidCancelDownload((HandleRef)instance, downloadId);
         }
 
         /// <summary>
@@ -1579,7 +1579,7 @@ namespace Awesomium.Windows.Forms
             if (popupMenu == null)
                 popupMenu = new WebPopupMenu();
 
-            PvAOWA7chO = false;
+            userClosedPopup = false;
             ShowPopupMenu(popupMenu, this, this, GetPopupMenuInfo(e));
         }
 
@@ -1591,7 +1591,7 @@ namespace Awesomium.Windows.Forms
             else if (cancel)
                 OnDidCancelPopupMenu();
 
-            zqqOCAUuIe = AweRect.Empty;
+            openPopupBounds = AweRect.Empty;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -1761,7 +1761,7 @@ namespace Awesomium.Windows.Forms
                 config.PageSize = new AweRect(0, 0, 612, 792);
                 config.Margins = new AweRect(36, 36, 36, 36);
                 config.Dpi = 72;
-                int requestId = NativeMethods.WebView_PrintToFile((HandleRef)VHN0QnPApr, (string)GetSelectedPath(dialog), config);
+                int requestId = NativeMethods.WebView_PrintToFile((HandleRef)instance, (string)GetSelectedPath(dialog), config);
 
                 // PrintFailed or PrintComplete ends the request that Printing begins.
                 if (requestId != 0)
@@ -1792,24 +1792,24 @@ namespace Awesomium.Windows.Forms
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void ClearRemoteObjectDelegates()
         {
-            if (fRm0lLIkfo != null)
-                fRm0lLIkfo.Clear();
+            if (remoteMethodHandlers != null)
+                remoteMethodHandlers.Clear();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void OnJavascriptMethodCall(JavascriptMethodEventArgs e)
         {
-            if (Ec60hGpa1f != null && Ec60hGpa1f.IsJIFObject(e.RemoteObjectId))
+            if (javascriptHelper != null && javascriptHelper.IsJIFObject(e.RemoteObjectId))
             {
-                Ec60hGpa1f.OnMethodCall(this, e);
+                javascriptHelper.OnMethodCall(this, e);
                 return;
             }
 
             string key = (string)CreateMethodKey(e.RemoteObjectId, e.MethodName);
             JSFunctionDelegate handler;
 
-            if ((aIT0CjZUrp != null && aIT0CjZUrp.TryGetValue(key, out handler)) ||
-                (fRm0lLIkfo != null && fRm0lLIkfo.TryGetValue(key, out handler)))
+            if ((localMethodHandlers != null && localMethodHandlers.TryGetValue(key, out handler)) ||
+                (remoteMethodHandlers != null && remoteMethodHandlers.TryGetValue(key, out handler)))
                 handler.Invoke(this, e);
         }
 
@@ -1837,25 +1837,25 @@ namespace Awesomium.Windows.Forms
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void UpdateSelectionStatus()
         {
-            if (Ec60hGpa1f == null || !Ec60hGpa1f.IsConnected || !IsLive)
+            if (javascriptHelper == null || !javascriptHelper.IsConnected || !IsLive)
             {
                 Selection = Selection.Empty;
                 return;
             }
 
-            Selection = Ec60hGpa1f.Selection;
+            Selection = javascriptHelper.Selection;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private int GetNextRoutingID()
         {
-            return IsLive ? NativeMethods.WebView_next_routing_id((HandleRef)VHN0QnPApr) : 0;
+            return IsLive ? NativeMethods.WebView_next_routing_id((HandleRef)instance) : 0;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private string GetSuggestedFileNameForImageInContext()
         {
-            WebContextMenuInfo info = QtSOaAGiY8.HasValue ? QtSOaAGiY8.Value : latestContextData;
+            WebContextMenuInfo info = temporaryContextData.HasValue ? temporaryContextData.Value : latestContextData;
             Uri url = info.SourceURL;
 
             if (url == null || !url.IsAbsoluteUri)
@@ -1871,12 +1871,12 @@ namespace Awesomium.Windows.Forms
         [MethodImpl(MethodImplOptions.NoInlining)]
         private bool DownloadImage(Uri url)
         {
-            if (url == null || !IsLive || !isJSEnabled || Ec60hGpa1f == null || !Ec60hGpa1f.IsConnected)
+            if (url == null || !IsLive || !isJSEnabled || javascriptHelper == null || !javascriptHelper.IsConnected)
                 return false;
 
-            WebContextMenuInfo info = QtSOaAGiY8.HasValue ? QtSOaAGiY8.Value : latestContextData;
-            QtSOaAGiY8 = null;
-            return InvokeDownload(Ec60hGpa1f.Delegate, info.MouseX, info.MouseY);
+            WebContextMenuInfo info = temporaryContextData.HasValue ? temporaryContextData.Value : latestContextData;
+            temporaryContextData = null;
+            return InvokeDownload(javascriptHelper.Delegate, info.MouseX, info.MouseY);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -1957,23 +1957,23 @@ namespace Awesomium.Windows.Forms
             if (serviceType == null)
                 return null;
 
-            if (Rda0akccG8 != null)
+            if (services != null)
             {
                 object service;
 
-                if (Rda0akccG8.TryGetValue(serviceType, out service))
+                if (services.TryGetValue(serviceType, out service))
                     return service;
 
-                if (serviceType == typeof(WebViewIMEComposition) && !VHN0QnPApr.IsEmpty)
+                if (serviceType == typeof(WebViewIMEComposition) && !instance.IsEmpty)
                 {
                     service = new WebViewIMEComposition(this);
-                    Rda0akccG8[serviceType] = service;
+                    services[serviceType] = service;
                     return service;
                 }
             }
 
             if (serviceType == typeof(INavigationInterceptor) || serviceType == typeof(NavigationInterceptor))
-                return LFOO0bGHnq;
+                return navigationInterceptor;
 
             return base.GetService(serviceType);
         }
@@ -1990,7 +1990,7 @@ namespace Awesomium.Windows.Forms
         {
             base.OnHandleCreated(e);
 
-            if (!VHN0QnPApr.IsEmpty)
+            if (!instance.IsEmpty)
             {
                 if (viewType == WebViewType.Window && Utilities.IsWindows)
                     ParentWindow = Handle;
@@ -2104,9 +2104,9 @@ namespace Awesomium.Windows.Forms
             // open popup's bounds marks it closed by the user, and any click hides it; the page
             // still gets the click.
             AweRect point = new AweRect(e.X, e.Y, 0, 0);
-            AweRect bounds = zqqOCAUuIe;
-            AvxOlMPslv = point;
-            PvAOWA7chO = bounds != AweRect.Empty &&
+            AweRect bounds = openPopupBounds;
+            lastInputPoint = point;
+            userClosedPopup = bounds != AweRect.Empty &&
                 point.X >= bounds.X && point.X <= bounds.X + bounds.Width &&
                 point.Y >= bounds.Y && point.Y <= bounds.Y + bounds.Height;
 
@@ -2162,9 +2162,9 @@ namespace Awesomium.Windows.Forms
         [MethodImpl(MethodImplOptions.NoInlining)]
         protected override void Dispose(bool disposing)
         {
-            if (disposing && !VHN0QnPApr.IsEmpty)
+            if (disposing && !instance.IsEmpty)
             {
-                NativeHandle view = VHN0QnPApr;
+                NativeHandle view = instance;
 
                 ReleaseViewResources();
 
@@ -2183,7 +2183,7 @@ namespace Awesomium.Windows.Forms
 
                 ViewInternal.DestructionRequested = true;
                 WebCore.DestroyView(view);
-                VHN0QnPApr = default(NativeHandle);
+                instance = default(NativeHandle);
                 surface = null;
             }
 
@@ -2583,7 +2583,7 @@ namespace Awesomium.Windows.Forms
         [MethodImpl(MethodImplOptions.NoInlining)]
         void IWebViewListener.OnShowJavascriptDialog(JavascriptDialogEventArgs e)
         {
-            uKBOc29pIg = true;
+            isModalContext = true;
 
             try
             {
@@ -2594,7 +2594,7 @@ namespace Awesomium.Windows.Forms
             }
             finally
             {
-                uKBOc29pIg = false;
+                isModalContext = false;
             }
         }
 
