@@ -67,25 +67,25 @@ namespace Awesomium.Windows.Forms {
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal void CreateUniqueAssetHost(DataSourceProvider item) {
-            var a = item.AssetHost ?? "local";
-            int c = 1;
+            var baseHost = item.AssetHost ?? "local";
+            int counter = 1;
             bool checkedAll = false;
             // Nothing to do when the host is free or the item is already a member.
-            if (!this.Contains(a)) return;
+            if (!this.Contains(baseHost)) return;
             if (this.Contains(item)) return;
             // Starting at 1, the counter rises until no existing host starts with host plus
-            // counter; with "local1" and "local12" present and a is "local", 1 is skipped, 2 is
+            // counter; with "local1" and "local12" present and baseHost is "local", 1 is skipped, 2 is
             // chosen, giving "local2".
             while (!checkedAll) {
                 checkedAll = true;
                 for (int i = 0; i < this.Count; i++)
-                    if (Utilities.StartsWithString(this[i].AssetHost, a + c.ToString())) {
+                    if (Utilities.StartsWithString(this[i].AssetHost, baseHost + counter.ToString())) {
                         checkedAll = false;
-                        c++;
+                        counter++;
                         break;
                     }
             }
-            item.AssetHost = a + c.ToString();
+            item.AssetHost = baseHost + counter.ToString();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

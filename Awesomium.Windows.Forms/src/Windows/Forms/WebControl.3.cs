@@ -16,41 +16,41 @@ namespace Awesomium.Windows.Forms
         {
             // IME events reach the composition helper only when one is registered under its type;
             // with none registered, they are dropped.
-            var m = typeof(WebViewIMEComposition);
-            if (!services.ContainsKey(m))
+            var key = typeof(WebViewIMEComposition);
+            if (!services.ContainsKey(key))
             {
                 return;
             }
 
             // The entry stored under this type key is cast to that type, so it must hold an
             // instance of it.
-            var o = (WebViewIMEComposition)services[m];
+            var o = (WebViewIMEComposition)services[key];
             o.OnUpdate(e);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         void IWebViewListener.OnChangeIMERange(IMERangeChangedEventArgs e)
         {
-            var m = typeof(WebViewIMEComposition);
-            if (!services.ContainsKey(m))
+            var key = typeof(WebViewIMEComposition);
+            if (!services.ContainsKey(key))
             {
                 return;
             }
 
-            var o = (WebViewIMEComposition)services[m];
+            var o = (WebViewIMEComposition)services[key];
             o.OnChangeRange(e);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         void IWebViewListener.OnCancelIME(EventArgs e)
         {
-            var m = typeof(WebViewIMEComposition);
-            if (!services.ContainsKey(m))
+            var key = typeof(WebViewIMEComposition);
+            if (!services.ContainsKey(key))
             {
                 return;
             }
 
-            var o = (WebViewIMEComposition)services[m];
+            var o = (WebViewIMEComposition)services[key];
             o.OnCancel(e);
         }
 

@@ -251,9 +251,9 @@ namespace Awesomium.Windows.Forms
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void OnLoad(Uri e)
+        private void OnLoad(Uri url)
         {
-            if (Instance.IsEmpty || e == null)
+            if (Instance.IsEmpty || url == null)
                 return;
 
             // A source-view control always loads the "view-source:" form of an address. Otherwise
@@ -262,16 +262,16 @@ namespace Awesomium.Windows.Forms
             {
                 // The scheme is lowercased, so a prefix in any letter case counts as already
                 // present.
-                if (e.Scheme.ToLower() != "view-source")
-                    e = new Uri(string.Concat("view-source:", e.ToString()));
+                if (url.Scheme.ToLower() != "view-source")
+                    url = new Uri(string.Concat("view-source:", url.ToString()));
             }
-            else if (e.Scheme.ToLower() == "view-source")
+            else if (url.Scheme.ToLower() == "view-source")
             {
-                e = WebURL.Create(e.ToString().Replace("view-source:", string.Empty));
+                url = WebURL.Create(url.ToString().Replace("view-source:", string.Empty));
             }
 
             // Falls back to the blank address if WebURL.Create produced null.
-            NativeMethods.WebView_LoadURL((HandleRef)instance, e ?? WebURL.Blank);
+            NativeMethods.WebView_LoadURL((HandleRef)instance, url ?? WebURL.Blank);
 
             // Native failures are recorded rather than thrown across the interop boundary, so they
             // are rethrown here on the managed side.
@@ -448,8 +448,8 @@ namespace Awesomium.Windows.Forms
 
                 try
                 {
-                    foreach (var wrd in domReadyCallbacks.Values)
-                        wrd();
+                    foreach (var callback in domReadyCallbacks.Values)
+                        callback();
                 }
                 finally
                 {

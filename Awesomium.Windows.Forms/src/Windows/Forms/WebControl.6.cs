@@ -305,8 +305,8 @@ namespace Awesomium.Windows.Forms {
             if (site != null)
             {
                 // SingleOrDefault throws if more than one DynamicDesignerAttribute is present;
-                // with none, address is null and no designer is replaced.
-                var address = (from attr in attributes.OfType<Attribute>()
+                // with none, dynamicDesigner is null and no designer is replaced.
+                var dynamicDesigner = (from attr in attributes.OfType<Attribute>()
                                where attr is DynamicDesignerAttribute
                                select attr).SingleOrDefault() as DynamicDesignerAttribute;
                 var list = new List<Attribute>();
@@ -323,12 +323,12 @@ namespace Awesomium.Windows.Forms {
                         var resolution = (ITypeResolutionService)site.GetService(typeof (ITypeResolutionService));
 
                         // Replace the designer with the dynamic one when its type cannot be resolved.
-                        if (resolution != null && resolution.GetType(designerAttribute.DesignerTypeName) == null && address != null)
+                        if (resolution != null && resolution.GetType(designerAttribute.DesignerTypeName) == null && dynamicDesigner != null)
                         {
                             // The replacement carries the type name from
                             // DynamicDesignerAttribute.DesignerType, and the unresolvable
                             // attribute is dropped by the continue below.
-                            var designer = new DesignerAttribute(address.DesignerType);
+                            var designer = new DesignerAttribute(dynamicDesigner.DesignerType);
                             list.Add(designer);
                             continue;
                         }

@@ -288,11 +288,11 @@ namespace Awesomium.Windows.Forms
         /// reaches the end of the list without finding one, it searches the other way instead,
         /// once (<paramref name="turned"/>); with no option at all the selection stays.
         /// </summary>
-        private void UpdateSelection( System.Windows.Forms.ArrowDirection e, bool turned = false )
+        private void UpdateSelection( System.Windows.Forms.ArrowDirection direction, bool turned = false )
         {
             WebMenuItem item;
 
-            switch ( e )
+            switch ( direction )
             {
                 case System.Windows.Forms.ArrowDirection.Up:
                     int j = this.SelectedIndex;

@@ -97,18 +97,18 @@ namespace Awesomium.Windows.Forms
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         protected internal virtual void ProvideValue(WebControl view)
         {
-            var w = Preferences;
+            var sessionPreferences = Preferences;
 
             // Preferences that were never initialized are replaced with the defaults before a
             // session is built.
-            if (!w.IsInitialized)
-                w = Awesomium.Core.WebPreferences.Default;
+            if (!sessionPreferences.IsInitialized)
+                sessionPreferences = Awesomium.Core.WebPreferences.Default;
 
             WebSession session;
             // An empty or null DataPath always creates a new in-memory session, so each call
             // yields a separate session.
             if (String.IsNullOrEmpty(DataPath))
-                session = WebCore.CreateWebSession(w);
+                session = WebCore.CreateWebSession(sessionPreferences);
             else
             {
                 // A non-empty DataPath reuses any session already open on that folder, so the
@@ -117,7 +117,7 @@ namespace Awesomium.Windows.Forms
 
                 if (session == null)
                 {
-                    session = WebCore.CreateWebSession(DataPath, w);
+                    session = WebCore.CreateWebSession(DataPath, sessionPreferences);
                 }
             }
 
