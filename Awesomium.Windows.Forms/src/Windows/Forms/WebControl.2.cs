@@ -57,12 +57,12 @@ namespace Awesomium.Windows.Forms
             // The process must exist before the JavaScript helper is registered and interop is set
             // up.
             viewInternal.EnsureProcessCreated();
-            ((JavascriptHelper) viewInternal.JavascriptFramework).Register();
+            viewInternal.JavascriptFramework.Register();
             // Interop is set up only once the document is fully Ready and JavaScript is enabled.
             // Earlier ready states just register the helper.
             if (IsJavascriptEnabled && e.ReadyState == DocumentReadyState.Ready)
             {
-                e.Environment = InitJSInterop(((JavascriptHelper) viewInternal.JavascriptFramework).Delegate);
+                e.Environment = InitJSInterop(viewInternal.JavascriptFramework.Delegate);
             }
             IsDocumentReady = true;
             // Without a global JavaScript object the handler runs directly. Otherwise it runs
@@ -179,7 +179,7 @@ namespace Awesomium.Windows.Forms
             // completed.
             if (e.Cancel)
             {
-                ((IWebView) viewInternal).DidChooseFiles(null, writeAllowed);
+                viewInternal.DidChooseFiles(null, writeAllowed);
                 return;
             }
             if (e.Handled == EventHandling.Default)
@@ -191,7 +191,7 @@ namespace Awesomium.Windows.Forms
             // DidChooseFiles itself later.
             if (e.Handled == EventHandling.Modal)
             {
-                ((IWebView) viewInternal).DidChooseFiles(e.SelectedFiles, writeAllowed);
+                viewInternal.DidChooseFiles(e.SelectedFiles, writeAllowed);
             }
         }
 
@@ -206,7 +206,7 @@ namespace Awesomium.Windows.Forms
             OnLoginRequest(e);
             if (e.Cancel)
             {
-                ((IWebView) viewInternal).CancelLogin(e.Info.RequestId);
+                viewInternal.CancelLogin(e.Info.RequestId);
             }
             else if (e.Handled == EventHandling.Default)
             {
@@ -214,7 +214,7 @@ namespace Awesomium.Windows.Forms
             }
             else if (e.Handled == EventHandling.Modal)
             {
-                ((IWebView) viewInternal).Login(e.Info.RequestId, e.Username, e.Password);
+                viewInternal.Login(e.Info.RequestId, e.Username, e.Password);
             }
             viewInternal.IsModalContext = false;
         }

@@ -275,7 +275,7 @@ namespace Awesomium.Windows.Forms
             // sent from here.
             if (e.Handled == EventHandling.Manual)
                 return;
-            if (((CancelEventArgs)e).Cancel)
+            if (e.Cancel)
                 CancelLogin(e.Info.RequestId);
             else
                 OnDidLogin(e.Info.RequestId, e.Username

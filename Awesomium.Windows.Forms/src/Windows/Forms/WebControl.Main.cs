@@ -1536,7 +1536,7 @@ namespace Awesomium.Windows.Forms
         [MethodImpl(MethodImplOptions.NoInlining)]
         private Global InitJSInterop(JIFDelegate jifDelegate)
         {
-            return (JSObject)jifDelegate != null ? jifDelegate.GetGlobal() : null;
+            return jifDelegate != null ? jifDelegate.GetGlobal() : null;
         }
 
         #endregion

@@ -127,7 +127,7 @@ namespace Awesomium.Windows.Forms
             // Each row is the larger of the menu's item height and the text height, plus 4 pixels
             // of padding. For example, an item height of 18 and text 15 high gives a row of 22.
             // The padding matches the 2-pixel text offset in OnDrawItem.
-            e.ItemHeight = Math.Max( ( int ) this.menu.MenuInfo.ItemHeight, ( int ) stringSize.Height ) + 4;
+            e.ItemHeight = Math.Max( this.menu.MenuInfo.ItemHeight, ( int ) stringSize.Height ) + 4;
             e.ItemWidth = ( int ) stringSize.Width + 4;
             // itemHeight adds up across every measurement and is never reset in Update.
             this.itemHeight += e.ItemHeight;

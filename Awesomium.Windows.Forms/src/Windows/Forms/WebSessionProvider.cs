@@ -123,13 +123,13 @@ namespace Awesomium.Windows.Forms
 
             foreach (var dsp in dataSources)
             {
-                var dataSource = (Awesomium.Core.Data.DataSource)dsp.GetDataSourceInternal();
+                var dataSource = dsp.GetDataSourceInternal();
                 // Sources with a blank asset host, or whose data source is null or disposed, are
                 // skipped rather than registered.
                 if (!String.IsNullOrWhiteSpace(dsp.AssetHost) && dataSource != null && !dataSource.IsDisposed)
                     try
                     {
-                        session.AddDataSource(dsp.AssetHost, (Awesomium.Core.Data.DataSource)dataSource);
+                        session.AddDataSource(dsp.AssetHost, dataSource);
                     }
                     catch (ArgumentException)
                     {
