@@ -84,8 +84,7 @@ namespace Awesomium.ComponentModel
 
                 // The designer type resolves to nothing here, so the fallback designer type from
                 // the DynamicDesignerAttribute replaces it.
-                var dc = new DesignerAttribute(da.DesignerType);
-                attributes.Add(dc);
+                attributes.Add(new DesignerAttribute(da.DesignerType));
             }
 
             return new AttributeCollection(attributes.ToArray());

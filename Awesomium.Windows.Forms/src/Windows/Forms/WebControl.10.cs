@@ -52,10 +52,9 @@ namespace Awesomium.Windows.Forms
                             this.View.ViewInternal.UpdateSelectionStatus();
                         break;
                     case WindowMessages.Enumerator.WM_LBUTTONDOWN:
-                        IntPtr param = m.LParam;
                         // Low word of lParam is the client x; the Int16 cast keeps it signed, so
                         // clicks left of the origin stay negative.
-                        Int32 rx = (Int16)(param.ToInt32() & 0xFFFF);
+                        Int32 rx = (Int16)(m.LParam.ToInt32() & 0xFFFF);
                         // High word of lParam is the client y, also sign-extended through Int16.
                         Int32 ry = (Int16)((m.LParam.ToInt32() & 0xFFFF0000L) >> 16);
                         // Recorded as a zero-size rect so it can be compared against popup bounds.

@@ -24,8 +24,7 @@ namespace Awesomium.Windows.Forms
 
             // The entry stored under this type key is cast to that type, so it must hold an
             // instance of it.
-            var o = (WebViewIMEComposition)services[key];
-            o.OnUpdate(e);
+            ((WebViewIMEComposition)services[key]).OnUpdate(e);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -37,8 +36,7 @@ namespace Awesomium.Windows.Forms
                 return;
             }
 
-            var o = (WebViewIMEComposition)services[key];
-            o.OnChangeRange(e);
+            ((WebViewIMEComposition)services[key]).OnChangeRange(e);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -50,8 +48,7 @@ namespace Awesomium.Windows.Forms
                 return;
             }
 
-            var o = (WebViewIMEComposition)services[key];
-            o.OnCancel(e);
+            ((WebViewIMEComposition)services[key]).OnCancel(e);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -93,13 +90,11 @@ namespace Awesomium.Windows.Forms
             var delegated = ViewInternal;
             // When temporary context data is present, the menu request is used to act on an image
             // instead of showing a menu.
-            var o = delegated.TemporaryContextData;
-            if (o.HasValue)
+            if (delegated.TemporaryContextData.HasValue)
             {
-                WebContextMenuInfo imageInfo = e.Info;
                 // Anything other than an image returns here, so no tooltip is hidden and no menu
                 // is shown while temporary data is present.
-                if (imageInfo.MediaType != MediaType.Image)
+                if (e.Info.MediaType != MediaType.Image)
                 {
                     return;
                 }
@@ -126,7 +121,6 @@ namespace Awesomium.Windows.Forms
         [MethodImpl(MethodImplOptions.NoInlining)]
         void IWebViewListener.OnShowPageInfo(PageInfoEventArgs e)
         {
-            IWebViewInternal delegated;
             // The host handler runs first; the built-in page info display is used only when the
             // host does not handle the event.
             OnShowPageInfo(e);
@@ -134,8 +128,7 @@ namespace Awesomium.Windows.Forms
             {
                 return;
             }
-            delegated = ViewInternal;
-            delegated.ShowWebPageInfo(e.Info);
+            ViewInternal.ShowWebPageInfo(e.Info);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -316,8 +309,7 @@ namespace Awesomium.Windows.Forms
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                var instance = Instance;
-                if (instance.Handle == IntPtr.Zero)
+                if (Instance.Handle == IntPtr.Zero)
                 {
                     return false;
                 }

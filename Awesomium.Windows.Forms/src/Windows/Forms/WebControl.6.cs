@@ -328,8 +328,7 @@ namespace Awesomium.Windows.Forms {
                             // The replacement carries the type name from
                             // DynamicDesignerAttribute.DesignerType, and the unresolvable
                             // attribute is dropped by the continue below.
-                            var designer = new DesignerAttribute(dynamicDesigner.DesignerType);
-                            list.Add(designer);
+                            list.Add(new DesignerAttribute(dynamicDesigner.DesignerType));
                             continue;
                         }
                     }

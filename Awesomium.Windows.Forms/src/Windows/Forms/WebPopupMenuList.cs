@@ -49,9 +49,7 @@ namespace Awesomium.Windows.Forms
             // for UpdateSelection.
             this.arrowDirection = System.Windows.Forms.ArrowDirection.Left;
 
-            Keys key = e.KeyCode;
-
-            switch ( key )
+            switch ( e.KeyCode )
             {
                 case Keys.Return:
                     if ( ( menu != null ) && ( this.SelectedItem != null ) )
@@ -106,8 +104,7 @@ namespace Awesomium.Windows.Forms
             // Only the newly selected row is repainted. The previous row is not invalidated here.
             if ( this.SelectedIndex >= 0 )
             {
-                var bounds = this.GetItemRectangle( this.SelectedIndex );
-                this.Invalidate( bounds );
+                this.Invalidate( this.GetItemRectangle( this.SelectedIndex ) );
             }
         }
 
@@ -331,9 +328,7 @@ namespace Awesomium.Windows.Forms
 
         private WebMenuItem GetItemAtCurrentMousePosition()
         {
-            var p = System.Windows.Forms.Control.MousePosition;
-            var position = PointToClient( p );
-            int pidx = IndexFromPoint( position );
+            int pidx = IndexFromPoint( PointToClient( System.Windows.Forms.Control.MousePosition ) );
             if ( pidx < 0 )
                 return WebMenuItem.Empty;
             return ( WebMenuItem ) Items[ pidx ];
