@@ -59,7 +59,7 @@ namespace Awesomium.Windows.Forms
         [System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptions]
         protected override void Paint(IntPtr srcBuffer, int srcRowSpan, AweRect srcRect, AweRect destRect)
         {
-            var drcr = Utilities.ToRectangle(destRect);
+            var destBounds = Utilities.ToRectangle(destRect);
             if (image == null)
                 return;
 
@@ -70,14 +70,14 @@ namespace Awesomium.Windows.Forms
                 // from 0 to the bottom of srcRect, so srcRect can be locked at its real offset.
                 using (var src = new Bitmap(srcRowSpan / 4, srcRect.Height + srcRect.Y, srcRowSpan, image.PixelFormat, srcBuffer))
                 {
-                    var srcrect = src.LockBits(Utilities.ToRectangle(srcRect), ImageLockMode.ReadOnly, src.PixelFormat);
+                    var srcdata = src.LockBits(Utilities.ToRectangle(srcRect), ImageLockMode.ReadOnly, src.PixelFormat);
                     // UserInputBuffer makes the image's lock take the locked source pixels as its
                     // buffer for destRect; its UnlockBits writes them into the image. The image's
                     // lock gets its own copy of the lock data, so the source's can be unlocked.
-                    var destdata = CopyLockData(srcrect);
-                    image.LockBits(drcr, ImageLockMode.WriteOnly | ImageLockMode.UserInputBuffer, image.PixelFormat, destdata);
+                    var destdata = CopyLockData(srcdata);
+                    image.LockBits(destBounds, ImageLockMode.WriteOnly | ImageLockMode.UserInputBuffer, image.PixelFormat, destdata);
                     image.UnlockBits(destdata);
-                    src.UnlockBits(srcrect);
+                    src.UnlockBits(srcdata);
                 }
             }
             catch (AccessViolationException)
@@ -108,11 +108,11 @@ namespace Awesomium.Windows.Forms
                 // inside the same bitmap.
                 using (var src = image.Clone(sourcerect, image.PixelFormat))
                 {
-                    var srcrect = src.LockBits(new Rectangle(0, 0, src.Width, src.Height), ImageLockMode.ReadOnly, src.PixelFormat);
-                    var destdata = CopyLockData(srcrect);
+                    var srcdata = src.LockBits(new Rectangle(0, 0, src.Width, src.Height), ImageLockMode.ReadOnly, src.PixelFormat);
+                    var destdata = CopyLockData(srcdata);
                     image.LockBits(da, ImageLockMode.WriteOnly | ImageLockMode.UserInputBuffer, image.PixelFormat, destdata);
                     image.UnlockBits(destdata);
-                    src.UnlockBits(srcrect);
+                    src.UnlockBits(srcdata);
                 }
             }
             catch (AccessViolationException)
