@@ -46,8 +46,7 @@ namespace Awesomium.Windows.Forms {
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         protected override void RemoveItem(int index) {
-            var item = this[index];
-            item.PropertyChanged -= this.OnItemPropertyChanged;
+            this[index].PropertyChanged -= this.OnItemPropertyChanged;
             base.RemoveItem(index);
         }
 

@@ -78,8 +78,7 @@ namespace Awesomium.Windows.Forms
         [MethodImpl(MethodImplOptions.NoInlining)]
         void IWebViewListener.OnBeginLoadingFrame(BeginLoadingFrameEventArgs e)
         {
-            IWebViewInternal viewInternal = ViewInternal;
-            viewInternal.EnsureProcessCreated();
+            ViewInternal.EnsureProcessCreated();
             if (e.IsMainFrame)
             {
                 // A new main-frame load clears the remembered certificate-error URL and the
