@@ -1,19 +1,28 @@
 using System;
 using System.Diagnostics;
+using System.Runtime.InteropServices;
 
 namespace Awesomium.Core
 {
-    [Serializable]
-    [System.Runtime.InteropServices.ComVisible(true)]
-    internal partial class AweObjectDisposedException : ObjectDisposedException
+    [Serializable, ComVisible(true)]
+    partial class AweObjectDisposedException : ObjectDisposedException
     {
-		public override string StackTrace
-		{
-			get
-			{
-				// Skips the top two frames of this exception's trace and omits file information.
-				return new StackTrace(this, 2, false).ToString();
-			}
-		}
+        /// <summary>
+        /// Names the type of the disposed wrapper (or "null" when there is none).
+        /// </summary>
+        public AweObjectDisposedException(object wrapper)
+            : base(wrapper == null ? "null" : wrapper.GetType().Name)
+        {
+        }
+
+        public override String StackTrace
+        {
+            get
+            {
+                // Skips the two innermost frames of the trace.
+                return new StackTrace(this, 2).ToString();
+            }
+        }
+
     }
 }

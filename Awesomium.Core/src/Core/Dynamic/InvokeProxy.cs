@@ -1,32 +1,46 @@
 using System.Dynamic;
 using System.Linq.Expressions;
+using System.Runtime.CompilerServices;
 
-namespace Awesomium.Core.Dynamic
-{
-    internal sealed partial class InvokeProxy : InvokeBinder
-    {
-        public bool IsAsynchronous
-        {
-            get
-            {
+namespace Awesomium.Core.Dynamic {
+    /// <summary>
+    /// Subclasses InvokeBinder so it can sit wherever an invoke binder is expected, while every
+    /// binding decision is made by the wrapped binder.
+    /// </summary>
+    internal sealed class InvokeProxy : InvokeBinder {
+
+        private bool isAsynchronous;
+        private InvokeBinder realBinder;
+
+        /// <summary>
+        /// Wraps <paramref name="binder" />, taking its call shape, and records whether the call is
+        /// to be made asynchronously.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        internal InvokeProxy(InvokeBinder binder, bool isAsynchronous)
+            : base(binder.CallInfo) {
+            this.realBinder = binder;
+            this.isAsynchronous = isAsynchronous;
+        }
+
+        public bool IsAsynchronous {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get {
                 return this.isAsynchronous;
             }
         }
 
-
-        public override DynamicMetaObject FallbackInvoke(DynamicMetaObject target, DynamicMetaObject[] args, DynamicMetaObject errorSuggestion)
-        {
-            // Both paths hand the call to the wrapped binder, so this proxy changes no binding
-            // result itself.
-            return this.binder.FallbackInvoke(target, args, errorSuggestion);
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public override DynamicMetaObject FallbackInvoke(DynamicMetaObject target, DynamicMetaObject[] args, DynamicMetaObject errorSuggestion) {
+            // Passes all arguments through unchanged, so failed bindings report what the wrapped
+            // binder reports.
+            return realBinder.FallbackInvoke(target, args, errorSuggestion);
         }
 
-        /// <summary>
-        /// Delegate caching for the call site is left to the inner binder as well.
-        /// </summary>
-        public override T BindDelegate<T>(System.Runtime.CompilerServices.CallSite<T> site, object[] args)
-        {
-            return this.binder.BindDelegate<T>(site, args);
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public override T BindDelegate<T>(CallSite<T> site, object[] args) {
+            // Delegating here too keeps call-site caching with the wrapped binder.
+            return realBinder.BindDelegate<T>(site, args);
         }
     }
 }
